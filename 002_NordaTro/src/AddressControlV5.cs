@@ -317,7 +317,7 @@ namespace NordaTro
             if (hasPublish)
             {
                 // The publish answer is demanded only when at least one address exists.
-                if (pbl.Value == YesNo.None && arrAddr.Count > 0)
+                if (pbl.Value == YesNo.NotSelected && arrAddr.Count > 0)
                 {
                     ((ErrorProviderControl)errProviders["Publish"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errPublish"));
                     isValid = false;

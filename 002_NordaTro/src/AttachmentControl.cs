@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 using TELVEVEL.Common;
-using TELVEVEL.Administration;
 using NordaTro.CustomControls; 
 
 namespace NordaTro

@@ -258,8 +258,8 @@ namespace NordaTro
       Hashtable htData = new Hashtable();
       if(htFields.ContainsKey("IsProxy"))
       {
-        // An unanswered yes/no is stored as an empty string, not as the numeric value of Unknown.
-        htData.Add("IsProxy", yn.Value == YesNo.Unknown ? "" : ((int)yn.Value).ToString());
+        // An unanswered yes/no is stored as an empty string, not as the numeric value of NotSelected.
+        htData.Add("IsProxy", yn.Value == YesNo.NotSelected ? "" : ((int)yn.Value).ToString());
       }
       if(htFields.ContainsKey("CaType"))
       {

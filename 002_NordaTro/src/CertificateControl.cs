@@ -18,6 +18,7 @@ namespace NordaTro
 		private ToolTip ttSubject;
 		private X509Certificate2 cert;
 		private System.ComponentModel.IContainer components = null;
+		private const int DATA_SPACING = 8;
 
 		public CertificateControl( System.Drawing.Graphics g, Hashtable htProperties, Hashtable htFields)
 		{

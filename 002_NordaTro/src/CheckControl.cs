@@ -21,7 +21,7 @@ namespace NordaTro
 		private NordaTro.CustomControls.CheckBoxList chk;
 		
 		private int columns = 1;
-		private TELVEVEL.Common.Align textAlign = TELVEVEL.Common.Align.LeftAlign;
+		private TELVEVEL.Common.Align textAlign = TELVEVEL.Common.Align.Left;
 		private bool hasYesNo = false;
         private Graphics g;
         private int titleWidth;
@@ -154,10 +154,10 @@ namespace NordaTro
 				// controls without a yes/no group. The validation and print code test it before
 				// touching yn.
 				this.hasYesNo = htFields.ContainsKey("YesNo");
-				if(fld.DefValue == ((int) TELVEVEL.Common.YesNo.YES).ToString())
-					this.yn.Value = TELVEVEL.Common.YesNo.YES;
-				if(fld.DefValue == ((int) TELVEVEL.Common.YesNo.NO).ToString())
-					this.yn.Value = TELVEVEL.Common.YesNo.NO;
+				if(fld.DefValue == ((int) TELVEVEL.Common.YesNo.Yes).ToString())
+					this.yn.Value = TELVEVEL.Common.YesNo.Yes;
+				if(fld.DefValue == ((int) TELVEVEL.Common.YesNo.No).ToString())
+					this.yn.Value = TELVEVEL.Common.YesNo.No;
 			}
 
 			//multiple-response
@@ -219,11 +219,11 @@ namespace NordaTro
 			{
 				if (htData.ContainsKey("YesNo"))
 				{
-					// "1" maps to YES and "0" to NO. Any other text, including an empty string
-					// from GetData, clears the answer to BLANK.
-					if (htData["YesNo"].ToString() == 1.ToString()) yn.Value = TELVEVEL.Common.YesNo.YES;
-                    else if(htData["YesNo"].ToString() == 0.ToString()) yn.Value = TELVEVEL.Common.YesNo.NO;
-					else yn.Value = TELVEVEL.Common.YesNo.BLANK;
+					// "1" maps to Yes and "0" to No. Any other text, including an empty string
+					// from GetData, clears the answer to NotSelected.
+					if (htData["YesNo"].ToString() == 1.ToString()) yn.Value = TELVEVEL.Common.YesNo.Yes;
+                    else if(htData["YesNo"].ToString() == 0.ToString()) yn.Value = TELVEVEL.Common.YesNo.No;
+					else yn.Value = TELVEVEL.Common.YesNo.NotSelected;
 				}
 
 				//multiple-response
@@ -247,7 +247,7 @@ namespace NordaTro
 			{
 				// single-response
 				if (htFields.ContainsKey("YesNo"))
-					htData.Add("YesNo", this.yn.Value != TELVEVEL.Common.YesNo.BLANK ? ((int) this.yn.Value).ToString() : "");
+					htData.Add("YesNo", this.yn.Value != TELVEVEL.Common.YesNo.NotSelected ? ((int) this.yn.Value).ToString() : "");
 
 				// multiple-response
 				if (htFields.ContainsKey("CheckBoxGroup"))
@@ -278,18 +278,18 @@ namespace NordaTro
 				if (!errProvider.Validate()) result = false;
 
 			// validate multiple response Yes rule
-			// validate multiple response NO rule
-			if (hasYesNo && yn.Value != TELVEVEL.Common.YesNo.BLANK)
+			// validate multiple response No rule
+			if (hasYesNo && yn.Value != TELVEVEL.Common.YesNo.NotSelected)
 			{
-				// YES needs at least one ticked option.
-				if (yn.Value == TELVEVEL.Common.YesNo.YES && chk.Value.Count == 0)
+				// Yes needs at least one ticked option.
+				if (yn.Value == TELVEVEL.Common.YesNo.Yes && chk.Value.Count == 0)
 				{
 					((NordaTro.CustomControls.ErrorProviderControl)errProviders["CheckBoxGroup"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errFldYes"));
 					result = false;
 				}
-				// NO allows no ticked option and no "Other" text. The same message is reused below
+				// No allows no ticked option and no "Other" text. The same message is reused below
 				// for a blank answer.
-				if (yn.Value == TELVEVEL.Common.YesNo.NO && (chk.Value.Count > 0 || chk.OtherValue != null))
+				if (yn.Value == TELVEVEL.Common.YesNo.No && (chk.Value.Count > 0 || chk.OtherValue != null))
 				{
 					((NordaTro.CustomControls.ErrorProviderControl)errProviders["CheckBoxGroup"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errFldNo"));
 					result = false;
@@ -297,7 +297,7 @@ namespace NordaTro
 			}
 
 			// validate multiple response Unable to answer with critical error
-			if (hasYesNo && yn.Value == TELVEVEL.Common.YesNo.BLANK)
+			if (hasYesNo && yn.Value == TELVEVEL.Common.YesNo.NotSelected)
 			{
 				// With the yes/no answer left blank, any ticked option or "Other" text is an
 				// error.
@@ -395,10 +395,10 @@ namespace NordaTro
 		#region Layout
 		public override void ControlLoad()
 		{
-            // Top padding is 10 for any border, plus 10 more unless the border is RIGHT or ALL. So
-            // NONE gives 10, ALL gives 10 and LEFT gives 20.
-            this.ControlHeight = this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NONE ? 10 : 0;
-            if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.RIGHT && this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.ALL)
+            // Top padding is 10 unless the border is All, plus 10 more unless it is NoTop or NoBottomTop. So
+            // All gives 10, NoBottomTop gives 10 and NoBottom gives 20.
+            this.ControlHeight = this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.All ? 10 : 0;
+            if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoTop && this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop)
                 this.ControlHeight += 10;
 			// adjust yesno to the right
 			if (this.hasYesNo)
@@ -459,10 +459,10 @@ namespace NordaTro
             }
 
 			// adjust control height: correction for drawing AND borders
-			if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NONE) this.ControlHeight += 10;
-            // Bottom padding mirrors the top. LEFT or ALL adds only the border's 10, NONE adds 10,
+			if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.All) this.ControlHeight += 10;
+            // Bottom padding mirrors the top. NoBottom or NoBottomTop adds only the border's 10, All adds 10,
             // and any other border adds 20.
-            if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.LEFT && this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.ALL)
+            if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottom && this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop)
                 this.ControlHeight += 10;
 
 			// final adjustments

@@ -33,7 +33,7 @@ namespace NordaTro
 
 			this.g = g;
 	
-			rblContest = new NordaTro.CustomControls.RadioButtonList(g, 360, 1, this.Font, Align.ALIGN_LEFT);
+			rblContest = new NordaTro.CustomControls.RadioButtonList(g, 360, 1, this.Font, Align.Left);
 			this.Controls.Add(rblContest);
 			// Index 0 brings the list to the front of the z-order, over the controls added by
 			// InitializeComponent.

@@ -219,8 +219,8 @@ namespace NordaTro
 			}
 
 			// The answer and the row list must agree. Yes needs at least one row, No allows none,
-			// and Clear also allows none.
-			if (this.yn.Value == YesNo.Clear)
+			// and NotSelected also allows none.
+			if (this.yn.Value == YesNo.NotSelected)
 			{
 			}
 			else
@@ -244,8 +244,8 @@ namespace NordaTro
 				}
 			}
 
-			// Clear with rows reuses the "No" message, because both states forbid rows.
-			if (this.yn.Value == YesNo.Clear)
+			// NotSelected with rows reuses the "No" message, because both states forbid rows.
+			if (this.yn.Value == YesNo.NotSelected)
 			{
 				if (this.arrCC.Count > 0)
 				{
@@ -309,7 +309,7 @@ namespace NordaTro
 				}
 				else
 				{
-					this.yn.Value = YesNo.Clear;
+					this.yn.Value = YesNo.NotSelected;
 				}
 			}
 
@@ -327,10 +327,10 @@ namespace NordaTro
 
 		public override Hashtable GetData()
 		{
-			// Clear is stored as an empty YesNo attribute and Yes/No as their integer values.
-			// SetData maps anything that is not exactly one of those integers back to Clear, so
+			// NotSelected is stored as an empty YesNo attribute and Yes/No as their integer values.
+			// SetData maps anything that is not exactly one of those integers back to NotSelected, so
 			// the round trip keeps all three states.
-			string strYN = (this.yn.Value == YesNo.Clear ? "" : ((int)yn.Value).ToString());
+			string strYN = (this.yn.Value == YesNo.NotSelected ? "" : ((int)yn.Value).ToString());
 			string strContract = string.Format("<contract YesNo=\"{0}\">{1}</contract>", strYN, this.generateXML());
 			return new Hashtable {{"_contract",strContract}};
 		}
@@ -434,15 +434,15 @@ namespace NordaTro
                     // remainingWidth 700 the number column is 35 wide and the clause column is 140
                     // - 2*Offset.
                     int WidthNum = remainingWidth * 5 / 100;
-                    int WidthName = remainingWidth * 20 / 100 - 2 * BaseControl.Offset;
-                    int WidthType = remainingWidth * 25 / 100 - 2 * BaseControl.Offset;
-                    int WidthToDate = remainingWidth * 25 / 100 - 2 * BaseControl.Offset;
-                    int WidthIInstitution = remainingWidth * 25 / 100 - 2 * BaseControl.Offset;
+                    int WidthName = remainingWidth * 20 / 100 - 2 * Offset;
+                    int WidthType = remainingWidth * 25 / 100 - 2 * Offset;
+                    int WidthToDate = remainingWidth * 25 / 100 - 2 * Offset;
+                    int WidthIInstitution = remainingWidth * 25 / 100 - 2 * Offset;
 
                     int CCLabelClauseHeight = Printing.PrintString(
                         g,
                         this.lblClause.Text,
-                        new Rectangle(p.X + 2 * BaseControl.Offset + WidthNum,
+                        new Rectangle(p.X + 2 * Offset + WidthNum,
                         p.Y + Offset + this.PrintHeight,
                         WidthName,
                         avHeight),
@@ -452,7 +452,7 @@ namespace NordaTro
                     int CCLabelBeforeHeight = Printing.PrintString(
                         g,
                         this.lblBefore.Text,
-                        new Rectangle(p.X + 4 * BaseControl.Offset + WidthNum + WidthName,
+                        new Rectangle(p.X + 4 * Offset + WidthNum + WidthName,
                         p.Y + Offset + this.PrintHeight,
                         WidthType,
                         avHeight),
@@ -462,7 +462,7 @@ namespace NordaTro
                     int CCLabelAfterHeight = Printing.PrintString(
                         g,
                         this.lblAfter.Text,
-                        new Rectangle(p.X + 6 * BaseControl.Offset + +WidthNum + WidthName + WidthType,
+                        new Rectangle(p.X + 6 * Offset + +WidthNum + WidthName + WidthType,
                         p.Y + Offset + this.PrintHeight,
                         WidthToDate,
                         avHeight),
@@ -472,7 +472,7 @@ namespace NordaTro
                     int CCLabelLegalHeight = Printing.PrintString(
                         g,
                         this.lblLegal.Text,
-                        new Rectangle(p.X + 8 * BaseControl.Offset + WidthNum + WidthName + WidthType + WidthToDate,
+                        new Rectangle(p.X + 8 * Offset + WidthNum + WidthName + WidthType + WidthToDate,
                         p.Y + Offset + this.PrintHeight,
                         WidthIInstitution,
                         avHeight),
@@ -507,7 +507,7 @@ namespace NordaTro
                         int gridNumHeight = Printing.PrintString(
                             g,
                             cc.Number,
-                            new Rectangle(p.X + BaseControl.Offset, p.Y + Offset + this.PrintHeight, WidthNum, avHeight),
+                            new Rectangle(p.X + Offset, p.Y + Offset + this.PrintHeight, WidthNum, avHeight),
                             LabelFont,
                             ref isClipped);
 
@@ -521,7 +521,7 @@ namespace NordaTro
                         int gridNameHeight = Printing.PrintString(
                             g,
                             cc.Clause,
-                            new Rectangle(p.X + 2 * BaseControl.Offset + WidthNum, p.Y + Offset + this.PrintHeight, WidthName, avHeight),
+                            new Rectangle(p.X + 2 * Offset + WidthNum, p.Y + Offset + this.PrintHeight, WidthName, avHeight),
                             TextFont,
                             Printing.XCenter,
                             ref isClipped);
@@ -534,7 +534,7 @@ namespace NordaTro
                         int gridTypeHeight = Printing.PrintString(
                             g,
                             cc.Before,
-                            new Rectangle(p.X + 4 * BaseControl.Offset + WidthNum + WidthName, p.Y + Offset + this.PrintHeight, WidthType, avHeight),
+                            new Rectangle(p.X + 4 * Offset + WidthNum + WidthName, p.Y + Offset + this.PrintHeight, WidthType, avHeight),
                             TextFont,
                             Printing.XCenter,
                             ref isClipped);
@@ -547,7 +547,7 @@ namespace NordaTro
                         int gridToDateHeight = Printing.PrintString(
                             g,
                             cc.After,
-                            new Rectangle(p.X + 6 * BaseControl.Offset + WidthNum + WidthName + WidthType, p.Y + Offset + this.PrintHeight, WidthToDate, avHeight),
+                            new Rectangle(p.X + 6 * Offset + WidthNum + WidthName + WidthType, p.Y + Offset + this.PrintHeight, WidthToDate, avHeight),
                             TextFont,
                             Printing.XCenter,
                             ref isClipped);
@@ -560,7 +560,7 @@ namespace NordaTro
                         int gridInstitutionHeight = Printing.PrintString(
                             g,
                             cc.Legal,
-                            new Rectangle(p.X + 8 * BaseControl.Offset + WidthNum + WidthName + WidthType + WidthToDate, p.Y + Offset + this.PrintHeight, WidthIInstitution, avHeight),
+                            new Rectangle(p.X + 8 * Offset + WidthNum + WidthName + WidthType + WidthToDate, p.Y + Offset + this.PrintHeight, WidthIInstitution, avHeight),
                             TextFont,
                             Printing.XCenter,
                             ref isClipped);

@@ -67,7 +67,7 @@ namespace NordaTro
 			if (htFields.ContainsKey("Origin"))
 			{
 				FieldData fldOrigin = (FieldData)htFields["Origin"];
-				chk = new CustomControls.CheckBoxList(g, 700, 1, Font);
+				chk = new CustomControls.CheckBoxList(g, 700, 1, Font, Align.Left);
 				chk.Bind(comData.GetNom(fldOrigin.NomName));
 				chk.OnCheckedChangedEvent += new CustomControls.CheckBoxList.CheckedChangedEvent(chk_OnCheckedChangedEvent);
 				this.Controls.Add(chk);

@@ -10,11 +10,8 @@ using System.ComponentModel;
 
 using TELVEVEL.Common;
 using TELVEVEL.Common.Resources;
-using TELVEVEL.Components;
-using TELVEVEL.Interface.Components.DataLayer;
 
 using NordaTro.CustomControls;
-using ROPDataModel.CustomObjects;
 
 namespace NordaTro
 {
@@ -143,7 +140,7 @@ namespace NordaTro
         crChoiceTable = comData.GetNom(htProperties["CriteriaChoice"].ToString());
         // The radio list is created only when this property is present; rbl stays null otherwise
         // and every use of rbl is guarded by the panel's visibility.
-        rbl = new RadioButtonList(g, 660, 1, this.Font, Align.left);
+        rbl = new RadioButtonList(g, 660, 1, this.Font, Align.Left);
         rbl.HasClear = true;
         rbl.Bind(crChoiceTable, "Key", "Value", "ID", null);
         pnlCriteriaChoice.Controls.Add(rbl);
@@ -154,7 +151,7 @@ namespace NordaTro
       if (htProperties.ContainsKey("LowestPrice")) {
         pnlCriteria.Visible = true;
         crCriteriaTable = comData.GetNom(htProperties["LowestPrice"].ToString());
-        rblCriteria = new RadioButtonList(g, 660, 1, this.Font, Align.left);
+        rblCriteria = new RadioButtonList(g, 660, 1, this.Font, Align.Left);
         rblCriteria.HasClear = true;
         rblCriteria.Bind(crCriteriaTable, "Key", "Value", "ID", null);
         pnlCriteria.Controls.Add(rblCriteria);
@@ -511,7 +508,7 @@ namespace NordaTro
 
             if (hasEmpty) {
               // грешка липсваща тежест, предупреждение
-              ((ErrorProviderControl)errProviders["Weighting"]).AddCustomError(ResMan.GetString("errCtrlCCCriteriaEmptyWeightAllowed"), ErrorsType.warning);
+              ((ErrorProviderControl)errProviders["Weighting"]).AddCustomError(ResMan.GetString("errCtrlCCCriteriaEmptyWeightAllowed"), ErrorsType.Warning);
             }
           }
           else {
@@ -629,13 +626,13 @@ namespace NordaTro
       IsClipped = false;
       PrintHeight = 0;
       // заглавие
-      int titleHeight = SharedUtils.PrintString(g, lblTitle.Text, new Rectangle(p.X + Offset, p.Y + Offset, border_width, avHeight), LabelFontBold, ref IsClipped);
+      int titleHeight = Printing.PrintString(g, lblTitle.Text, new Rectangle(p.X + Offset, p.Y + Offset, border_width, avHeight), LabelFontBold, ref IsClipped);
       PrintHeight += titleHeight;
       avHeight -= titleHeight;
 
       // подзаглавие
       if (!IsClipped && lblSubTitle.Text.Length > 0) {
-        int subTitleHeight = SharedUtils.PrintString(g, lblSubTitle.Text, new Rectangle(p.X + Offset, p.Y + Offset + PrintHeight, border_width, avHeight),  LabelFont, ref IsClipped);
+        int subTitleHeight = Printing.PrintString(g, lblSubTitle.Text, new Rectangle(p.X + Offset, p.Y + Offset + PrintHeight, border_width, avHeight),  LabelFont, ref IsClipped);
         PrintHeight += subTitleHeight;
         avHeight -= subTitleHeight;
       }
@@ -664,10 +661,10 @@ namespace NordaTro
             arrCommentFiled.Add(row["Value"]);
           }
         }
-        int h = SharedUtils.PrintButtonList(g, 
+        int h = Printing.PrintButtonList(g, 
                                             new Rectangle(p.X + 2 * Offset, p.Y + PrintHeight + Offset, width - 2 * Offset, avHeight),
                                             arrChoice, arrSelected, arrCommentFiled,
-                                            out IsClipped);
+                                            ref IsClipped);
         PrintHeight += h;
         avHeight -= h;
       }
@@ -689,10 +686,10 @@ namespace NordaTro
             arrCommentFiled.Add(row["Value"]);
           }
         }
-        int h = SharedUtils.PrintButtonList(g, 
+        int h = Printing.PrintButtonList(g, 
                                             new Rectangle(p.X + 6 * Offset, p.Y + PrintHeight + Offset, width - 6 * Offset, avHeight),
                                             arrChoice, arrSelected, arrCommentFiled,
-                                            out IsClipped);
+                                            ref IsClipped);
         PrintHeight += h;
         avHeight -= h;
       }
@@ -710,16 +707,16 @@ namespace NordaTro
 
         // - заглавна част
         // - критерий
-        int cHeaderHeight = SharedUtils.PrintString(g, lblCriteriaTop.Text, new Rectangle( p.X + 2 * Offset + wColumn, p.Y + Offset + PrintHeight, wCriteria, avHeight), LabelFontBold, ref IsClipped);
+        int cHeaderHeight = Printing.PrintString(g, lblCriteriaTop.Text, new Rectangle( p.X + 2 * Offset + wColumn, p.Y + Offset + PrintHeight, wCriteria, avHeight), LabelFontBold, ref IsClipped);
         // - тежест
-        int wHeaderHeight = SharedUtils.PrintString(g, lblWeightTop.Text, new Rectangle(p.X + 4 * Offset + wColumn + wCriteria, p.Y + Offset + PrintHeight, wWeight, avHeight), LabelFontBold, ref IsClipped);
+        int wHeaderHeight = Printing.PrintString(g, lblWeightTop.Text, new Rectangle(p.X + 4 * Offset + wColumn + wCriteria, p.Y + Offset + PrintHeight, wWeight, avHeight), LabelFontBold, ref IsClipped);
         PrintHeight += Math.Max(cHeaderHeight, wHeaderHeight);
         avHeight -= Math.Max(cHeaderHeight, wHeaderHeight);
         // - критериите за възлагане
         foreach (CriteriaWeight cw in arrCriteriaWeight) {
-          int cwNumberHeight = SharedUtils.PrintString(g, cw.Number, new Rectangle(p.X + Offset, p.Y + Offset + PrintHeight, wColumn, avHeight), LabelFont, ref IsClipped);
-          int cwCriteriaHeight = SharedUtils.PrintString(g, cw.Criteria, new Rectangle(p.X + 2 * Offset + wColumn, p.Y + Offset + PrintHeight, wCriteria, avHeight), TextFont, true, ref IsClipped);
-          int cwWightHeight = SharedUtils.PrintString(g, cw.Weight, new Rectangle(p.X + 4 * Offset + wColumn + wCriteria, p.Y + Offset + PrintHeight, wWeight, avHeight), TextFont, true, ref IsClipped);
+          int cwNumberHeight = Printing.PrintString(g, cw.Number, new Rectangle(p.X + Offset, p.Y + Offset + PrintHeight, wColumn, avHeight), LabelFont, ref IsClipped);
+          int cwCriteriaHeight = Printing.PrintString(g, cw.Criteria, new Rectangle(p.X + 2 * Offset + wColumn, p.Y + Offset + PrintHeight, wCriteria, avHeight), TextFont, true, ref IsClipped);
+          int cwWightHeight = Printing.PrintString(g, cw.Weight, new Rectangle(p.X + 4 * Offset + wColumn + wCriteria, p.Y + Offset + PrintHeight, wWeight, avHeight), TextFont, true, ref IsClipped);
 
           // Each row advances by its tallest cell so wrapped criteria text does not overlap the
           // next row.
@@ -734,7 +731,7 @@ namespace NordaTro
       
       // A bottom margin is added only if something was printed, and the frame starts at topOffset.
       PrintHeight += PrintHeight > 0 ? Offset : 0;
-      SharedUtils.PrintRectangle(g, p.X, p.Y + topOffset, width, PrintHeight - topOffset);
+      Printing.PrintRectangle(g, p.X, p.Y + topOffset, width, PrintHeight - topOffset);
     }
        
     #region Event Handlers

@@ -493,7 +493,7 @@ namespace NordaTro
 
             // The publish choice becomes mandatory only once a quality, cost or price criterion is
             // ticked.
-            if (hasPublish && pbl.Value == YesNo.Null && (chkQuality.Checked || rbPrice.Checked || rbCost.Checked))
+            if (hasPublish && pbl.Value == YesNo.NotSelected && (chkQuality.Checked || rbPrice.Checked || rbCost.Checked))
             {
                 ((ErrorProviderControl)errProviders["Publish"]).AddCustomError(ResMan.GetString("errPublish"));
                 ret = false;

@@ -9,7 +9,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using TELVEVEL.Common;
-using TELVEVEL.Common.UILogic;
 using TELVEVEL.Common.Resources;
 
 namespace NordaTro

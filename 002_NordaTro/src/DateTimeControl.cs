@@ -304,7 +304,7 @@ namespace NordaTro
                         }
                         else
                         {
-                            ((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateAfterToday"), ErrorsType.Warnings);
+                            ((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateAfterToday"), ErrorsType.Warning);
                         }
 					}
 				}
@@ -328,7 +328,7 @@ namespace NordaTro
                         }
                         else
                         {
-                            ((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateEQToday"), ErrorsType.Warnings);
+                            ((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateEQToday"), ErrorsType.Warning);
                         }
 					}
 				}
@@ -341,7 +341,7 @@ namespace NordaTro
 					DateTime dt2 = new DateTime(dt.Year, 3, 1);
 					if (System.Convert.ToDateTime(dt) > dt2)
 					{
-						((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateAfter0103"), ErrorsType.Warnings);
+						((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateAfter0103"), ErrorsType.Warning);
 					}
 				}
 

@@ -113,14 +113,14 @@ namespace NordaTro
 				ctlYN.FieldName = fd.Name;
 				errProviders.Add("YesNo", ctlYN);
 				// The default is matched against the numeric code of the enum, e.g. the string
-				// form of (int)YesNo.YES; any other value leaves the group unanswered.
-				if(fd.DefValue == ((int)YesNo.YES).ToString())
+				// form of (int)YesNo.Yes; any other value leaves the group unanswered.
+				if(fd.DefValue == ((int)YesNo.Yes).ToString())
 				{
-					this.yn.Value=YesNo.YES;
+					this.yn.Value=YesNo.Yes;
 				}
-				if(fd.DefValue == ((int)YesNo.NO).ToString())
+				if(fd.DefValue == ((int)YesNo.No).ToString())
 				{
-					this.yn.Value=YesNo.NO;
+					this.yn.Value=YesNo.No;
 				}
 			}
 		}
@@ -172,29 +172,29 @@ namespace NordaTro
 			if(hasYesNo)
 			{
 				// ---Имаме га и последния
-				if(this.yn.Value!=YesNo.UNKNOWN)
+				if(this.yn.Value!=YesNo.NotSelected)
 				{
 					// Only the answer-versus-fields conflict is flagged here; the stricter
-					// per-field checks for YES follow below, so a YES with no period gets errors
+					// per-field checks for Yes follow below, so a Yes with no period gets errors
 					// on both YesNo and the period boxes.
-					if(this.yn.Value==YesNo.YES && !isDays && !isMonths)
+					if(this.yn.Value==YesNo.Yes && !isDays && !isMonths)
 					{
 						((ErrorProviderControl)errProviders["YesNo"]).AddCustomError(ResMan.GetString("errCtrlDelayYes"));
 						retVal=false;
 					}
-					// A NO answer must leave months, days and reasons all blank; any entry
+					// A No answer must leave months, days and reasons all blank; any entry
 					// contradicts it.
-					if(this.yn.Value==YesNo.NO && (isMonths || isDays|| isContent))
+					if(this.yn.Value==YesNo.No && (isMonths || isDays|| isContent))
 					{
 						((ErrorProviderControl)errProviders["YesNo"]).AddCustomError(ResMan.GetString("errCtrlDelayNo"));
 						retVal=false;
 					}
 				}
 
-				if(this.yn.Value==YesNo.YES)
+				if(this.yn.Value==YesNo.Yes)
 				{
 					// Months and days are alternatives: exactly one must be filled when the answer
-					// is YES, never both and never neither.
+					// is Yes, never both and never neither.
 					if(isMonths && isDays)
 					{
 						((ErrorProviderControl)errProviders["Months"]).AddCustomError(ResMan.GetString("errCtrlDelayMDBoth"));
@@ -215,8 +215,8 @@ namespace NordaTro
 				}
 
 				// Entering a period or reasons without answering the question is reported with the
-				// same message as a NO conflict.
-				if(this.yn.Value==YesNo.UNKNOWN)
+				// same message as a No conflict.
+				if(this.yn.Value==YesNo.NotSelected)
 				{
 					if(isMonths || isDays || isContent)
 					{
@@ -254,17 +254,17 @@ namespace NordaTro
 			}
 			if(htData.ContainsKey("YesNo"))
 			{
-				if(htData["YesNo"].ToString() == ((int)YesNo.YES).ToString())
+				if(htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
 				{
-					this.yn.Value = YesNo.YES;
-				} else if(htData["YesNo"].ToString() == ((int)YesNo.NO).ToString())
+					this.yn.Value = YesNo.Yes;
+				} else if(htData["YesNo"].ToString() == ((int)YesNo.No).ToString())
 				{
-					this.yn.Value = YesNo.NO;
+					this.yn.Value = YesNo.No;
 				} else
 				{
-					// Any stored value other than the YES or NO code, including an empty string,
+					// Any stored value other than the Yes or No code, including an empty string,
 					// clears the answer.
-					this.yn.Value = YesNo.UNKNOWN;
+					this.yn.Value = YesNo.NotSelected;
 				}
 
 			}
@@ -291,9 +291,9 @@ namespace NordaTro
 			if(htFields.ContainsKey("YesNo"))
 			{
 				// An unanswered question is returned as an empty string, not as the integer value
-				// of UNKNOWN, matching the empty default that SetFields and SetData treat as
+				// of NotSelected, matching the empty default that SetFields and SetData treat as
 				// unanswered.
-				htData.Add("YesNo", (yn.Value==YesNo.UNKNOWN ? "" : ((int)yn.Value).ToString() ));
+				htData.Add("YesNo", (yn.Value==YesNo.NotSelected ? "" : ((int)yn.Value).ToString() ));
 			}
 
 			return htData;

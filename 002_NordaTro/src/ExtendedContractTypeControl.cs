@@ -144,7 +144,7 @@ namespace NordaTro
                 hasWorks = true;
 
                 tblWorks = comData.GetNom(fdata.NomName);
-                rblWorks = new RadioButtonList(g, pnlWidth - 20, 1, this.Font);
+                rblWorks = new RadioButtonList(g, pnlWidth - 20, 1, this.Font, Align.Left);
                 rblWorks.HasClear = true;
                 rblWorks.Location = new Point(0, 0);
                 rblWorks.Bind(tblWorks, "Key", "Value", null, null);
@@ -166,7 +166,7 @@ namespace NordaTro
                 hasSupplies = true;
 
                 tblSupplies = comData.GetNom(fdata.NomName);
-                rblSupplies = new RadioButtonList(g, pnlWidth - 20, 1, this.Font);
+                rblSupplies = new RadioButtonList(g, pnlWidth - 20, 1, this.Font, Align.Left);
                 rblSupplies.HasClear = true;
                 rblSupplies.Location = new Point(0, 0);
                 rblSupplies.Bind(tblSupplies, "Key", "Value", null, null);
@@ -683,14 +683,14 @@ namespace NordaTro
             if (htData.ContainsKey("SuppliesRadio"))
                 rblSupplies.SetSeparatedValue(htData["SuppliesRadio"].ToString(), FldDelimiter);
 
-            // The notice flag is stored as the integer value of YesNo.Y or YesNo.N. Anything else,
+            // The notice flag is stored as the integer value of YesNo.Yes or YesNo.No. Anything else,
             // including "", loads as NotSelected.
             if (htData.ContainsKey("NoticeRadio"))
             {
-                if (htData["NoticeRadio"].ToString() == ((int)YesNo.Y).ToString())
-                    yn.Value = YesNo.Y;
-                else if (htData["NoticeRadio"].ToString() == ((int)YesNo.N).ToString())
-                    yn.Value = YesNo.N;
+                if (htData["NoticeRadio"].ToString() == ((int)YesNo.Yes).ToString())
+                    yn.Value = YesNo.Yes;
+                else if (htData["NoticeRadio"].ToString() == ((int)YesNo.No).ToString())
+                    yn.Value = YesNo.No;
                 else
                     yn.Value = YesNo.NotSelected;
             }

@@ -428,7 +428,7 @@ namespace NordaTro {
 					retVal = false;
 				}
 
-				if (hasYN && yn.Value != YesNo.Missing)
+				if (hasYN && yn.Value != YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(ResMan.GetString("errCtrlECTNoticeNoMatch"));
 					retVal = false;
@@ -455,7 +455,7 @@ namespace NordaTro {
 					retVal = false;
 				}
 
-				if (hasYN && yn.Value != YesNo.Missing)
+				if (hasYN && yn.Value != YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(ResMan.GetString("errCtrlECTNoticeNoMatch"));
 					retVal = false;
@@ -485,7 +485,7 @@ namespace NordaTro {
 				// Services with a category from 17 to 27 requires an answer to the publication
 				// question; the check runs only when the category parses as an integer and the
 				// question control is visible.
-				if (hasSvrCat && hasYN && sCat.IsInteger() && sCat.IntValue>=17 && sCat.IntValue<=27 && yn.Visible && yn.Value == YesNo.Missing)
+				if (hasSvrCat && hasYN && sCat.IsInteger() && sCat.IntValue>=17 && sCat.IntValue<=27 && yn.Visible && yn.Value == YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(string.Format(ResMan.GetString("errCtrlECTNoticeNoReq"), "17", "27"));
 					retVal = false;
@@ -493,7 +493,7 @@ namespace NordaTro {
 
 				// Services with a category below 17 must leave the publication question
 				// unanswered; categories above 27 get neither check here.
-				if (hasSvrCat && hasYN && sCat.IsInteger() && sCat.IntValue < 17 && yn.Visible && yn.Value != YesNo.Missing)
+				if (hasSvrCat && hasYN && sCat.IsInteger() && sCat.IntValue < 17 && yn.Visible && yn.Value != YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(string.Format(ResMan.GetString("errCtrlECTNoticeNoReq"), "17", "27"));
 					retVal = false;
@@ -535,7 +535,7 @@ namespace NordaTro {
 				else if ( htData["NoticeRadio"].ToString()==0.ToString() )
 					yn.Value = YesNo.No;
 				else
-					yn.Value = YesNo.Missing;
+					yn.Value = YesNo.NotSelected;
 			}
 			
 			if ( htData.ContainsKey("ServiceCategory") )
@@ -583,7 +583,7 @@ namespace NordaTro {
 			if (hasSupplies)
 				ht.Add("SuppliesRadio", rblSupplies.GetSeparatedValue("^"));
 			if (hasYN)
-				ht.Add("NoticeRadio", yn.Value==YesNo.Missing?"":((int)yn.Value).ToString());
+				ht.Add("NoticeRadio", yn.Value==YesNo.NotSelected?"":((int)yn.Value).ToString());
 			if (hasSvrCat)
 				ht.Add("ServiceCategory", sCat.Value);
 			// ContractType is written only when the field is defined, and is empty when no button

@@ -57,6 +57,7 @@ namespace NordaTro
 		private bool isMIL = false;
 		private bool showSCPicker = true;
 		private ContractTypeMode cTypeMode = ContractTypeMode.Normal;
+		private enum ContractType { Works = 0, Supplies = 1, Services = 2 }
 
 		private System.Collections.Hashtable htFields = new Hashtable();
 
@@ -568,7 +569,7 @@ namespace NordaTro
 						AddCustomError(Resources.ResMan.GetString("errCtrlECTSrvCatNoMatch"));
 					valid = false;
 				}
-				if (hasYN && yn.Value != YesNo.Ignored)
+				if (hasYN && yn.Value != YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).
 						AddCustomError(Resources.ResMan.GetString("errCtrlECTNoticeNoMatch"));
@@ -599,7 +600,7 @@ namespace NordaTro
 						AddCustomError(Resources.ResMan.GetString("errCtrlECTSrvCatNoMatch"));
 					valid = false;
 				}
-				if (hasYN && yn.Value != YesNo.Ignored)
+				if (hasYN && yn.Value != YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).
 						AddCustomError(Resources.ResMan.GetString("errCtrlECTNoticeNoMatch"));
@@ -639,7 +640,7 @@ namespace NordaTro
 				if (hasSvrCat && hasYN && 
 					sCat.IsInteger() && sCat.IntValue >= srvCatFrom &&
 					sCat.IntValue <= srvCatTo && yn.Visible &&
-					yn.Value == YesNo.Ignored)
+					yn.Value == YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).
 						AddCustomError(
@@ -652,7 +653,7 @@ namespace NordaTro
 				// same message, formatted with the range bounds.
 				if (hasSvrCat && hasYN && 
 					sCat.IsInteger() && sCat.IntValue < srvCatFrom &&
-					yn.Visible && yn.Value != YesNo.Ignored)
+					yn.Visible && yn.Value != YesNo.NotSelected)
 				{
 					((ErrorProviderControl)errProviders["NoticeRadio"]).
 						AddCustomError(
@@ -716,18 +717,18 @@ namespace NordaTro
 			if (htData.ContainsKey("NoticeRadio"))
 			{
 				// The stored answer is compared with the enum's integer text. Anything else,
-				// including the empty string written for Ignored, clears the answer.
-				if (htData["NoticeRadio"].ToString().Equals(((int)YesNo.YesAnswer).ToString()))
+				// including the empty string written for NotSelected, clears the answer.
+				if (htData["NoticeRadio"].ToString().Equals(((int)YesNo.Yes).ToString()))
 				{
-					yn.Value = YesNo.YesAnswer;
+					yn.Value = YesNo.Yes;
 				}
-				else if (htData["NoticeRadio"].ToString().Equals(((int)YesNo.NoAnswer).ToString()))
+				else if (htData["NoticeRadio"].ToString().Equals(((int)YesNo.No).ToString()))
 				{
-					yn.Value = YesNo.NoAnswer;
+					yn.Value = YesNo.No;
 				}
 				else
 				{
-					yn.Value = YesNo.Ignored;
+					yn.Value = YesNo.NotSelected;
 				}
 			}
 			if (htData.ContainsKey("ServiceCategory"))
@@ -792,7 +793,7 @@ namespace NordaTro
 			{
 				// An unanswered notice is saved as an empty string rather than the enum's number.
 				retVal.Add("NoticeRadio", 
-					(yn.Value == YesNo.Ignored) ? "" : ((int)yn.Value).ToString());
+					(yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
 			}
 			if (hasSvrCat)
 			{

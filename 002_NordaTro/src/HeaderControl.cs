@@ -323,15 +323,15 @@ namespace NordaTro
 		/// </summary>
 		public override void ControlLoad()
 		{	
-			// Top padding is 10, plus 10 more unless the border is NotAtAll or Footer.
+			// Top padding is 10, plus 10 more unless the border is NoTop or NoBottomTop.
 			ControlHeight=10;			
-			if(this.PanelBorderStyle!= PanelBorder.NotAtAll && PanelBorderStyle!=PanelBorder.Footer)ControlHeight+=10;	
+			if(this.PanelBorderStyle!= PanelBorder.NoTop && PanelBorderStyle!=PanelBorder.NoBottomTop)ControlHeight+=10;	
 			int maxlblWidth=700;
 			int posX = 20;
 
 			Font lblFont;
-			// Labels are bold only under Header or Full borders.
-			if(this.PanelBorderStyle!=PanelBorder.Header && this.PanelBorderStyle!=PanelBorder.Full)
+			// Labels are bold only under the All border.
+			if(this.PanelBorderStyle!=PanelBorder.All)
 			{
 				lblFont=new Font(this.Font,FontStyle.Regular);
 			}
@@ -370,8 +370,8 @@ namespace NordaTro
 			ControlHeight+=(int)textSize.Height;
 			
 			ControlHeight+=10;
-			// Bottom padding is 10, plus 10 more unless the border is HeaderFooter or Footer.
-			if(this.PanelBorderStyle!= PanelBorder.HeaderFooter && this.PanelBorderStyle!=PanelBorder.Footer)ControlHeight+=10;
+			// Bottom padding is 10, plus 10 more unless the border is NoBottom or NoBottomTop.
+			if(this.PanelBorderStyle!= PanelBorder.NoBottom && this.PanelBorderStyle!=PanelBorder.NoBottomTop)ControlHeight+=10;
 			
 
 			BaseDraw();

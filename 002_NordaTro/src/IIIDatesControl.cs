@@ -864,8 +864,8 @@ namespace NordaTro
 			// For example, with no border a 16 px title ends at 10+16+10 = 36, where the next row
 			// starts.
 			base.ControlHeight = 10;
-			// The top padding is added for every border style except None and OnlySides.
-			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.None && PanelBorderStyle != TELVEVEL.Common.PanelBorder.OnlySides) base.ControlHeight += 10;
+			// The top padding is added for every border style except NoBottomTop and NoTop.
+			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoTop) base.ControlHeight += 10;
 			
 			System.Drawing.Font labelFontB = new Font(base.Font, FontStyle.Bold);
 			// The title and header wrap at 700 px, so their height comes from the measured wrapped
@@ -976,8 +976,8 @@ namespace NordaTro
 			}
 
 			base.ControlHeight += 10;
-			// The bottom padding is added for every border style except None and TopBottom.
-			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.None && PanelBorderStyle != TELVEVEL.Common.PanelBorder.TopBottom) base.ControlHeight += 10;
+			// The bottom padding is added for every border style except NoBottomTop and NoBottom.
+			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottom) base.ControlHeight += 10;
 			
 			// The drawing of the base panel depends on the final ControlHeight, so this call must
 			// come last.

@@ -395,9 +395,9 @@ namespace NordaTro
 		public override void ControlLoad()
 		{
 			ControlHeight = 10;
-			// Extra top padding applies unless the border style has no side or no border. Bottom
-			// padding below applies unless the style is Box or NoBorder.
-			if(PanelBorderStyle != PanelBorder.NoSide && PanelBorderStyle != PanelBorder.NoBorder )
+			// Extra top padding applies unless the border style is NoTop or NoBottomTop. Bottom
+			// padding below applies unless the style is NoBottom or NoBottomTop.
+			if(PanelBorderStyle != PanelBorder.NoTop && PanelBorderStyle != PanelBorder.NoBottomTop )
 				ControlHeight += 10;
 			
 			// The layout uses fixed pixels: 700 wide with 20-pixel margins, so each column is (700
@@ -473,7 +473,7 @@ namespace NordaTro
 			ControlHeight += textRows * 16;
 			ControlHeight += 10;
 
-			if(PanelBorderStyle != PanelBorder.Box && PanelBorderStyle != PanelBorder.NoBorder  )
+			if(PanelBorderStyle != PanelBorder.NoBottom && PanelBorderStyle != PanelBorder.NoBottomTop  )
 				ControlHeight += 10;
 			// BaseDraw runs only after ControlHeight covers every child, because it is the last
 			// step once layout is final.

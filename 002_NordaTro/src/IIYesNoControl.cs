@@ -255,18 +255,18 @@ namespace NordaTro
 		}
 
 		/// <summary>
-		/// An unanswered group is returned as an empty string, not the integer of Empty.
+		/// An unanswered group is returned as an empty string, not the integer of NotSelected.
 		/// </summary>
 		public override Hashtable GetData()
 		{
 			Hashtable ht=new Hashtable();
 			if (htFields.ContainsKey("YesNo1"))
 			{
-				ht.Add("YesNo1", (yn.Value == YesNo.Empty? "":((int)yn.Value).ToString()) );
+				ht.Add("YesNo1", (yn.Value == YesNo.NotSelected? "":((int)yn.Value).ToString()) );
 			}
 			if (htFields.ContainsKey("YesNo2"))
 			{
-				ht.Add("YesNo2", (yn2.Value == YesNo.Empty? "":((int)yn2.Value).ToString()) );
+				ht.Add("YesNo2", (yn2.Value == YesNo.NotSelected? "":((int)yn2.Value).ToString()) );
 			}
 			return ht;
 		}

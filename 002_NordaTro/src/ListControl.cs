@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using TELVEVEL.Common;
 using TELVEVEL.Common.Resources;
-using TELVEVEL.Common.UILogic;
 
 namespace NordaTro
 {

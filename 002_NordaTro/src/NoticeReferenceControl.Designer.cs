@@ -82,7 +82,7 @@ namespace NordaTro
       if( htFields.ContainsKey( "Type" ) )
       {
         FieldData fd = (FieldData)htFields["Type"];
-        rbl = new RadioButtonList( g, 700, 1, Font, Align.LEFT);
+        rbl = new RadioButtonList( g, 700, 1, Font, Align.Left);
         DataTable dtNomType = comData.GetNom("NOTICE_SEND_TYPE");
         rbl.HasClear = true;
         rbl.Bind(dtNomType);
@@ -511,7 +511,7 @@ namespace NordaTro
     public override void ControlLoad()
     {
       ControlHeight = 10;
-      if (PanelBorderStyle != PanelBorder.ALL && PanelBorderStyle != PanelBorder.NONE)
+      if (PanelBorderStyle != PanelBorder.NoTop && PanelBorderStyle != PanelBorder.NoBottomTop)
         ControlHeight += 10;
 
       int w = 700;
@@ -559,7 +559,7 @@ namespace NordaTro
       ControlHeight += 20;
 
       ControlHeight += 10;
-      if (PanelBorderStyle != PanelBorder.BOTTOM && PanelBorderStyle != PanelBorder.NONE)
+      if (PanelBorderStyle != PanelBorder.NoBottom && PanelBorderStyle != PanelBorder.NoBottomTop)
         ControlHeight += 10;
 
       BaseDraw();

@@ -398,7 +398,7 @@ namespace NordaTro
 					}
 					else
 					{
-						yn.Value = YesNo.Clear;
+						yn.Value = YesNo.NotSelected;
 					}
 				}
 			}
@@ -406,7 +406,7 @@ namespace NordaTro
 
 		/// <summary>
 		/// Only configured fields are returned. A cleared yes/no answer is returned as an empty
-		/// string, not as the integer of Clear.
+		/// string, not as the integer of NotSelected.
 		/// </summary>
 		public override Hashtable GetData()
 		{
@@ -429,7 +429,7 @@ namespace NordaTro
 
 			if (htFields.ContainsKey("YesNo"))
 			{
-				htData.Add("YesNo", yn.Value==YesNo.Clear?"":((int)yn.Value).ToString());
+				htData.Add("YesNo", yn.Value==YesNo.NotSelected?"":((int)yn.Value).ToString());
 
 			}
 			return htData;
@@ -457,7 +457,7 @@ namespace NordaTro
 
 			// Yes requires the number and any present date and year to be filled in. No requires
 			// them all to be empty.
-			if (hasYesNo && (yn.Value != YesNo.Clear))
+			if (hasYesNo && (yn.Value != YesNo.NotSelected))
 			{
 				if (yn.Value == YesNo.Yes)
 				{
@@ -516,7 +516,7 @@ namespace NordaTro
 
 			// An unanswered yes/no question is treated like No: the number, date and year must all
 			// be empty.
-			if (hasYesNo && (yn.Value == YesNo.Clear))
+			if (hasYesNo && (yn.Value == YesNo.NotSelected))
 			{
 				if (hasDate)
 				{
@@ -694,7 +694,7 @@ namespace NordaTro
 
 			ControlHeight = 10;
 
-			if ( (PanelBorderStyle != PanelBorder.Top)  && (PanelBorderStyle != PanelBorder.Right) )
+			if ( (PanelBorderStyle != PanelBorder.NoTop)  && (PanelBorderStyle != PanelBorder.NoBottomTop) )
 				ControlHeight += 10;
 
 			if (lblTitle.Visible)
@@ -779,7 +779,7 @@ namespace NordaTro
 
 			ControlHeight += 10;
 
-			if ( (PanelBorderStyle != PanelBorder.Left) && (PanelBorderStyle != PanelBorder.Right))
+			if ( (PanelBorderStyle != PanelBorder.NoBottom) && (PanelBorderStyle != PanelBorder.NoBottomTop))
 				ControlHeight += 10;
 
 			BaseDraw();
@@ -957,11 +957,11 @@ namespace NordaTro
 
 		public override void ControlLoad()
 		{
-			// Top padding is 10 when there is any border, plus 10 more unless the border is Top or
-			// Right.
-			ControlHeight = PanelBorderStyle != PanelBorder.None?10:0;
+			// Top padding is 10 unless the border is All, plus 10 more unless the border is NoTop or
+			// NoBottomTop.
+			ControlHeight = PanelBorderStyle != PanelBorder.All?10:0;
 
-			if ( (PanelBorderStyle != PanelBorder.Top) && (PanelBorderStyle != PanelBorder.Right) )
+			if ( (PanelBorderStyle != PanelBorder.NoTop) && (PanelBorderStyle != PanelBorder.NoBottomTop) )
 				ControlHeight += 10;
 
 			int textWidth = 700;
@@ -980,10 +980,10 @@ namespace NordaTro
 
 			ControlHeight = ControlHeight + pnlNumbers.Height + 10;
 
-			if (PanelBorderStyle != PanelBorder.None)
+			if (PanelBorderStyle != PanelBorder.All)
 				ControlHeight += 10;
 
-			if ( (PanelBorderStyle != PanelBorder.Left) && (PanelBorderStyle != PanelBorder.Right) )
+			if ( (PanelBorderStyle != PanelBorder.NoBottom) && (PanelBorderStyle != PanelBorder.NoBottomTop) )
 				ControlHeight += 10;
 
 			BaseDraw();

@@ -200,13 +200,13 @@ namespace NordaTro
 
                 // The default is compared with the enum's numeric value as text. A default that
                 // matches neither "yes" nor "no" leaves the group unset.
-                if (fldData.DefValue == ((int)YesNo.yes).ToString())
+                if (fldData.DefValue == ((int)YesNo.Yes).ToString())
                 {
-                    yn.Value = YesNo.yes;
+                    yn.Value = YesNo.Yes;
                 }
-                if (fldData.DefValue == ((int)YesNo.no).ToString())
+                if (fldData.DefValue == ((int)YesNo.No).ToString())
                 {
-                    yn.Value = YesNo.no;
+                    yn.Value = YesNo.No;
                 }
             }
 
@@ -350,13 +350,13 @@ namespace NordaTro
          {
             if (htData.ContainsKey("YesNo"))
             {
-                if (htData["YesNo"].ToString() == ((int)YesNo.yes).ToString())
+                if (htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
                 {
-                    yn.Value = YesNo.yes;
+                    yn.Value = YesNo.Yes;
                 }
-                if (htData["YesNo"].ToString() == ((int)YesNo.no).ToString())
+                if (htData["YesNo"].ToString() == ((int)YesNo.No).ToString())
                 {
-                    yn.Value = YesNo.no;
+                    yn.Value = YesNo.No;
                 }
             }
 
@@ -419,8 +419,8 @@ namespace NordaTro
             if (htFields.ContainsKey("YesNo"))
             {
                 // An unanswered group is stored as an empty string instead of the numeric code for
-                // none.
-                htData.Add("YesNo", yn.Value == YesNo.none ? "" : ((int)yn.Value).ToString());
+                // NotSelected.
+                htData.Add("YesNo", yn.Value == YesNo.NotSelected ? "" : ((int)yn.Value).ToString());
             }
 
             if (this.hasOptions)
@@ -493,7 +493,7 @@ namespace NordaTro
 
             // Cross-field yes/no rules apply only once a choice has been made. An unanswered group
             // adds no error here.
-            if (yn.Value != YesNo.none)
+            if (yn.Value != YesNo.NotSelected)
             {
                 // Together these two cases reduce to hasOptions. When options exist, the yes/no
                 // answer governs the options fields, not the renewal fields.
@@ -501,14 +501,14 @@ namespace NordaTro
                 {
                     // A "yes" answer requires a non-blank description. Whitespace-only text counts
                     // as empty because of Trim.
-                    if (yn.Value == YesNo.yes && this.txtDescription.Text.Trim().Length == 0)
+                    if (yn.Value == YesNo.Yes && this.txtDescription.Text.Trim().Length == 0)
                     {
                         ((ErrorProviderControl)this.errProviders["Description"]).AddCustomError(Resources.ResMan.GetString("errFldYes"));
                         isValid = false;
                     }
 
                     // A "no" answer requires the description, months and days to all be blank.
-                    if (yn.Value == YesNo.no)
+                    if (yn.Value == YesNo.No)
                     {
                         if (this.txtDescription.Text.Trim().Length > 0)
                         {
@@ -530,7 +530,7 @@ namespace NordaTro
                 }
                 else if (!hasOptions && hasRenewal)
                 {
-                    if (yn.Value == YesNo.no)
+                    if (yn.Value == YesNo.No)
                     {
                         if (this.txtNumber.Text.Trim().Length > 0)
                         {
@@ -893,7 +893,7 @@ namespace NordaTro
                 // The group is aligned to the control's right edge (ControlWidth), not to the 700
                 // layout width.
                 yn.Location = new Point(
-                    this.ControlWidth - yn.Width - 20,
+                    ControlWidth - yn.Width - 20,
                     lastHeight);
             }
 

@@ -112,11 +112,11 @@ namespace NordaTro {
                 this.errProviders.Add("YesNo", p);
                 // The default answer is stored as the number of the enum value; any other text
                 // leaves the group without a value.
-                if(fd.DefValue == ((int)YesNo.YES).ToString()) {
-                    this.yn.Value = YesNo.YES;
+                if(fd.DefValue == ((int)YesNo.Yes).ToString()) {
+                    this.yn.Value = YesNo.Yes;
                 }
-                if(fd.DefValue == ((int)YesNo.NO).ToString()) {
-                    this.yn.Value = YesNo.NO;
+                if(fd.DefValue == ((int)YesNo.No).ToString()) {
+                    this.yn.Value = YesNo.No;
                 }
             }
         }
@@ -130,16 +130,16 @@ namespace NordaTro {
                 ErrorProviderControl errProvider = (ErrorProviderControl)obj;
                 if(!errProvider.Validate()) res = false;
             }
-            // Percent must be filled exactly when "yes" holds: a YES answer normally, or a NO
+            // Percent must be filled exactly when "yes" holds: a Yes answer normally, or a No
             // answer when requireOnNo is set. Without a YesNo field "yes" is always false, but the
             // checks that use it below are skipped in that case.
             bool yes = hasYesNo && (
-                       (!requireOnNo && yn.Value == YesNo.YES) ||
-                       (requireOnNo && yn.Value == YesNo.NO)
+                       (!requireOnNo && yn.Value == YesNo.Yes) ||
+                       (requireOnNo && yn.Value == YesNo.No)
                     );
             // With an answer chosen, a "yes" answer needs a percentage and any other answer
             // forbids both the percentage and the free text.
-            if(hasYesNo && yn.Value != YesNo.UNDEFINED) {
+            if(hasYesNo && yn.Value != YesNo.NotSelected) {
                 if(yes && txtPercent.Text.Trim().Length == 0) {
                     ((ErrorProviderControl)errProviders["Percent"]).AddCustomError(ResMan.GetString("errFldYes"));
                     res = false;
@@ -158,7 +158,7 @@ namespace NordaTro {
                 }
             }
             // With no answer chosen, a typed percentage is reported as the "no" error.
-            if(hasYesNo && yn.Value == YesNo.UNDEFINED) {
+            if(hasYesNo && yn.Value == YesNo.NotSelected) {
                 if(txtPercent.Text.Trim().Length > 0) {
                     ((ErrorProviderControl) errProviders["Percent"]).AddCustomError(ResMan.GetString("errFldNo"));
                     res = false;
@@ -194,16 +194,16 @@ namespace NordaTro {
             if (htData.ContainsKey("Content")) {
                 this.txtContentText.Text = htData["Content"].ToString();
             }
-            // Any text other than the YES or NO numbers clears the answer. This assumes the
+            // Any text other than the Yes or No numbers clears the answer. This assumes the
             // control was built with a YesNo field, since yn exists only then.
             if (htData.ContainsKey("YesNo")) {
-                if(htData["YesNo"].ToString() == ((int)YesNo.YES).ToString()) {
-                    this.yn.Value = YesNo.YES;
+                if(htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString()) {
+                    this.yn.Value = YesNo.Yes;
                 } else
-                    if(htData["YesNo"].ToString() == ((int)YesNo.NO).ToString()) {
-                    this.yn.Value = YesNo.NO;
+                    if(htData["YesNo"].ToString() == ((int)YesNo.No).ToString()) {
+                    this.yn.Value = YesNo.No;
                 }else {
-                    this.yn.Value = YesNo.UNDEFINED;
+                    this.yn.Value = YesNo.NotSelected;
                 }
             }
         }
@@ -219,9 +219,9 @@ namespace NordaTro {
                 ht.Add("Content", this.txtContentText.Text);
             }
             if (htFields.ContainsKey("YesNo")) {
-                // An unanswered group returns an empty string, not the number of UNDEFINED, so it
+                // An unanswered group returns an empty string, not the number of NotSelected, so it
                 // loads back through SetData as undefined.
-                ht.Add("YesNo", (yn.Value == YesNo.UNDEFINED) ? "" : ((int)yn.Value).ToString());
+                ht.Add("YesNo", (yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
             }
             return ht;
         }

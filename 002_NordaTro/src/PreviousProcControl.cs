@@ -171,7 +171,7 @@ namespace NordaTro {
             // The VAT radio list is built only when a "VAT" field is configured, and its options
             // come from the "VAT" nomenclature loaded in the constructor.
             if( htFields.ContainsKey( "VAT" ) ) {
-                rblVAT = new RadioButtonList( g, 120, 3, this.Font, Align.AlignLeft );
+                rblVAT = new RadioButtonList( g, 120, 3, this.Font, Align.Left );
                 rblVAT.HasClearShort = true;
                 rblVAT.Bind( tblVAT, "Key", "Value", null, null );
                 pnlAddValue.Controls.Add( rblVAT );
@@ -621,7 +621,7 @@ namespace NordaTro {
                 // to PrintHeight, which grows only by the value text and the VAT value.
                 Printing.PrintButtonList( g, new Rectangle( p.X + Offset + labelWidth,
                     p.Y + Offset + PrintHeight, labelNoVATWidth + labelVATWidth, avHeight ),
-                    2, Align.AlignNone, array, selIndexes, boldStrings, -1, null, ref tableClipped );
+                    2, Align.Top, array, selIndexes, boldStrings, -1, null, ref tableClipped );
 
                 int rblVATHeight = Printing.PrintString( g, txtVATValue.Text,
                     new Rectangle( p.X + Offset + labelWidth + labelNoVATWidth + labelVATWidth + labelVATTextWidth,

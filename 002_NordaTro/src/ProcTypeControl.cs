@@ -154,15 +154,15 @@ namespace NordaTro
 					if (htFields.ContainsKey("YesNo"))
 					{
 						fld = (FieldData)htFields["YesNo"];
-						// Only the numeric strings of YES and NO are taken; any other stored value
+						// Only the numeric strings of Yes and No are taken; any other stored value
 						// leaves the group at its initial state.
-						if (fld.DefValue == ((int)YesNo.YES).ToString())
+						if (fld.DefValue == ((int)YesNo.Yes).ToString())
 						{
-							yn.Value = YesNo.YES;
+							yn.Value = YesNo.Yes;
 						}
-						if (fld.DefValue == ((int)YesNo.NO).ToString())
+						if (fld.DefValue == ((int)YesNo.No).ToString())
 						{
-							yn.Value = YesNo.NO;
+							yn.Value = YesNo.No;
 						}
 					}
 				}
@@ -456,12 +456,12 @@ namespace NordaTro
 				if (c is YesNoGroup)
 				{
 					YesNoGroup yn = (YesNoGroup)c;
-					if (yn.Name == ynName && yn.Value == YesNo.SKIP)
+					if (yn.Name == ynName && yn.Value == YesNo.NotSelected)
 					{
 						((ErrorProviderControl)errProviders[yn.Name]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlPTNoYesNo"));
 						isValid = false;
 					}
-					if (yn.Name != ynName && yn.Value != YesNo.SKIP)
+					if (yn.Name != ynName && yn.Value != YesNo.NotSelected)
 					{
 						((ErrorProviderControl)errProviders[yn.Name]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlPTYesNoMatch"));
 						isValid = false;
@@ -512,13 +512,13 @@ namespace NordaTro
 				if (htControls.ContainsKey("yn" + type))
 				{
 					YesNoGroup yn = (YesNoGroup)htControls["yn" + type];
-					if (htData["YesNo"].ToString() == ((int)YesNo.YES).ToString())
+					if (htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
 					{
-						yn.Value = YesNo.YES;
+						yn.Value = YesNo.Yes;
 					}
-					if (htData["YesNo"].ToString() == ((int)YesNo.NO).ToString())
+					if (htData["YesNo"].ToString() == ((int)YesNo.No).ToString())
 					{
-						yn.Value = YesNo.NO;
+						yn.Value = YesNo.No;
 					}
 				}
 			}
@@ -566,9 +566,9 @@ namespace NordaTro
 				if (htControls.ContainsKey("yn" + type))
 				{
 					YesNoGroup yn = (YesNoGroup)htControls["yn" + type];
-					// SKIP becomes an empty string; YES and NO are stored as their integer value,
+					// NotSelected becomes an empty string; Yes and No are stored as their integer value,
 					// the same form SetData and SetFields read back.
-					htData.Add("YesNo", (yn.Value == YesNo.SKIP) ? "" : ((int)yn.Value).ToString());
+					htData.Add("YesNo", (yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
 				}
 				else
 				{

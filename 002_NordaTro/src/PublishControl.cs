@@ -377,7 +377,7 @@ namespace NordaTro
 
             // Ten extra pixels of top padding are added unless the border style already draws a
             // top edge.
-            if (this.PanelBorderStyle != PanelBorder.AllALL && this.PanelBorderStyle != PanelBorder.Top) this.ControlHeight += 10;
+            if (this.PanelBorderStyle != PanelBorder.NoBottomTop && this.PanelBorderStyle != PanelBorder.NoTop) this.ControlHeight += 10;
 			
 			Font titleFont = new Font(this.Font, FontStyle.Bold);
 			Font italicFont = new Font(this.Font, FontStyle.Italic);
@@ -462,7 +462,7 @@ namespace NordaTro
 			
 			this.ControlHeight = this.ControlHeight + 10;
             // The same bottom padding rule applies as at the top, for a bottom edge.
-            if (this.PanelBorderStyle != PanelBorder.AllALL && this.PanelBorderStyle != PanelBorder.Bottom) this.ControlHeight += 10;    	
+            if (this.PanelBorderStyle != PanelBorder.NoBottomTop && this.PanelBorderStyle != PanelBorder.NoBottom) this.ControlHeight += 10;    	
 			
   
 			//erase background because clip region could be s mall

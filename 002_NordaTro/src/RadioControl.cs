@@ -290,7 +290,7 @@ namespace NordaTro
 			{	
 				// An unanswered yes/no is stored as an empty string, otherwise as the enum's
 				// integer value.
-				htData.Add("YesNo",(yn.Value == TELVEVEL.Common.YesNo.Unselected ? "" : ((int)yn.Value).ToString()));
+				htData.Add("YesNo",(yn.Value == TELVEVEL.Common.YesNo.NotSelected ? "" : ((int)yn.Value).ToString()));
 			}
 			//RadioGroup
 			if (htFields.ContainsKey("RadioGroup"))
@@ -323,7 +323,7 @@ namespace NordaTro
 
 			// Yes needs a choice and No forbids one; an "Other" value counts as a choice only in
 			// the No check. These rules assume the RadioGroup field exists whenever YesNo does.
-			if ((hasYesNo) && (yn.Value != TELVEVEL.Common.YesNo.Unselected))
+			if ((hasYesNo) && (yn.Value != TELVEVEL.Common.YesNo.NotSelected))
 			{
 				if(yn.Value == TELVEVEL.Common.YesNo.Yes && rbl.Value == null)
 				{
@@ -338,7 +338,7 @@ namespace NordaTro
 			}
 
 			// With no yes/no answer, any choice is reported with the same error as No.
-			if ((hasYesNo) && (yn.Value == TELVEVEL.Common.YesNo.Unselected))
+			if ((hasYesNo) && (yn.Value == TELVEVEL.Common.YesNo.NotSelected))
 			{
 				if(rbl.Value != null || rbl.OtherValue != null)
 				{
@@ -489,12 +489,12 @@ namespace NordaTro
 		/// </summary>
 		public override void ControlLoad() 
 		{
-			// With a border and the full top space, content starts at 20. With no border and a
-			// Full border style it starts at 10.
-			ControlHeight = (PanelBorderStyle != TELVEVEL.Common.PanelBorder.None) ? 10 : 0;
+			// With a style other than All or NoTop, content starts at 20. With All or a
+			// NoTop border style it starts at 10.
+			ControlHeight = (PanelBorderStyle != TELVEVEL.Common.PanelBorder.All) ? 10 : 0;
 			//
 			// Extra space above unless the border style leaves it out
-			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.Full && PanelBorderStyle != TELVEVEL.Common.PanelBorder.RightOnly) ControlHeight += 10;
+			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoTop && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) ControlHeight += 10;
 
 			int titleWidth = 700;
 			int controlWidth = titleWidth;
@@ -566,10 +566,10 @@ namespace NordaTro
 				ControlHeight += rbl.CtrlHeight;
 			}
 
-			ControlHeight += (PanelBorderStyle != TELVEVEL.Common.PanelBorder.None) ? 10 : 0;
+			ControlHeight += (PanelBorderStyle != TELVEVEL.Common.PanelBorder.All) ? 10 : 0;
 
 			// Extra space below unless the border style leaves it out
-			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.LeftOnly && PanelBorderStyle != TELVEVEL.Common.PanelBorder.RightOnly) ControlHeight += 10;
+			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottom && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) ControlHeight += 10;
 			BaseDraw();
 		}
 	}

@@ -732,6 +732,14 @@ namespace NordaTro
 		}
 
 		/// <summary>
+		/// Returns count line breaks (CR LF) as text, e.g. 2 gives "\r\n\r\n".
+		/// </summary>
+		private static string CrLf2St(int count)
+		{
+			return new System.Text.StringBuilder().Insert(0, "\r\n", count).ToString();
+		}
+
+		/// <summary>
 		/// Prints record
 		/// </summary>
 		/// <param name="g">Graphics object</param>
@@ -756,7 +764,7 @@ namespace NordaTro
 			int IPrintSize = ISizeValue;	
 			//------ Title
 			//Print Title
-			temp = Utils.PrintString(g
+			temp = Printing.PrintString(g
 				, lblTitle.Text
 				, new Rectangle(P.X + Offset, P.Y + Offset, IPrintSize, HeightValue)
 				, LabelFontBold
@@ -768,7 +776,7 @@ namespace NordaTro
 			//------
 			if(IsClipped) return;
 			//------
-			temp = Utils.PrintString(g
+			temp = Printing.PrintString(g
 				, string.Format("{0} {1}",lblPartide.Text, Utils.getPrintString(txtPartide.Text))
 				, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 				, LabelFont
@@ -779,7 +787,7 @@ namespace NordaTro
 			//------
 			if(lblSubsidiary.Visible)
 			{
-				temp = Utils.PrintString(g
+				temp = Printing.PrintString(g
 					, string.Format("{0} {1}",lblSubsidiary.Text, Utils.getPrintString(txtSubsidiary.Text))
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, LabelFont
@@ -790,7 +798,7 @@ namespace NordaTro
 				HeightValue -= temp;
 			}
 			//------
-			temp = Utils.PrintString(g
+			temp = Printing.PrintString(g
 				, string.Format("{0} {1} {2} {3}",lblOutNum.Text,Utils.getPrintString(txtOutNum.Text,3),lblOutDate.Text, Utils.getPrintString(dcOutDate.Value))
 				, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 				, LabelFont
@@ -801,7 +809,7 @@ namespace NordaTro
 			HeightValue -= temp;
 			if(this.hasROPNumber)
 			{
-				temp = Utils.PrintString(g
+				temp = Printing.PrintString(g
 					, string.Format("{0} {1}",lblRopNumber.Text,Utils.getPrintString(ropNumber.PrintValue.ToString()))
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, LabelFont
@@ -818,7 +826,7 @@ namespace NordaTro
 				// test ValidateData uses.
 				if(this.chkPublish.Visible)
 				{
-					temp = Utils.PrintBoxText(g
+					temp = Printing.PrintBoxText(g
 						, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 						, this.chkPublish.Checked
 						, this.lblPublish.Text
@@ -832,7 +840,7 @@ namespace NordaTro
 
 				
 				//------
-				temp = Utils.PrintString(g
+				temp = Printing.PrintString(g
 					, string.Format("{0} {1}",lblESDate.Text, Utils.getPrintString(dcESDate.PrintValue))
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, LabelFont
@@ -843,7 +851,7 @@ namespace NordaTro
 				HeightValue -= temp;
 				if(IsClipped) return;
 
-				temp = Utils.PrintBoxText(g
+				temp = Printing.PrintBoxText(g
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, this.chkES.Checked
 					, this.lblESNote.Text
@@ -855,7 +863,7 @@ namespace NordaTro
 				if(IsClipped) return;
 			}
 			//------
-			temp = Utils.PrintString(g
+			temp = Printing.PrintString(g
 				, lblSubmitContent.Text
 				, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, IPrintSize, HeightValue)
 				, LabelFont
@@ -867,7 +875,7 @@ namespace NordaTro
 			//---
 			if(IsClipped) return;
 			//---
-			temp=Utils.PrintString(g
+			temp=Printing.PrintString(g
 				, this.txtSubmitComment.Text+CrLf2St(1)
 				, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 				, TextFont
@@ -884,7 +892,7 @@ namespace NordaTro
 			if(IsAdminUser)
 			{
 				//------
-				temp = Utils.PrintString(g
+				temp = Printing.PrintString(g
 					, string.Format("{0} {1}",lblReceiveDate.Text, Utils.getPrintString(dcReceiveDate.PrintValue))
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, LabelFont
@@ -898,7 +906,7 @@ namespace NordaTro
 				//------
 				if(showSG)
 				{
-					temp = Utils.PrintString(g
+					temp = Printing.PrintString(g
 						, string.Format("{0} {1} {2} {3}",lblSGNumber.Text,Utils.getPrintString(txtSGNumber.Text),lblSGDate.Text, Utils.getPrintString(dcSGDate.PrintValue))
 						, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 						, LabelFont
@@ -911,7 +919,7 @@ namespace NordaTro
 					if(IsClipped) return;
 				}
 				//------
-				temp = Utils.PrintString(g
+				temp = Printing.PrintString(g
 					, string.Format("{0} {1} {2} {3}",lblInNum.Text,Utils.getPrintString(txtInNum.Text,3),lblInDate.Text, Utils.getPrintString(dcInDate.PrintValue))
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, LabelFont
@@ -923,7 +931,7 @@ namespace NordaTro
 				//---
 				if(IsClipped) return;
 				//------
-				temp = Utils.PrintString(g
+				temp = Printing.PrintString(g
 					, lblOperComment.Text
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, IPrintSize, HeightValue)
 					, LabelFont
@@ -935,7 +943,7 @@ namespace NordaTro
 				//---
 				if(IsClipped) return;
 				//---
-				temp=Utils.PrintString(g
+				temp=Printing.PrintString(g
 					, txtOperComment.Text+CrLf2St(1)
 					, new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, ISizeValue, HeightValue)
 					, TextFont
@@ -962,9 +970,9 @@ namespace NordaTro
 			// running y, and each row moves it down by its height plus 10.
 			int Second = 205;
 			ControlHeight = 10;
-			// The top margin grows by 10 unless the border style is PrintOnly or Wrap. The
+			// The top margin grows by 10 unless the border style is NoTop or NoBottomTop. The
 			// matching bottom margin is added before BaseDraw.
-			if(this.PanelBorderStyle!=PanelBorder.PrintOnly && this.PanelBorderStyle!=PanelBorder.Wrap) ControlHeight +=10;
+			if(this.PanelBorderStyle!=PanelBorder.NoTop && this.PanelBorderStyle!=PanelBorder.NoBottomTop) ControlHeight +=10;
 			SizeF size;
 			
 			//Title
@@ -1201,7 +1209,7 @@ namespace NordaTro
 			}
 			ControlHeight += 10;
 			//--------------------------------------
-			if(this.PanelBorderStyle!=PanelBorder.ScreenOnly && this.PanelBorderStyle!=PanelBorder.Wrap) ControlHeight +=10;
+			if(this.PanelBorderStyle!=PanelBorder.NoBottom && this.PanelBorderStyle!=PanelBorder.NoBottomTop) ControlHeight +=10;
 			// BaseDraw relies on the final ControlHeight, so it must stay the last step.
 			BaseDraw();
 
@@ -1275,7 +1283,7 @@ namespace NordaTro
 
 				// The account number must be an integer, and it is required unless marked
 				// Optional.
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtPartide);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtPartide);
 				ep.Integer = true;
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
@@ -1291,7 +1299,7 @@ namespace NordaTro
 					this.txtSubsidiary.Text = fld.DefValue;
 				}
 
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtSubsidiary);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtSubsidiary);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("Subsidiary",ep);
@@ -1311,7 +1319,7 @@ namespace NordaTro
 					this.txtOutNum.Text = fld.DefValue;
 				}
 				
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtOutNum);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtOutNum);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("OutNum",ep);
@@ -1326,7 +1334,7 @@ namespace NordaTro
 					this.dcOutDate.Value = fld.DefValue;
 				}
 				
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.dcOutDate);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.dcOutDate);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("OutDate",ep);
@@ -1342,7 +1350,7 @@ namespace NordaTro
 					this.dcESDate.Value = fld.DefValue;
 				}
 				
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.dcESDate);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.dcESDate);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("ESDate",ep);
@@ -1378,7 +1386,7 @@ namespace NordaTro
 					this.ropNumber.Number3 = fld.DefValue;
 				}
 				
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.ropNumber);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.ropNumber);
 				ep.Required = ROPNumberRequired;
 				// The provider key "ROPNumber" is not a field name, and the three parts share one
 				// provider.
@@ -1397,7 +1405,7 @@ namespace NordaTro
 				// print and validation.
 				this.chkPublish.Visible = true;
 				this.lblPublish.Visible = true;
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.chkPublish);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.chkPublish);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("Publish",ep);
@@ -1411,7 +1419,7 @@ namespace NordaTro
 				{
 					this.chkES.Checked = fld.DefValue=="1";
 				}
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.chkES);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.chkES);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("ESender",ep);
@@ -1424,7 +1432,7 @@ namespace NordaTro
 				{
 					this.txtSubmitComment.Text = fld.DefValue;
 				}
-				ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtSubmitComment);
+				ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtSubmitComment);
 				ep.Required = !fld.Optional;
 				ep.FieldName = fld.Name;
 				this.errProviders.Add("SubmitComment",ep);
@@ -1441,7 +1449,7 @@ namespace NordaTro
 					{
 						this.dcReceiveDate.Value = fld.DefValue;
 					}
-					ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.dcReceiveDate);
+					ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.dcReceiveDate);
 					ep.Required = !fld.Optional;
 					ep.FieldName = fld.Name;
 					this.errProviders.Add("ReceiveDate",ep);
@@ -1454,7 +1462,7 @@ namespace NordaTro
 					{
 						this.txtSGNumber.Text = fld.DefValue;
 					}
-					ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtSGNumber);
+					ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtSGNumber);
 					ep.Integer = true;
 					ep.Required = !fld.Optional;
 					ep.FieldName = fld.Name;
@@ -1468,7 +1476,7 @@ namespace NordaTro
 					{
 						this.dcSGDate.Value = fld.DefValue;
 					}
-					ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.dcSGDate);
+					ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.dcSGDate);
 					ep.Required = !fld.Optional;
 					ep.FieldName = fld.Name;
 					this.errProviders.Add("SGDate",ep);
@@ -1481,7 +1489,7 @@ namespace NordaTro
 					{
 						this.txtInNum.Text = fld.DefValue;
 					}
-					ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtInNum);
+					ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtInNum);
 					ep.Required = !fld.Optional;
 					ep.FieldName = fld.Name;
 					this.errProviders.Add("InNum",ep);
@@ -1494,7 +1502,7 @@ namespace NordaTro
 					{
 						this.dcInDate.Value = fld.DefValue;
 					}
-					ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.dcInDate);
+					ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.dcInDate);
 					ep.Required = !fld.Optional;
 					ep.FieldName = fld.Name;
 					this.errProviders.Add("InDate",ep);
@@ -1507,7 +1515,7 @@ namespace NordaTro
 					{
 						this.txtOperComment.Text = fld.DefValue;
 					}
-					ErrorProviderControl ep = new ErrorProviderControl((NPBase)this, this.txtOperComment);
+					ErrorProviderControl ep = new ErrorProviderControl((BaseControl)this, this.txtOperComment);
 					ep.Required = !fld.Optional;
 					ep.FieldName = fld.Name;
 					this.errProviders.Add("OperComment",ep);

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Collections;
 
-using TELVEVEL;
 using TELVEVEL.Common.Resources;
 using TELVEVEL.Common;
 
@@ -502,11 +501,11 @@ namespace NordaTro
                 fd = (FieldData)htFields["ESender"];
                 if (fd.DefValue != null && fd.DefValue == "1")
                 {                    
-                    this.ynESender.Value = YesNo.YES;
+                    this.ynESender.Value = YesNo.Yes;
                 }
 
                 ynESender.Enabled = false;
-                // An optional field gets a clear link so the user can return it to NOTSET.
+                // An optional field gets a clear link so the user can return it to NotSelected.
                 ynESender.HasClear = fd.Optional;
                 ynESender.Visible = true;
                 lblESNote.Visible = true;
@@ -524,7 +523,7 @@ namespace NordaTro
                 fd = (FieldData)htFields["Publish"];
                 if (fd.DefValue != null && fd.DefValue == "1")
                 {
-                    this.ynPublish.Value = YesNo.YES;
+                    this.ynPublish.Value = YesNo.Yes;
                 }
 
                 ynPublish.HasClear = fd.Optional;
@@ -649,22 +648,22 @@ namespace NordaTro
 
         /// <summary>
         /// Publishing drives the electronic-sender group. Yes enables the consent and the send date
-        /// and presets consent to Yes. Any other value resets consent to NOTSET, clears the date
+        /// and presets consent to Yes. Any other value resets consent to NotSelected, clears the date
         /// and locks both, so no stale date is submitted.
         /// </summary>
         private void ynPublish_OnChangeEvent(object source, EventArgs e)
         {
-            if (ynPublish.Value == YesNo.YES)
+            if (ynPublish.Value == YesNo.Yes)
             {
                 ynESender.Enabled = true;
                 dcESDate.Enabled = true;
                 // Setting Value may raise ynESender's change event, which fills dcESDate with
                 // today when it is empty.
-                ynESender.Value = YesNo.YES;
+                ynESender.Value = YesNo.Yes;
             }
             else
             {
-                ynESender.Value = YesNo.NOTSET;
+                ynESender.Value = YesNo.NotSelected;
                 ynESender.Enabled = false;
                 dcESDate.Clear();
                 dcESDate.Enabled = false;
@@ -679,7 +678,7 @@ namespace NordaTro
         {
             // The date is filled only when consent is Yes and the date is blank, so a date the
             // user already entered is never overwritten.
-            if (ynESender.Value == YesNo.YES && dcESDate.Value == "")
+            if (ynESender.Value == YesNo.Yes && dcESDate.Value == "")
             {
                 dcESDate.DateValue = DateTime.Today;
             }
@@ -727,23 +726,23 @@ namespace NordaTro
             if (htData.ContainsKey("Publish"))
             {
                 // Values are compared as strings against the enum's integer form. Anything other
-                // than the YES or NO numbers, including empty, becomes NOTSET.
-                if (htData["Publish"].ToString() == ((int)YesNo.YES).ToString()) //1
-                    ynPublish.Value = YesNo.YES;
-                else if (htData["Publish"].ToString() == ((int)YesNo.NO).ToString()) //0
-                    ynPublish.Value = YesNo.NO;
+                // than the Yes or No numbers, including empty, becomes NotSelected.
+                if (htData["Publish"].ToString() == ((int)YesNo.Yes).ToString()) //1
+                    ynPublish.Value = YesNo.Yes;
+                else if (htData["Publish"].ToString() == ((int)YesNo.No).ToString()) //0
+                    ynPublish.Value = YesNo.No;
                 else
-                    ynPublish.Value = YesNo.NOTSET;
+                    ynPublish.Value = YesNo.NotSelected;
             }
 
             if (htData.ContainsKey("ESender"))
             {
-                if (htData["ESender"].ToString() == ((int)YesNo.YES).ToString()) //1
-                    ynESender.Value = YesNo.YES;
-                else if (htData["ESender"].ToString() == ((int)YesNo.NO).ToString()) //0
-                    ynESender.Value = YesNo.NO;
+                if (htData["ESender"].ToString() == ((int)YesNo.Yes).ToString()) //1
+                    ynESender.Value = YesNo.Yes;
+                else if (htData["ESender"].ToString() == ((int)YesNo.No).ToString()) //0
+                    ynESender.Value = YesNo.No;
                 else
-                    ynESender.Value = YesNo.NOTSET;
+                    ynESender.Value = YesNo.NotSelected;
             }            
 
             if (htData.ContainsKey("SubmitComment"))
@@ -788,7 +787,7 @@ namespace NordaTro
         /// </summary>
         public override Hashtable GetData()
         {            
-            // A fresh table each call. It holds only keys configured in htFields, and a NOTSET
+            // A fresh table each call. It holds only keys configured in htFields, and a NotSelected
             // yes/no is sent as an empty string.
             Hashtable htProcess = new Hashtable();
             
@@ -819,14 +818,14 @@ namespace NordaTro
                                     
             if (htFields.ContainsKey("Publish"))
             {
-                // Round trip with SetData: YES and NO go out as their integer text, and NOTSET
+                // Round trip with SetData: Yes and No go out as their integer text, and NotSelected
                 // goes out as "".
-                htProcess.Add("Publish", ynPublish.Value == YesNo.NOTSET ? "" : ((int)ynPublish.Value).ToString());
+                htProcess.Add("Publish", ynPublish.Value == YesNo.NotSelected ? "" : ((int)ynPublish.Value).ToString());
             }
 
             if (htFields.ContainsKey("ESender"))
             {
-                htProcess.Add("ESender", ynESender.Value == YesNo.NOTSET ? "" : ((int)ynESender.Value).ToString());
+                htProcess.Add("ESender", ynESender.Value == YesNo.NotSelected ? "" : ((int)ynESender.Value).ToString());
             }
 
             if (htFields.ContainsKey("SubmitComment"))
@@ -902,15 +901,15 @@ namespace NordaTro
             // whenever Publish is.
             if (hasPublish)
             {
-                if (esPublishRequired && ynPublish.Value != YesNo.YES)
+                if (esPublishRequired && ynPublish.Value != YesNo.Yes)
                 {
                     ((CustomControls.ErrorProviderControl)errProviders["Publish"]).AddCustomError(ResMan.GetString("errCtrlESPublishRequired"));
                     valid = false;
                 }
 
-                if (ynPublish.Value == YesNo.YES)
+                if (ynPublish.Value == YesNo.Yes)
                 {
-                    if (ynESender.Value == YesNo.NOTSET)
+                    if (ynESender.Value == YesNo.NotSelected)
                     {
                         ((CustomControls.ErrorProviderControl)errProviders["ESender"]).AddCustomError(ResMan.GetString("errCtrlESenderEmpty"));
                         valid = false;
@@ -924,14 +923,14 @@ namespace NordaTro
                     else
                     {
                         // АОП НЕ Е ЕС - Дата не е минала
-                        if (ynESender.Value == YesNo.NO && !Utils.IsEQToday(dcESDate.Value) && !Utils.IsBeforeToday(dcESDate.Value))
+                        if (ynESender.Value == YesNo.No && !Utils.IsEQToday(dcESDate.Value) && !Utils.IsBeforeToday(dcESDate.Value))
                         {
                             ((CustomControls.ErrorProviderControl)errProviders["ESDate"]).AddCustomError(ResMan.GetString("errDateNotAfterToday"));
                             valid = false;
                         }
 
                         // АОП Е ЕС - дата = днес
-                        if(ynESender.Value == YesNo.YES && !Utils.IsEQToday(dcESDate.Value))
+                        if(ynESender.Value == YesNo.Yes && !Utils.IsEQToday(dcESDate.Value))
                         {
                             ((CustomControls.ErrorProviderControl)errProviders["ESDate"]).AddCustomError(ResMan.GetString("errDateToday"));
                             valid = false;
@@ -991,9 +990,9 @@ namespace NordaTro
             int leftCtrlPos = 205;
 
             this.ControlHeight = 10;
-            // An extra 10 px of top padding is added unless the border style already includes a
-            // top edge, meaning TOP_RIGHTBOTTOM or ALL.
-            if (this.PanelBorderStyle != PanelBorder.TOP_RIGHTBOTTOM && this.PanelBorderStyle != PanelBorder.ALL) this.ControlHeight += 10;
+            // An extra 10 px of top padding is added unless the border style is NoTop or
+            // NoBottomTop.
+            if (this.PanelBorderStyle != PanelBorder.NoTop && this.PanelBorderStyle != PanelBorder.NoBottomTop) this.ControlHeight += 10;
 
             #region Document header
             Font font_TabDesc = new Font(this.Font, FontStyle.Bold);
@@ -1043,7 +1042,7 @@ namespace NordaTro
 
                 // The label is wrapped to the width left after the yes/no group and a 20 px
                 // margin. The group is then placed 10 px past the measured text width.
-                SizeF sizeSt = this.g.MeasureString(lblPublish.Text, this.Font, this.ControlWidth - leftCtrlPos - this.ynPublish.Width - 20);
+                SizeF sizeSt = this.g.MeasureString(lblPublish.Text, this.Font, ControlWidth - leftCtrlPos - this.ynPublish.Width - 20);
                 this.lblPublish.Size = new System.Drawing.Size((int)sizeSt.Width + 10, (int)sizeSt.Height);
                 this.ynPublish.Location = new Point(leftCtrlPos + (int)sizeSt.Width + 10, ControlHeight);
 
@@ -1063,7 +1062,7 @@ namespace NordaTro
 
                 this.lblESNote.Location = new Point(leftCtrlPos, ControlHeight +5);                
                 
-                SizeF sizeSt = this.g.MeasureString(lblESNote.Text, this.Font, this.ControlWidth - leftCtrlPos - this.ynESender.Width - 20);
+                SizeF sizeSt = this.g.MeasureString(lblESNote.Text, this.Font, ControlWidth - leftCtrlPos - this.ynESender.Width - 20);
                 this.lblESNote.Size = new System.Drawing.Size((int)sizeSt.Width + 10, (int)sizeSt.Height);
                 this.ynESender.Location = new Point(leftCtrlPos + this.lblESNote.Width + 10, ControlHeight +5);                             
                 ControlHeight = this.ControlHeight + lblESNote.Height + 10;
@@ -1135,8 +1134,8 @@ namespace NordaTro
 
             ControlHeight += 10;
             // Bottom padding mirrors the top. An extra 10 px is added unless the border is
-            // LEFTRIGHT or ALL.
-            if (this.PanelBorderStyle != PanelBorder.LEFTRIGHT && this.PanelBorderStyle != PanelBorder.ALL) ControlHeight += 10;
+            // NoBottom or NoBottomTop.
+            if (this.PanelBorderStyle != PanelBorder.NoBottom && this.PanelBorderStyle != PanelBorder.NoBottomTop) ControlHeight += 10;
             // BaseDraw is called after ControlHeight is final.
             this.BaseDraw();            
             

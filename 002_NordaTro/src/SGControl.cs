@@ -270,10 +270,10 @@ namespace NordaTro
 
 		public override void ControlLoad()
 		{
-      // The top gap is 10, or 20 when the border style is neither All nor Inside; the bottom gap
-      // at the end follows the same pattern with Outside.
+      // The top gap is 10, or 20 when the border style is neither NoBottomTop nor NoTop; the bottom gap
+      // at the end follows the same pattern with NoBottom.
       ControlHeight = 10;
-      if (PanelBorderStyle != PanelBorder.All && PanelBorderStyle != PanelBorder.Inside) ControlHeight += 10;
+      if (PanelBorderStyle != PanelBorder.NoBottomTop && PanelBorderStyle != PanelBorder.NoTop) ControlHeight += 10;
 
       int controlWidth = 700;
 
@@ -316,7 +316,7 @@ namespace NordaTro
       }
 
       ControlHeight += 10;
-      if (PanelBorderStyle != PanelBorder.All && PanelBorderStyle != PanelBorder.Outside) ControlHeight += 10;
+      if (PanelBorderStyle != PanelBorder.NoBottomTop && PanelBorderStyle != PanelBorder.NoBottom) ControlHeight += 10;
 
       // draw control border
       base.BaseDraw();

@@ -13,7 +13,7 @@ using NordaTro.CustomControls;
 
 namespace NordaTro
 {
-	public class SGMsgControl : NordaTro.CustomControls.BaseControl
+	public class SGMsgControl : NordaTro.BaseControl
 	{	
 		private System.Windows.Forms.Label lblTitle;
 		private System.Windows.Forms.Label lblHeaderText;
@@ -253,7 +253,7 @@ namespace NordaTro
 		{
 			// Throws when the control was built without HasYesNo, since yn is created only in that
 			// case.
-			if (yn.Value == YesNo.On)
+			if (yn.Value == YesNo.Yes)
 			{
 				return true;
 			}
@@ -294,11 +294,11 @@ namespace NordaTro
 					// unanswered group, leaves the group as it was.
 					if (str == "1")
 					{
-						yn.Value = YesNo.On;
+						yn.Value = YesNo.Yes;
 					}
 					else if (str == "0")
 					{
-						yn.Value = YesNo.Off;
+						yn.Value = YesNo.No;
 					}
 			}
 	
@@ -578,7 +578,7 @@ namespace NordaTro
 					{
 						if (hasYesNo)
 						{
-							if (yn.Value == YesNo.On && isMandatory)
+							if (yn.Value == YesNo.Yes && isMandatory)
 							{
 								((ErrorProviderControl)errProviders["PriorSGN"]).AddCustomError(ResMan.GetString("errCtrlSGMSGNoData"));
 								isValid = false;
@@ -828,7 +828,7 @@ namespace NordaTro
 				bool prior_valid = hasPriorNotice && !ok_priorRadio;
 				// "Yes" needs at least one filled-in section, "No" needs all of them empty, and no
 				// answer is an error only when the control is mandatory.
-				if (yn.Value == YesNo.On)
+				if (yn.Value == YesNo.Yes)
 				{
 					if (!prior_valid && !contract_valid && !exante_valid && !other_valid)
 					{
@@ -836,7 +836,7 @@ namespace NordaTro
 						isValid = false;
 					}
 				}
-				else if (yn.Value == YesNo.Off)
+				else if (yn.Value == YesNo.No)
 				{
 					if (prior_valid || contract_valid || exante_valid || other_valid)
 					{
@@ -1419,11 +1419,11 @@ namespace NordaTro
 			if (hasYesNo)
 			{
 				string yesno = "";
-				if (yn.Value == YesNo.On)
+				if (yn.Value == YesNo.Yes)
 				{
 					yesno = "1";
 				}
-				else if (yn.Value == YesNo.Off)
+				else if (yn.Value == YesNo.No)
 				{
 					yesno = "0";
 				}
@@ -1603,11 +1603,11 @@ namespace NordaTro
 				}
 				case "YesNo" :
 				{
-					if (yn.Value == YesNo.On)
+					if (yn.Value == YesNo.Yes)
 					{
 						return "1";
 					}
-					else if (yn.Value == YesNo.Off)
+					else if (yn.Value == YesNo.No)
 					{
 						return "0";
 					}

@@ -529,7 +529,7 @@ namespace NordaTro
 			}
 			if (htData.ContainsKey("YesNo"))
 			{
-				// A stored value that is not the Yes or No number resets the group to NotAnswered.
+				// A stored value that is not the Yes or No number resets the group to NotSelected.
 				if (htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
 				{
 					yn.Value = YesNo.Yes;
@@ -540,7 +540,7 @@ namespace NordaTro
 				}
 				else
 				{
-					yn.Value = YesNo.NotAnswered;
+					yn.Value = YesNo.NotSelected;
 				}
 			}
 		}
@@ -574,9 +574,9 @@ namespace NordaTro
 			}
 			if (htFields.ContainsKey("YesNo"))
 			{
-				// NotAnswered is saved as an empty string. Any other answer is saved as its enum
+				// NotSelected is saved as an empty string. Any other answer is saved as its enum
 				// number, in the same form SetData reads back.
-				htData.Add("YesNo", yn.Value == YesNo.NotAnswered ? "" : ((int)yn.Value).ToString());
+				htData.Add("YesNo", yn.Value == YesNo.NotSelected ? "" : ((int)yn.Value).ToString());
 			}
 			return htData;
 		}

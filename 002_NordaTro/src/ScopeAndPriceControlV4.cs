@@ -526,7 +526,7 @@ namespace NordaTro {
 				} else if (htData["YesNo"].ToString() == YesNo.No.GetHashCode().ToString()) { 
 					yn.Value = YesNo.No;
 				} else {
-					yn.Value = YesNo.NA;
+					yn.Value = YesNo.NotSelected;
 				}
 			}
 
@@ -538,7 +538,7 @@ namespace NordaTro {
 				} else if (htData["Publish"].ToString() == YesNo.No.GetHashCode().ToString()) { 
 					ynPublish.Value = YesNo.No;
 				} else {
-					ynPublish.Value = YesNo.NA;
+					ynPublish.Value = YesNo.NotSelected;
 				}
 			}
 		}
@@ -574,12 +574,12 @@ namespace NordaTro {
 
 			if (htFields.ContainsKey("YesNo")) {
 				// An unanswered group is stored as an empty string. SetData maps anything that is
-				// neither the Yes nor the No number back to NA, so the round trip keeps NA.
-				result.Add("YesNo", yn.Value == YesNo.NA ? "" : yn.Value.GetHashCode().ToString());
+				// neither the Yes nor the No number back to NotSelected, so the round trip keeps NotSelected.
+				result.Add("YesNo", yn.Value == YesNo.NotSelected ? "" : yn.Value.GetHashCode().ToString());
 			}
 
 			if (htFields.ContainsKey("Publish")) {
-				result.Add("Publish", ynPublish.Value == YesNo.NA ? "" : ynPublish.Value.GetHashCode().ToString());
+				result.Add("Publish", ynPublish.Value == YesNo.NotSelected ? "" : ynPublish.Value.GetHashCode().ToString());
 			}
 			return result;
 		}

@@ -195,7 +195,7 @@ namespace NordaTro
             }
 
 
-            this.pnl.Size = new Size(this.ControlWidth, titleHeight);
+            this.pnl.Size = new Size(ControlWidth, titleHeight);
             this.pnl.BackColor = SystemColors.Control;
             pnlControlPanel.Controls.Add(pnl);
 
@@ -209,7 +209,7 @@ namespace NordaTro
             // The width is fixed at 760, whatever ControlWidth is.
             this.Size = new Size(760, ControlHeight);
 
-            pnlControlPanel.Size = new Size(this.ControlWidth, this.ControlHeight - 10);
+            pnlControlPanel.Size = new Size(ControlWidth, this.ControlHeight - 10);
             pnlControlPanel.BackColor = PanelBackColor;
 
 

@@ -139,7 +139,7 @@ namespace NordaTro
 
                 // The default is compared with the enum's integer value as text; any other default
                 // leaves the group unanswered.
-                if(fld.DefValue==Convert.ToInt32(TELVEVEL.Common.YesNo.Da).ToString()) yn.Value=TELVEVEL.Common.YesNo.Da;
+                if(fld.DefValue==Convert.ToInt32(TELVEVEL.Common.YesNo.Yes).ToString()) yn.Value=TELVEVEL.Common.YesNo.Yes;
                 if (fld.DefValue == Convert.ToInt32(TELVEVEL.Common.YesNo.No).ToString()) yn.Value = TELVEVEL.Common.YesNo.No;
             }
 
@@ -358,7 +358,7 @@ namespace NordaTro
 			if(htData.ContainsKey("YesNo"))
 			{
                 // Values other than the Yes or No integer text leave the current answer as it is.
-                if (htData["YesNo"].ToString() == Convert.ToInt32(YesNo.Da).ToString()) this.yn.Value = YesNo.Da;
+                if (htData["YesNo"].ToString() == Convert.ToInt32(YesNo.Yes).ToString()) this.yn.Value = YesNo.Yes;
                 if (htData["YesNo"].ToString() == Convert.ToInt32(YesNo.No).ToString()) this.yn.Value = YesNo.No;
 			}
 			//Price
@@ -389,7 +389,7 @@ namespace NordaTro
 			if(this.htFields.ContainsKey("Time"))
 				ht.Add("Time",this.txtTime.Text);
 			if(this.htFields.ContainsKey("YesNo"))
-				ht.Add("YesNo",yn.Value==YesNo.Default?"":Convert.ToInt32(yn.Value).ToString());
+				ht.Add("YesNo",yn.Value==YesNo.NotSelected?"":Convert.ToInt32(yn.Value).ToString());
 			if(this.htFields.ContainsKey("Price"))
 				ht.Add("Price",this.txtPrice.Text);
 			if(htFields.ContainsKey("PriceCurr"))
@@ -436,11 +436,11 @@ namespace NordaTro
             }
 	
 			//YesNo
-            if (this.yn.Value != YesNo.Default)
+            if (this.yn.Value != YesNo.NotSelected)
             {
 
                 //- Yes
-                if (this.yn.Value == YesNo.Da)
+                if (this.yn.Value == YesNo.Yes)
                 {
                     // Answering Yes requires both a price and payment terms.
                     if (this.txtPrice.Text.Trim().Length == 0)

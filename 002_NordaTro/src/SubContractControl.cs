@@ -119,14 +119,14 @@ namespace NordaTro
 				errProvider.FieldName = fld.Name;
 				errProviders.Add("YesNo", errProvider);
 
-				// A default that matches neither YES nor NO leaves the group unchanged.
-				if(fld.DefValue == ((int)YesNo.YES).ToString())
+				// A default that matches neither Yes nor No leaves the group unchanged.
+				if(fld.DefValue == ((int)YesNo.Yes).ToString())
 				{
-					yn.Value = YesNo.YES;
+					yn.Value = YesNo.Yes;
 				}
-				if(fld.DefValue == ((int)YesNo.NO).ToString())
+				if(fld.DefValue == ((int)YesNo.No).ToString())
 				{
-					yn.Value = YesNo.NO;
+					yn.Value = YesNo.No;
 				}
 			}
 
@@ -196,19 +196,19 @@ namespace NordaTro
 		{
 			if(htData.ContainsKey("YesNo"))
 			{
-				// Unknown yes/no values reset the group to BLANK, while unknown NotKnown values
+				// Unknown yes/no values reset the group to NotSelected, while unknown NotKnown values
 				// below leave the checkbox as it was.
-				if(htData["YesNo"].ToString() == ((int)YesNo.YES).ToString())
+				if(htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
 				{
-					yn.Value = YesNo.YES;
+					yn.Value = YesNo.Yes;
 				}
-				else if(htData["YesNo"].ToString() == ((int)YesNo.NO).ToString())
+				else if(htData["YesNo"].ToString() == ((int)YesNo.No).ToString())
 				{
-					yn.Value = YesNo.NO;
+					yn.Value = YesNo.No;
 				}
 				else
 				{
-					yn.Value = YesNo.BLANK;
+					yn.Value = YesNo.NotSelected;
 				}
 			}
 			
@@ -251,9 +251,9 @@ namespace NordaTro
 
 			if(htFields.ContainsKey("YesNo"))
 			{
-				// BLANK is saved as an empty string, not as its numeric value, so SetData reads it
-				// back as BLANK.
-				htData.Add("YesNo", (yn.Value == YesNo.BLANK) ? "" : ((int)yn.Value).ToString());
+				// NotSelected is saved as an empty string, not as its numeric value, so SetData reads it
+				// back as NotSelected.
+				htData.Add("YesNo", (yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
 			}
 
 			if(htFields.ContainsKey("Price"))
@@ -303,12 +303,12 @@ namespace NordaTro
 
 			// With a blank yes/no answer only the per-field validators run, so a blank answer
 			// accepts any mix of the other fields.
-			if(yn.Value != YesNo.BLANK)
+			if(yn.Value != YesNo.NotSelected)
 			{
-				// A NO answer requires every dependent field to be empty. Each hit indexes
+				// A No answer requires every dependent field to be empty. Each hit indexes
 				// errProviders directly, so all five field keys must have been configured in
 				// htFields or the cast of a missing entry fails.
-				if(yn.Value == YesNo.NO)
+				if(yn.Value == YesNo.No)
 				{
 					if(txtPrice.Text.Trim().Length > 0)
 					{
@@ -338,7 +338,7 @@ namespace NordaTro
 				}
 				else
 				{
-					// For a YES answer exactly one of the three choices must be made. Price and
+					// For a Yes answer exactly one of the three choices must be made. Price and
 					// currency count as one choice, so a price without currency still blocks
 					// entering a share; the pairing itself is checked below.
 					if(!Utils.JustOne((txtPrice.Text.Length > 0)||(priceCurrency.Value.Length > 0), (txtProportion.Text.Length > 0),chkNotKnown.Checked))
@@ -671,7 +671,7 @@ namespace NordaTro
 			
 			// The extra top margin is skipped when there is no border and when only a bottom
 			// border is drawn.
-			if(PanelBorderStyle != PanelBorder.NoBorder && PanelBorderStyle != PanelBorder.BottomBorder)
+			if(PanelBorderStyle != PanelBorder.NoBottomTop && PanelBorderStyle != PanelBorder.NoTop)
 				ControlHeight += 10;
 
 			// The yes/no group is right-aligned against a 720-pixel content edge. For example, a
@@ -760,7 +760,7 @@ namespace NordaTro
 
 			// Bottom margin is added only for borders that have a bottom edge but are not full
 			// borders.
-			if(PanelBorderStyle != PanelBorder.AllBorder && PanelBorderStyle != PanelBorder.NoBorder)
+			if(PanelBorderStyle != PanelBorder.NoBottom && PanelBorderStyle != PanelBorder.NoBottomTop)
 				ControlHeight += 10;
 
 			BaseDraw();

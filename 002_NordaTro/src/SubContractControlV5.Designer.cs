@@ -455,7 +455,7 @@ namespace NordaTro
 		{
 			ControlHeight = 10;
 			
-			if(PanelBorderStyle != TELVEVEL.Common.PanelBorder.All && PanelBorderStyle != TELVEVEL.Common.PanelBorder.Top ) ControlHeight += 10;
+			if(PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoTop ) ControlHeight += 10;
 			
 			int iMaxWidth = 700;
 			
@@ -554,7 +554,7 @@ namespace NordaTro
 			#endregion
 
 
-			if(PanelBorderStyle != TELVEVEL.Common.PanelBorder.All && PanelBorderStyle != TELVEVEL.Common.PanelBorder.Bottom) ControlHeight +=10;
+			if(PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottom) ControlHeight +=10;
 
 			BaseDraw();
 		}

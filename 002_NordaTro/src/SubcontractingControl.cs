@@ -8,9 +8,6 @@ using System.Collections;
 
 using TELVEVEL.Common;
 using TELVEVEL.Common.Resources;
-using TELVEVEL.Common.DataTypes;
-using TELVEVEL.Components;
-using TELVEVEL.Interface.Components.DataLayer;
 
 using NordaTro.CustomControls;
 

@@ -212,7 +212,7 @@ namespace NordaTro
 
                         // If the answer is Yes, at least one row is needed. If it is No or not
                         // set, there must be no rows.
-                        if (this.yn.Value != YesNo.NotSet)
+                        if (this.yn.Value != YesNo.NotSelected)
                         {
                                 if (this.yn.Value == YesNo.Yes && this.arrSC.Count == 0)
                                 {
@@ -320,7 +320,7 @@ namespace NordaTro
                                 string sYesNo = subcontractors.GetAttribute("YesNo");
                                 // The yes/no state is stored as the enum's integer value. Any
                                 // other text, including the empty string that GetData writes for
-                                // NotSet, maps back to NotSet.
+                                // NotSelected, maps back to NotSelected.
                                 if (sYesNo == ((int)YesNo.Yes).ToString())
                                 {
                                         this.yn.Value = YesNo.Yes;
@@ -331,7 +331,7 @@ namespace NordaTro
                                 }
                                 else
                                 {
-                                        this.yn.Value = YesNo.NotSet;
+                                        this.yn.Value = YesNo.NotSelected;
                                 }
                         }
 
@@ -357,9 +357,9 @@ namespace NordaTro
                 /// <returns>Hashtable where the key is the field name and the value is the data</returns>
                 public override Hashtable GetData()
                 {
-                        // NotSet is written as an empty attribute rather than its number, and
+                        // NotSelected is written as an empty attribute rather than its number, and
                         // SetData reads it back through its fallback branch.
-                        string sYesNo = yn.Value == YesNo.NotSet ? "" : ((int)(this.yn.Value)).ToString();
+                        string sYesNo = yn.Value == YesNo.NotSelected ? "" : ((int)(this.yn.Value)).ToString();
 
                         string xml = string.Format("<subcontractors YesNo=\"{0}\">{1}</subcontractors>", sYesNo, generateXML());
 
@@ -374,9 +374,9 @@ namespace NordaTro
                 {
                         this.ControlHeight = 10;
 
-                        // Extra top padding is added unless the border style is BottomBorder or
-                        // NoBorder. The matching bottom padding is added at the end of the method.
-                        if (this.PanelBorderStyle != PanelBorder.BottomBorder && this.PanelBorderStyle != PanelBorder.NoBorder)
+                        // Extra top padding is added unless the border style is NoTop or
+                        // NoBottomTop. The matching bottom padding is added at the end of the method.
+                        if (this.PanelBorderStyle != PanelBorder.NoTop && this.PanelBorderStyle != PanelBorder.NoBottomTop)
                                 this.ControlHeight += 10;
 
                         int minWidth = 700;
@@ -448,7 +448,7 @@ namespace NordaTro
 
                         this.ControlHeight += 10;
 
-                        if (this.PanelBorderStyle != PanelBorder.TopBorder && this.PanelBorderStyle != PanelBorder.NoBorder)
+                        if (this.PanelBorderStyle != PanelBorder.NoBottom && this.PanelBorderStyle != PanelBorder.NoBottomTop)
                                 this.ControlHeight += 10;
 
 

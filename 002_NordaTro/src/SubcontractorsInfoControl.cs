@@ -7,10 +7,7 @@ using System.Windows.Forms;
 using System.Text;
 
 using TELVEVEL.Common;
-using TELVEVEL.Common.Web;
-using TELVEVEL.Common.XmlContentControls;
 using TELVEVEL.Common.Resources;
-using TELVEVEL.Common.Nomenclatures;
 using NordaTro.CustomControls;
 
 namespace NordaTro
@@ -503,7 +500,7 @@ namespace NordaTro
 			ControlHeight = 10;
 
 			// Extra top space is added when a border is drawn at the top.
-			if (PanelBorderStyle != PanelBorder.none && PanelBorderStyle != PanelBorder.bottom)
+			if (PanelBorderStyle != PanelBorder.NoTop && PanelBorderStyle != PanelBorder.NoBottomTop)
 				ControlHeight += 10;
 
 			int lblWidth = 700;
@@ -556,8 +553,8 @@ namespace NordaTro
 
 			ControlHeight += 10;
 			
-			// Extra bottom space is added for border styles other than all and bottom.
-			if (PanelBorderStyle != PanelBorder.all && PanelBorderStyle != PanelBorder.bottom)
+			// Extra bottom space is added for border styles other than NoBottom and NoBottomTop.
+			if (PanelBorderStyle != PanelBorder.NoBottom && PanelBorderStyle != PanelBorder.NoBottomTop)
 				ControlHeight += 10;
 			
 			BaseDraw();

@@ -385,7 +385,7 @@ namespace NordaTro
 			}
 			if(htFields.ContainsKey("YesNo"))
 			{
-                htTemp.Add("YesNo", (yn.Value == YesNo.Undefined) ? "" : ((int)yn.Value).ToString());
+                htTemp.Add("YesNo", (yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
 			}
 			if(htFields.ContainsKey("Place"))
 			{
@@ -442,7 +442,7 @@ namespace NordaTro
             if (!hidePersonContent)
             {
                 // Yes needs person text and No forbids it. An undefined answer skips both checks.
-                if (yn.Value != YesNo.Undefined)
+                if (yn.Value != YesNo.NotSelected)
                 {
                     if (yn.Value == YesNo.Yes)
                     {
@@ -485,7 +485,7 @@ namespace NordaTro
 
             int maxWidthText = headerWidth;
             int PStart = Printing.PrintString(g, lblTitle.Text, new Rectangle(P.X + Offset, P.Y + Offset,
-                maxWidthText, h), LabelFontBold, out IsClipped);
+                maxWidthText, h), LabelFontBold, ref IsClipped);
             PrintHeight += PStart;
             h -= PStart;
 
@@ -497,7 +497,7 @@ namespace NordaTro
                 sBuildr.Append(TELVEVEL.Common.Utils.getPrintString(date.PrintValue.ToString()));
 
                 int P1 = Printing.PrintString(g, sBuildr.ToString(),
-                    new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, headerWidth, h), LabelFont, out IsClipped);
+                    new Rectangle(P.X + Offset, P.Y + Offset + PrintHeight, headerWidth, h), LabelFont, ref IsClipped);
 
                 StringBuilder sBuildr2 = new StringBuilder();
                 sBuildr2.Append(lblTime.Text);
@@ -509,7 +509,7 @@ namespace NordaTro
                 int xT = P.X + headerWidth - (int)printStringSize.Width;
 
                 int P2 = Printing.PrintString(g, sBuildr2.ToString(), new Rectangle(xT,
-                P.Y + Offset + PrintHeight, (int)printStringSize.Width + Offset, h), LabelFont, out IsClipped);
+                P.Y + Offset + PrintHeight, (int)printStringSize.Width + Offset, h), LabelFont, ref IsClipped);
 
                 PrintHeight = PrintHeight + P1 + Offset;
                 h = h - P1 - Offset;
@@ -522,7 +522,7 @@ namespace NordaTro
                     sBuildr4.Append(" ");
                     sBuildr4.Append(TELVEVEL.Common.Utils.getPrintString(txtPlace.Text));
                     int P4 = Printing.PrintString(g, sBuildr4.ToString(), new Rectangle(P.X + Offset,
-                        P.Y + Offset + PrintHeight, headerWidth, h), LabelFont, out IsClipped);
+                        P.Y + Offset + PrintHeight, headerWidth, h), LabelFont, ref IsClipped);
                     PrintHeight += P4;
                     h -= P4;
 
@@ -541,7 +541,7 @@ namespace NordaTro
 
                             maxWidthText = headerWidth - GroupYesNoOffset;
                             P5 = Printing.PrintString(g, lblYesNoTitle.Text, new Rectangle(P.X + Offset,
-                                P.Y + Offset + PrintHeight, maxWidthText, h), LabelFontBold, out IsClipped);
+                                P.Y + Offset + PrintHeight, maxWidthText, h), LabelFontBold, ref IsClipped);
                             PrintHeight += P5; 
                             h -= P5;
 
@@ -550,14 +550,14 @@ namespace NordaTro
                                 if (lblPersonInfo.Visible)
                                 {
                                     int P6 = Printing.PrintString(g, lblPersonInfo.Text, new Rectangle(P.X + Offset,
-                                        P.Y + Offset + PrintHeight, headerWidth, h), LabelFont, out IsClipped);
+                                        P.Y + Offset + PrintHeight, headerWidth, h), LabelFont, ref IsClipped);
                                     PrintHeight += P6;
                                     h -= P6;
                                 }
                                 if (!IsClipped)
                                 {
                                     int P7 = Printing.PrintString(g, txtPerson.Text, new Rectangle(P.X + Offset,
-                                        P.Y + Offset + PrintHeight, headerWidth, h), TextFont, 2, out IsClipped);
+                                        P.Y + Offset + PrintHeight, headerWidth, h), TextFont, 2, ref IsClipped);
                                     PrintHeight += P7;
                                     h -= P7;
                                 }

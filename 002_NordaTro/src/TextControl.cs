@@ -279,7 +279,7 @@ namespace NordaTro
 			}
 
 			//special code 
-			if(this.hasYesNo && this.yn.Value != YesNo.None)
+			if(this.hasYesNo && this.yn.Value != YesNo.NotSelected)
 			{
 				// YesNoRevert = "1" swaps the rule: Yes must leave the text empty and No must have
 				// text. Without it, Yes needs text and No needs none.
@@ -319,7 +319,7 @@ namespace NordaTro
 
             //special code 2
             //with no Yes/No selection there must be no text
-            if (this.hasYesNo && this.yn.Value == YesNo.None)
+            if (this.hasYesNo && this.yn.Value == YesNo.NotSelected)
             {
                 // With no Yes/No selection any non-blank text is an error. Blank-only text counts
                 // as empty because of the Trim.
@@ -356,7 +356,7 @@ namespace NordaTro
             if (htData.ContainsKey("YesNo"))
             {
                 // Any stored value other than the Yes or No integer string clears the choice back
-                // to None.
+                // to NotSelected.
                 if (htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
                 {
                     this.yn.Value = YesNo.Yes;
@@ -367,7 +367,7 @@ namespace NordaTro
                 }
                 else
                 {
-                    this.yn.Value = YesNo.None;
+                    this.yn.Value = YesNo.NotSelected;
                 }
             }
             
@@ -389,9 +389,9 @@ namespace NordaTro
 			//yesno
 			if(this.htFields.ContainsKey("YesNo"))
 			{
-				// None is returned as an empty string, anything else as the enum's integer value,
+				// NotSelected is returned as an empty string, anything else as the enum's integer value,
 				// e.g. "1" or "0" as defined by YesNo.
-				ht.Add( "YesNo", this.yn.Value==YesNo.None?"":((int)this.yn.Value).ToString());
+				ht.Add( "YesNo", this.yn.Value==YesNo.NotSelected?"":((int)this.yn.Value).ToString());
 
 			}
 		
@@ -532,8 +532,8 @@ namespace NordaTro
 		{
 			this.ControlHeight = 10;
 
-			// Border styles other than Solid and SolidGray get an extra 10 pixels of top margin.
-			if(this.PanelBorderStyle != PanelBorder.Solid && this.PanelBorderStyle != PanelBorder.SolidGray) this.ControlHeight+=10;
+			// Border styles other than NoTop and NoBottomTop get an extra 10 pixels of top margin.
+			if(this.PanelBorderStyle != PanelBorder.NoTop && this.PanelBorderStyle != PanelBorder.NoBottomTop) this.ControlHeight+=10;
 	
 			int widthMargin = 700;
 
@@ -639,8 +639,8 @@ namespace NordaTro
 
 			this.ControlHeight += 10;
 
-			// Border styles other than Line and SolidGray get an extra 10 pixels of bottom margin.
-			if (this.PanelBorderStyle != PanelBorder.Line &&  this.PanelBorderStyle != PanelBorder.SolidGray) this.ControlHeight += 10;
+			// Border styles other than NoBottom and NoBottomTop get an extra 10 pixels of bottom margin.
+			if (this.PanelBorderStyle != PanelBorder.NoBottom &&  this.PanelBorderStyle != PanelBorder.NoBottomTop) this.ControlHeight += 10;
 
 
 			this.BaseDraw();

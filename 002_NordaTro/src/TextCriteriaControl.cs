@@ -388,11 +388,11 @@ namespace NordaTro
         public override void ControlLoad()
         {
             // ControlHeight is the running y position while the children are laid out. Borders
-            // other than BottomOnly and None add 10 px at the top.
+            // other than NoTop and NoBottomTop add 10 px at the top.
             ControlHeight = 10;
 
 
-            if ((PanelBorderStyle != PanelBorder.BottomOnly) && (PanelBorderStyle != PanelBorder.None))
+            if ((PanelBorderStyle != PanelBorder.NoTop) && (PanelBorderStyle != PanelBorder.NoBottomTop))
                 ControlHeight += 10;
 
 
@@ -453,8 +453,8 @@ namespace NordaTro
             ControlHeight += 10;
 
 
-            // Borders other than TopOnly and None add 10 px at the bottom.
-            if ((PanelBorderStyle != PanelBorder.TopOnly) && (PanelBorderStyle != PanelBorder.None))
+            // Borders other than NoBottom and NoBottomTop add 10 px at the bottom.
+            if ((PanelBorderStyle != PanelBorder.NoBottom) && (PanelBorderStyle != PanelBorder.NoBottomTop))
                 ControlHeight += 10;
 
 

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using NordaTro.CustomControls;
 using TELVEVEL.Common;
 using TELVEVEL.Common.Resources;
-using TELVEVEL.Common.UI;
 
 namespace NordaTro
 {

@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using TELVEVEL.Common;
-using TELVEVEL.Common.Web;
-using TELVEVEL.Common.XmlContentControls;
 using NordaTro.CustomControls;
 
 

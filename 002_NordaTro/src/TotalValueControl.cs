@@ -233,7 +233,7 @@ namespace NordaTro
 			}
 			// Publication consent is demanded only when an amount is entered. An initial estimate
 			// alone does not trigger it.
-			if(hasPublish && pbl.Value == TELVEVEL.Common.YesNo.NotSet && (txtValue.Text.Length >0 || txtOfferLow.Text.Length >0 || txtOfferHigh.Text.Length >0)) 
+			if(hasPublish && pbl.Value == TELVEVEL.Common.YesNo.NotSelected && (txtValue.Text.Length >0 || txtOfferLow.Text.Length >0 || txtOfferHigh.Text.Length >0)) 
 			{
 				((NordaTro.CustomControls.ErrorProviderControl)errProviders["Publish"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errPublish"));
 				result = false;
@@ -275,12 +275,12 @@ namespace NordaTro
 			if(htData.ContainsKey("Publish")  && htData["Publish"] != null) 
 			{
 				// Publish arrives as the enum's numeric text. Any other text, including an empty
-				// string, maps to NotSet.
+				// string, maps to NotSelected.
 				if(htData["Publish"].ToString() == ((int) TELVEVEL.Common.YesNo.Yes).ToString())
 					pbl.Value = TELVEVEL.Common.YesNo.Yes;
 				else if (htData["Publish"].ToString() == ((int) TELVEVEL.Common.YesNo.No).ToString())
 						pbl.Value = TELVEVEL.Common.YesNo.No;
-					else pbl.Value = TELVEVEL.Common.YesNo.NotSet;
+					else pbl.Value = TELVEVEL.Common.YesNo.NotSelected;
 			}
 		}
 
@@ -310,9 +310,9 @@ namespace NordaTro
 			}
 			if(htFields.ContainsKey("Publish")) 
 			{
-				// NotSet is stored as an empty string and other values as their integer text,
+				// NotSelected is stored as an empty string and other values as their integer text,
 				// which is the form SetData reads back.
-				htData.Add("Publish", (pbl.Value == TELVEVEL.Common.YesNo.NotSet) ? "":((int) pbl.Value).ToString());
+				htData.Add("Publish", (pbl.Value == TELVEVEL.Common.YesNo.NotSelected) ? "":((int) pbl.Value).ToString());
 			}
 			return htData;
 		}

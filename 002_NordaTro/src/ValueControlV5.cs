@@ -254,8 +254,8 @@ namespace NordaTro
 		{
 			ControlHeight = 10;
 
-			// The top padding is added unless the border is Right or None.
-			if(PanelBorderStyle != PanelBorder.Right && PanelBorderStyle != PanelBorder.None)
+			// The top padding is added unless the border is NoTop or NoBottomTop.
+			if(PanelBorderStyle != PanelBorder.NoTop && PanelBorderStyle != PanelBorder.NoBottomTop)
 				ControlHeight += 10;
 
 			Font fontLabel = new Font(this.Font, FontStyle.Bold);
@@ -327,8 +327,8 @@ namespace NordaTro
 			}
 
 			
-			// The bottom padding is added unless the border is Left or None.
-			if(PanelBorderStyle != PanelBorder.Left && PanelBorderStyle != PanelBorder.None )
+			// The bottom padding is added unless the border is NoBottom or NoBottomTop.
+			if(PanelBorderStyle != PanelBorder.NoBottom && PanelBorderStyle != PanelBorder.NoBottomTop )
 				ControlHeight += 10;
 
 			BaseDraw();

@@ -219,13 +219,13 @@ namespace NordaTro
 			if (htData.ContainsKey("YesNo")) 
 			{
 				// Any stored value other than "1" or "0", including an empty string, shows as
-				// Unknown.
+				// NotSelected.
 				if (htData["YesNo"].ToString() == "1")
 					this.yn.Value = YesNo.Yes;
 				else if (htData["YesNo"].ToString() == "0")
 					this.yn.Value = YesNo.No;
 				else
-					this.yn.Value = YesNo.Unknown;
+					this.yn.Value = YesNo.NotSelected;
 			}			
 		}
 
@@ -238,9 +238,9 @@ namespace NordaTro
 			Hashtable ret = new Hashtable();
 			if (htFields.ContainsKey("YesNo")) 
 			{
-				// Unknown is returned as an empty string so it loads back as Unknown; the other
+				// NotSelected is returned as an empty string so it loads back as NotSelected; the other
 				// answers are stored as their integer value.
-				ret.Add("YesNo", (yn.Value == YesNo.Unknown) ? "" : ((int)yn.Value).ToString());
+				ret.Add("YesNo", (yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
 			}
 			return ret;
 		}
@@ -382,7 +382,7 @@ namespace NordaTro
 				}
 				// The group is right-aligned 20 pixels inside ControlWidth, independent of the
 				// 700-pixel label width.
-				this.yn.Location = new System.Drawing.Point(this.ControlWidth - yn.Width - 20, yHeightYN);
+				this.yn.Location = new System.Drawing.Point(ControlWidth - yn.Width - 20, yHeightYN);
 			}
 
 			if (lblAdditionalText.Text.Length > 0) 

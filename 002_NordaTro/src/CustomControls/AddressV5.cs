@@ -369,7 +369,7 @@ namespace NordaTro.CustomControls
                     this.txtFax.Text.Length == 0 &&
                     this.txtEmail.Text.Length == 0 &&
                     this.txtURL.Text.Length == 0 &&
-                    this.yn.Value == YesNo.Unset;
+                    this.yn.Value == YesNo.NotSelected;
             }
             else if (this.AddressType == AType.Contractor21)
             {
@@ -412,7 +412,7 @@ namespace NordaTro.CustomControls
             {
                 // The SME answer is required only for Contractor. For Contractor21 the checkbox
                 // cannot be "unanswered", so it always passes.
-                bool b2 = (this.AddressType == AType.Contractor ? this.yn.Value != YesNo.Unset : true);
+                bool b2 = (this.AddressType == AType.Contractor ? this.yn.Value != YesNo.NotSelected : true);
 
                 // National number is required for contractors only when the country is "BG".
                 // Elsewhere it may stay blank.
@@ -484,13 +484,13 @@ namespace NordaTro.CustomControls
                 {
                     this.URL = ((XmlElement)e.SelectSingleNode("URL")).InnerText;
                     // SME is stored as the integer value of YesNo. Any other text, including
-                    // empty, loads as Unset.
+                    // empty, loads as NotSelected.
                     if (((XmlElement)e.SelectSingleNode("SME")).InnerText == ((int)YesNo.Yes).ToString())
                         this.SME = YesNo.Yes;
                     else if (((XmlElement)e.SelectSingleNode("SME")).InnerText == ((int)YesNo.No).ToString())
                         this.SME = YesNo.No;
                     else
-                        this.SME = YesNo.Unset;
+                        this.SME = YesNo.NotSelected;
                 }
                 else if (this.AddressType == AType.Contractor21)
                 {
@@ -530,8 +530,8 @@ namespace NordaTro.CustomControls
             if (this.AddressType == AType.Contractor)
             {
                 xml.Append(String.Format("<URL>{0}</URL>", this.URL));
-                // Unset is written as an empty element, so it reads back as Unset.
-                xml.Append(String.Format("<SME>{0}</SME>", this.SME == YesNo.Unset ? "" : ((int)this.SME).ToString()));
+                // NotSelected is written as an empty element, so it reads back as NotSelected.
+                xml.Append(String.Format("<SME>{0}</SME>", this.SME == YesNo.NotSelected ? "" : ((int)this.SME).ToString()));
             }
             else if (this.AddressType == AType.Contractor21)
             {

@@ -256,6 +256,7 @@ namespace NordaTro.CustomControls
 		#region printing
         public int PrintWithOther(Graphics g, Rectangle r, out bool IsClipped)
 		{
+			IsClipped = false;
 			ArrayList arrItems = new ArrayList();
 			ArrayList arrChecked = new ArrayList();
 			ArrayList arrTexts=new ArrayList();
@@ -285,7 +286,7 @@ namespace NordaTro.CustomControls
 														arrTexts, 
 														linkOthIdx, 
 														OtherValue, 
-														out IsClipped);
+														ref IsClipped);
 		}
 
         public int Print(Graphics g, Rectangle r, out bool IsClipped)

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using TELVEVEL.Common;
 
-using TELVEVEL.Common.Data;
 using TELVEVEL.Common.Resources;
 
 namespace NordaTro.CustomControls

@@ -377,6 +377,7 @@ namespace NordaTro.CustomControls
 		//print for RadioButtonList with other option
 		public int PrintWithOther(Graphics g, Rectangle r, out bool IsClipped)
 		{
+			IsClipped = false;
 
             ArrayList arrlTemp = new ArrayList();
             ArrayList arrlChecked = new ArrayList();
@@ -402,7 +403,7 @@ namespace NordaTro.CustomControls
                 }
             }
 
-            return TELVEVEL.Common.Printing.PrintButtonList(g, r, columns, textAlign, arrlTemp, arrlChecked, arrlTextFields, iOtherIndex, OtherValue, out IsClipped);
+            return TELVEVEL.Common.Printing.PrintButtonList(g, r, columns, textAlign, arrlTemp, arrlChecked, arrlTextFields, iOtherIndex, OtherValue, ref IsClipped);
 		}
 
 		//general print for RadioButtonList

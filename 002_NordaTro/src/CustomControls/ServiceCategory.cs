@@ -3,10 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
-using ROPLookup;
 using NordaTro.CustomControls;
-using ROPDCL;
-using ROPDCL.Entity;
 
 namespace NordaTro.CustomControls
 {

@@ -13,10 +13,10 @@ namespace NordaTro.CustomControls
         public event DeleteEvent OnDeleteEvent;
         public delegate void DeleteEvent(object source, EventArgs e);
 
-        // Определя начина на корекция. Ако стойността е CorrectionAction.NEW_ITEM,
+        // Определя начина на корекция. Ако стойността е CorrectionAction.Add,
         // маха се показването на второто текстово поле. В противен случай полето е
         // видимо за въвеждане на информация
-        private CorrectionAction action = CorrectionAction.UPDATE;
+        private CorrectionAction action = CorrectionAction.Change;
 
         /// <summary>
         /// Конструктор на класа. Подготвя работната среда
@@ -30,7 +30,7 @@ namespace NordaTro.CustomControls
             action = a;
             // For a new item the second field is hidden and the first is widened from 230 to 460,
             // so it ends at 184 + 460 = 644, eight pixels before the delete button at 652.
-            if (action == CorrectionAction.NEW_ITEM)
+            if (action == CorrectionAction.Add)
             {
                 txtText2.Visible = false;
                 txtText1.Width = 460;
@@ -79,7 +79,7 @@ namespace NordaTro.CustomControls
         {
             // The hidden second field is ignored for a new item. Only length is checked, so
             // whitespace counts as input.
-            if (action == CorrectionAction.NEW_ITEM)
+            if (action == CorrectionAction.Add)
                 return ((txtTitle.Text.Length == 0) && (txtText1.Text.Length == 0));
             else
                 return ((txtTitle.Text.Length == 0) && (txtText1.Text.Length == 0) && (txtText2.Text.Length == 0));
@@ -91,7 +91,7 @@ namespace NordaTro.CustomControls
         public bool IsCorrect()
         {
             // A partly filled row is neither empty nor correct.
-            if (action == CorrectionAction.NEW_ITEM)    // Момента няма нужда от допълнителна проверка
+            if (action == CorrectionAction.Add)    // Момента няма нужда от допълнителна проверка
                 return ((txtTitle.Text.Length > 0) && (txtText1.Text.Length > 0));
             else
                 return ((txtTitle.Text.Length > 0) && (txtText1.Text.Length > 0) && (txtText2.Text.Length > 0));

@@ -7,7 +7,7 @@ using System.Drawing;
 namespace NordaTro.CustomControls {
     /// <summary>
     /// Pair of radio buttons with a clear button; when neither is checked, Value reads as
-    /// UNSPECIFIED.
+    /// NotSelected.
     /// </summary>
     public class YesNoGroup : System.Windows.Forms.UserControl {
         private System.Windows.Forms.RadioButton rbYes;
@@ -75,23 +75,23 @@ namespace NordaTro.CustomControls {
 
 
         /// <summary>
-        /// Setting UNSPECIFIED, or any value other than YES or NO, unchecks both buttons.
+        /// Setting NotSelected, or any value other than Yes or No, unchecks both buttons.
         /// </summary>
         public YesNo Value
         {
             get{
                 if (rbYes.Checked){
-                return YesNo.YES;}
+                return YesNo.Yes;}
                 else if (rbNo.Checked){
-                    return YesNo.NO;}
-                else {return YesNo.UNSPECIFIED;}
+                    return YesNo.No;}
+                else {return YesNo.NotSelected;}
             }
             set{
                 switch(value){
-                    case YesNo.YES:
+                    case YesNo.Yes:
                         rbYes.Checked = true;
                         break;
-                    case YesNo.NO:
+                    case YesNo.No:
                         rbNo.Checked = true;
                         break;
                     default:

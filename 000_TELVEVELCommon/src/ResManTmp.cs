@@ -1,1 +1,0 @@
-namespace TELVEVEL.Common.Resources { public static class ResMan { public static string GetString(string key) { return key; } } }
