@@ -31,7 +31,7 @@ namespace TELVEVEL.Tests
 			using (MCPVPicker picker = new MCPVPicker(""))
 			{
 				picker.Show();
-				((TextBox)picker.Controls.Find("txtSearch", true)[0]).Text = "пътни";
+				((TextBox)picker.Controls.Find("txtSearch", true)[0]).Text = "пътни работи";
 				((Button)picker.Controls.Find("btnSearch", true)[0]).PerformClick();
 				ListBox found = (ListBox)picker.Controls.Find("lbSearch", true)[0];
 				Assert.Equal(new object[] { "45233140-2: Пътни работи" }, found.Items.Cast<object>());
