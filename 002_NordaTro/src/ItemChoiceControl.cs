@@ -54,7 +54,7 @@ namespace NordaTro
 
 
 
-            fldData = ((FieldData)htFields["Item1"]);
+            fldData = ((FieldData)htFields["Item2"]);
 
             // Line description
             item2 = new ItemNumber(2);
