@@ -68,7 +68,7 @@ namespace TELVEVEL.Tests
 			var c = SampleGroups.Load<CATypeControl>("CATypeControl");
 			SampleGroups.AssertRoundTrip(c, Data("CaType", "7^Държавно предприятие", "CaActivity", "1|6", "IsProxy", "0"));
 			Assert.True(c.ValidateData());
-			c.SetData(Data("CaType", "7"));
+			c.SetData(Data("CaType", "7^"));
 			Assert.False(c.ValidateData());
 			c.SetData(Data("CaType", "3", "CaActivity", ""));
 			Assert.False(c.ValidateData());
@@ -84,6 +84,136 @@ namespace TELVEVEL.Tests
 			SampleGroups.AssertRoundTrip(c, Data("YesNo", ""));
 			Assert.False(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
+		}
+
+		[Fact]
+		public void CPVControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<CPVControl>("CPVControl");
+			SampleGroups.AssertRoundTrip(c, Data("_cpv", "<mcpv value=\"09134100-8\"><scpv value=\"AA01-1\"/><scpv value=\"AA08-2\"/></mcpv><mcpv value=\"09132000-3\"></mcpv>"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("_cpv", ""));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void CPVControlV5_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<CPVControlV5>("CPVControlV5");
+			SampleGroups.AssertRoundTrip(c, Data("_cpv", "<mcpv value=\"09134100-8\"><scpv value=\"AA01-1\"/></mcpv><mcpv value=\"09132000-3\"></mcpv>"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			Assert.False(SampleGroups.Load<CPVControlV5>("CPVControlV5").ValidateData());
+		}
+
+		[Fact]
+		public void LanguageControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<LanguageControl>("LanguageControl");
+			SampleGroups.AssertRoundTrip(c, Data("Language", "BG|EN", "Other", ""));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("Language", ""));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void LanguageControlV5_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<LanguageControlV5>("LanguageControlV5");
+			SampleGroups.AssertRoundTrip(c, Data("Language", "BG|DE", "Other", ""));
+			Assert.True(c.ValidateData());
+			SampleGroups.AssertRoundTrip(c, Data("Language", "ALL"));
+			Assert.False(c.ValidateData());
+			c.SetData(Data("Language", ""));
+			Assert.False(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+		}
+
+		[Fact]
+		public void LocationControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<LocationControl>("LocationControl");
+			SampleGroups.AssertRoundTrip(c, Data("Location", "гр. София, ул. \"Московска\" 33", "NUTS", "BG411|BG412"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("NUTS", ""));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void CommunicationControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<CommunicationControl>("CommunicationControl");
+			SampleGroups.AssertRoundTrip(c, Data("_communication",
+				"<documents key=\"1\">http://www.sofia.bg/profil</documents><add_info><selected>1</selected></add_info>"
+				+ "<tenders><url>http://eop.bg</url><selected>1</selected></tenders><ecomm>http://eop.bg/comm</ecomm>"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("_communication", "<documents key=\"1\"></documents><add_info><selected>1</selected></add_info><tenders><selected>1</selected></tenders>"));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void ContractChangeControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<ContractChangeControl>("ContractChangeControl");
+			SampleGroups.AssertRoundTrip(c, Data("_contract",
+				"<contract YesNo=\"1\"><change clause=\"II.2.7\" before=\"12 месеца\" after=\"18 месеца\" legal=\"чл. 116, ал. 1, т. 2 от ЗОП\" /></contract>"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			var empty = SampleGroups.Load<ContractChangeControl>("ContractChangeControl");
+			empty.SetData(Data("_contract", "<contract YesNo=\"1\"></contract>"));
+			Assert.False(empty.ValidateData());
+		}
+
+		[Fact]
+		public void DocumentRefControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<DocumentRefControl>("DocumentRefControl");
+			SampleGroups.AssertRoundTrip(c, Data("DocID", "125", "DocType", "2", "ROPNum1", "00044", "ROPNum2", "2024", "ROPNum3", "0012",
+				"SGNPrefix", "2024", "SGNNum1", "45", "SGNNum2", "112233", "SGNDate", "05/03/2024"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("ROPNum2", "24"));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void TotalSumControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<TotalSumControl>("TotalSumControl");
+			SampleGroups.AssertRoundTrip(c, Data("TotalSum", "150000", "SubValues", "1:100000|2:30000|3:20000"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("TotalSum", "160000"));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void ValueControl_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<ValueControl>("ValueControl");
+			SampleGroups.AssertRoundTrip(c, Data("InitValue", "100000", "InitValueCurr", "BGN", "InitValueVAT", "0", "InitValueVATRate", "",
+				"CurrencyRate", "", "TotalValue", "95000", "TotalValueCurr", "BGN", "TotalValueVAT", "0", "TotalValueVATRate", "",
+				"LoValue", "", "HiValue", "", "RangeValueCurr", "", "RangeValueVAT", "", "RangeValueVATRate", "", "NumYears", "2", "NumMonths", ""));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("TotalValueCurr", "EUR"));
+			Assert.False(c.ValidateData());
+		}
+
+		[Fact]
+		public void ScopeAndPriceControlV4_RoundTripsValidatesAndPrints()
+		{
+			var c = SampleGroups.Load<ScopeAndPriceControlV4>("ScopeAndPriceControlV4");
+			SampleGroups.AssertRoundTrip(c, Data("Scope", "Доставка на 120 000 литра дизелово гориво", "Price", "250000", "PriceCurr", "BGN",
+				"PriceRangeLo", "", "PriceRangeHi", "", "PriceRangeCurr", "", "YesNo", "1", "Publish", "1"));
+			Assert.True(c.ValidateData());
+			Assert.True(SampleGroups.Print(c) > 0);
+			c.SetData(Data("PriceRangeLo", "300000", "PriceRangeHi", "200000", "PriceRangeCurr", "BGN"));
+			Assert.False(c.ValidateData());
 		}
 	}
 }

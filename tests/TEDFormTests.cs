@@ -42,29 +42,16 @@ namespace TELVEVEL.Tests
 				+ Group("N", false) + Group("M", false) + "</template></sectionSet>";
 		}
 
-		private static T Find<T>(Control root, string id) where T : BaseControl
-		{
-			foreach (Control c in root.Controls)
-			{
-				if (c is T && ((BaseControl)c).ID == id)
-					return (T)c;
-				T found = Find<T>(c, id);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		private static void Set(TEDForm form, string id, string value)
 		{
 			Hashtable ht = new Hashtable();
 			ht["Content"] = value;
-			Find<BaseControl>(form, id).SetData(ht);
+			SampleGroups.Find<BaseControl>(form, id).SetData(ht);
 		}
 
 		private static void AddSection(TEDForm form)
 		{
-			SectionSetControl set = Find<SectionSetControl>(form, "SET");
+			SectionSetControl set = SampleGroups.Find<SectionSetControl>(form, "SET");
 			foreach (Control c in set.Controls)
 				foreach (Control b in c.Controls)
 					if (b is Button && b.Name == "T")
@@ -79,15 +66,15 @@ namespace TELVEVEL.Tests
 		public void SectionSetAddsOpensStoresAndValidatesMin()
 		{
 			TEDForm form = LoadForm(SetForm());
-			SectionSetControl set = Find<SectionSetControl>(form, "SET");
+			SectionSetControl set = SampleGroups.Find<SectionSetControl>(form, "SET");
 
 			// Adding opens the new section below the set, numbered by the set.
 			AddSection(form);
-			Assert.Equal("1", Find<BaseControl>(form, "N").GetData()["Content"]);
+			Assert.Equal("1", SampleGroups.Find<BaseControl>(form, "N").GetData()["Content"]);
 			Set(form, "M", "Първа");
 			// Adding the second one stores the first.
 			AddSection(form);
-			Assert.Equal("2", Find<BaseControl>(form, "N").GetData()["Content"]);
+			Assert.Equal("2", SampleGroups.Find<BaseControl>(form, "N").GetData()["Content"]);
 			SectionInfo first = (SectionInfo)set.SetSections[0];
 			Assert.Equal("Първа", ((Hashtable)first.GroupsData["M"])["Content"]);
 			Assert.Equal(SectionSaveStatus.Saved, first.SaveStatus);
@@ -110,7 +97,10 @@ namespace TELVEVEL.Tests
 			ArrayList one;
 			Assert.True(form.ValidateSection(first.ID, out one));
 			form.FocusGroup(new TEDErrorData("M", "SET", first.ID, null, ""));
-			Assert.Equal("Първа", Find<BaseControl>(form, "M").GetData()["Content"]);
+			Assert.Equal("Първа", SampleGroups.Find<BaseControl>(form, "M").GetData()["Content"]);
+			form.FocusGroup(m);
+			Assert.Equal("", SampleGroups.Find<BaseControl>(form, "M").GetData()["Content"]);
+			Set(form, "M", "Втора");
 
 			AddSection(form);
 			Set(form, "M", "Трета");
@@ -133,8 +123,8 @@ namespace TELVEVEL.Tests
 			Assert.NotEqual(form.SourceDocID, copy.SourceDocID);
 			Assert.True(copy.LoadFromFED(xml));
 			Assert.Equal(xml, copy.GetXml());
-			Assert.Equal("Възложител <&>", Find<BaseControl>(copy, "A").GetData()["Content"]);
-			Assert.Equal(2, Find<SectionSetControl>(copy, "SET").SetSections.Count);
+			Assert.Equal("Възложител <&>", SampleGroups.Find<BaseControl>(copy, "A").GetData()["Content"]);
+			Assert.Equal(2, SampleGroups.Find<SectionSetControl>(copy, "SET").SetSections.Count);
 
 			// Data of another form is refused.
 			Assert.False(copy.LoadFromFED(xml.Replace("ID=\"F1\"", "ID=\"F2\"")));
@@ -156,7 +146,7 @@ namespace TELVEVEL.Tests
 			// A required field left empty is an error; a date after 1 March only warns.
 			Hashtable date = new Hashtable();
 			date["Date"] = new DateTime(2020, 6, 15).ToString(TELVEVEL.Common.Resources.ResMan.GetString("DateFormat"), System.Globalization.CultureInfo.InvariantCulture);
-			Find<BaseControl>(form, "D").SetData(date);
+			SampleGroups.Find<BaseControl>(form, "D").SetData(date);
 			ArrayList errors;
 			Assert.False(form.Validate(out errors));
 			Assert.Equal(2, errors.Count);
@@ -189,10 +179,10 @@ namespace TELVEVEL.Tests
 				// The page holds the title and a few controls; the rest go whole to page two.
 				Rectangle bounds = new Rectangle(50, 50, 700, 0);
 				form.StartPrint();
-				Find<BaseControl>(form, "S1").Print(g, new Point(0, 0), 700, 1000, 0);
-				int title = Find<BaseControl>(form, "S1").PrintedHeight;
-				Find<BaseControl>(form, "G0").Print(g, new Point(0, 0), 700, 1000, 0);
-				int group = Find<BaseControl>(form, "G0").PrintedHeight;
+				SampleGroups.Find<BaseControl>(form, "S1").Print(g, new Point(0, 0), 700, 1000, 0);
+				int title = SampleGroups.Find<BaseControl>(form, "S1").PrintedHeight;
+				SampleGroups.Find<BaseControl>(form, "G0").Print(g, new Point(0, 0), 700, 1000, 0);
+				int group = SampleGroups.Find<BaseControl>(form, "G0").PrintedHeight;
 				bounds.Height = title + 5 * group + group / 2;
 
 				Assert.True(form.PrintPage(g, bounds));

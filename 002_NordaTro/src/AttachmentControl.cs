@@ -189,6 +189,7 @@ namespace NordaTro
 			XmlDocument document = new XmlDocument();
 			document.LoadXml(xml);
 			lvSections.Items.Clear();
+			arrFiles.Clear();
 			foreach(XmlElement file in document.SelectNodes("root/file"))
 			{
 				if (file != null)
@@ -202,8 +203,7 @@ namespace NordaTro
 					FileItem item = new FileItem(name.InnerText, long.Parse(size.InnerText));
 					item.Data = Convert.FromBase64String(data.InnerText);
 					
-					// Items are appended to arrFiles, which is not cleared first, so calling
-					// SetData again adds to the existing files.
+					// arrFiles is cleared first, so calling SetData again replaces the files.
 					arrFiles.Add(item);
 				}
 			}

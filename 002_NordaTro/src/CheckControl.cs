@@ -344,9 +344,9 @@ namespace NordaTro
             int labelWidth = printWidth;
             if (this.hasYesNo)
             {
-                // The printed yes/no group is anchored from the control's right edge, and the
+                // The printed yes/no group is anchored from the printed width's right edge, and the
                 // title width shrinks by the same offset so the two do not overlap.
-                TELVEVEL.Common.Printing.PrintYesNoGroup(g, new Point(p.X + this.Width - this.GroupYesNoOffset, p.Y + this.Offset), this.yn.Value);
+                TELVEVEL.Common.Printing.PrintYesNoGroup(g, new Point(p.X + width - this.GroupYesNoOffset, p.Y + this.Offset), this.yn.Value);
                 labelWidth = printWidth - this.GroupYesNoOffset;
             }
 
@@ -395,9 +395,9 @@ namespace NordaTro
 		#region Layout
 		public override void ControlLoad()
 		{
-            // Top padding is 10 unless the border is All, plus 10 more unless it is NoTop or NoBottomTop. So
-            // All gives 10, NoBottomTop gives 10 and NoBottom gives 20.
-            this.ControlHeight = this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.All ? 10 : 0;
+            // Top padding is 10 unless the border is NoBottomTop, plus 10 more unless it is NoTop or
+            // NoBottomTop. So NoBottomTop gives 0, NoTop gives 10, and All or NoBottom gives 20.
+            this.ControlHeight = this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop ? 10 : 0;
             if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoTop && this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop)
                 this.ControlHeight += 10;
 			// adjust yesno to the right
@@ -459,9 +459,9 @@ namespace NordaTro
             }
 
 			// adjust control height: correction for drawing AND borders
-			if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.All) this.ControlHeight += 10;
-            // Bottom padding mirrors the top. NoBottom or NoBottomTop adds only the border's 10, All adds 10,
-            // and any other border adds 20.
+			if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) this.ControlHeight += 10;
+            // Bottom padding mirrors the top. NoBottomTop adds nothing, NoBottom adds 10, and any other
+            // border adds 20.
             if (this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottom && this.PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop)
                 this.ControlHeight += 10;
 

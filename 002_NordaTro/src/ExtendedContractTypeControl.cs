@@ -651,14 +651,14 @@ namespace NordaTro
                 // visible; 16 is the last value that still counts as below 17.
                 if (hasSvrCat && hasYN && sCat.IsInteger() && sCat.IntValue >= 17 && sCat.IntValue <= 27 && yn.Visible && yn.Value == YesNo.NotSelected)
                 {
-                    ((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlECTNoticeNoReq"));
+                    ((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(string.Format(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlECTNoticeNoReq"), "17", "27"));
                     flag = false;
                 }
                 // Below category 17 the notice answer must stay empty. Non-integer categories skip
                 // both of these checks and fall to IsValueValid instead.
                 if (hasSvrCat && hasYN && sCat.IsInteger() && sCat.IntValue < 17 && yn.Visible && yn.Value != YesNo.NotSelected)
                 {
-                    ((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlECTNoticeNoReq"));
+                    ((ErrorProviderControl)errProviders["NoticeRadio"]).AddCustomError(string.Format(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlECTNoticeNoReq"), "17", "27"));
                     flag = false;
                 }
                 if (hasSvrCat && !sCat.IsValueValid())
@@ -1018,7 +1018,7 @@ namespace NordaTro
             ControlHeight = ControlHeight + lblHeaderText.Height + 10;
 
             // measure radiobutton control and setup panels
-            SizeF textSize = g.MeasureString(rbWorks.Text, this.Font, pnlWidth);
+            SizeF textSize = g.MeasureString(rbWorks.Text, boldFont, pnlWidth);
             // All three radio buttons are sized from the measured works caption, plus 23 for the
             // button glyph and 10 for padding. Longer supplies or services captions are therefore
             // cut.

@@ -804,7 +804,7 @@ namespace NordaTro {
 			//Radio Buttons
 			SizeF m;
 
-			m = g.MeasureString(rbWorks.Text, this.Font, pnlWidth);
+			m = g.MeasureString(rbWorks.Text, boldFont, pnlWidth);
 			// All three buttons use the width measured for the works label, plus 10 and 23 for the
 			// radio glyph; a longer supplies or services label can be cut off.
 			rbWorks.Size = new Size((int)m.Width + 10 + 23, (int)m.Height);

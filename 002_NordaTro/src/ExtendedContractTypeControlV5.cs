@@ -1116,7 +1116,7 @@ namespace NordaTro
 			lblHeaderText.Location = new Point(20, ControlHeight);
 			ControlHeight = ControlHeight + lblHeaderText.Height + 10;
 
-			SizeF sR = g.MeasureString(rbWorks.Text, this.Font, pnlWidth);
+			SizeF sR = g.MeasureString(rbWorks.Text, fB, pnlWidth);
 			if (this.cTypeMode == ContractTypeMode.Normal)
 			{
 				// Width is the measured text plus 33 pixels. All three radio buttons are sized

@@ -62,6 +62,9 @@ namespace NordaTro
             // With no resolver, the document cannot fetch external entities or DTDs while loading.
             formDoc.XmlResolver = null;
             formDoc.LoadXml(XMLString);
+            // The loaded rows replace the current ones, with their error providers.
+            foreach (IIText aIIText in this.arrTexts) this.errProviders.Remove(aIIText.Tag + "_TEXT");
+            this.arrTexts.Clear();
             XmlNodeList entries = formDoc.SelectNodes("root/text");
 
             foreach (XmlNode anXmlNode in entries)

@@ -626,12 +626,11 @@ namespace NordaTro
 			{
 				int titleWidth = textWidth;
 
-				// The yes/no box is printed at the right edge and takes 25 units of width from the
-				// title.
+				// The yes/no box is printed at the right edge and takes its width from the title.
 				if (hasYesNo)
 				{
-					Printing.PrintYesNoGroup(g, new Point(p.X + width - Offset - 25, p.Y + Offset), yn.Value);
-        			titleWidth = textWidth - 25;
+					Printing.PrintYesNoGroup(g, new Point(p.X + width - GroupYesNoOffset, p.Y + Offset), yn.Value);
+        			titleWidth = textWidth - GroupYesNoOffset;
 
 				}
 
@@ -957,9 +956,9 @@ namespace NordaTro
 
 		public override void ControlLoad()
 		{
-			// Top padding is 10 unless the border is All, plus 10 more unless the border is NoTop or
-			// NoBottomTop.
-			ControlHeight = PanelBorderStyle != PanelBorder.All?10:0;
+			// Top padding is 10 unless the border is NoBottomTop, plus 10 more unless the border is NoTop
+			// or NoBottomTop.
+			ControlHeight = PanelBorderStyle != PanelBorder.NoBottomTop?10:0;
 
 			if ( (PanelBorderStyle != PanelBorder.NoTop) && (PanelBorderStyle != PanelBorder.NoBottomTop) )
 				ControlHeight += 10;
@@ -980,7 +979,7 @@ namespace NordaTro
 
 			ControlHeight = ControlHeight + pnlNumbers.Height + 10;
 
-			if (PanelBorderStyle != PanelBorder.All)
+			if (PanelBorderStyle != PanelBorder.NoBottomTop)
 				ControlHeight += 10;
 
 			if ( (PanelBorderStyle != PanelBorder.NoBottom) && (PanelBorderStyle != PanelBorder.NoBottomTop) )

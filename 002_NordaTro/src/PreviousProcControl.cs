@@ -96,7 +96,7 @@ namespace NordaTro {
             htFields = htFlds;
             FieldData fldData;
             ErrorProviderControl epc;
-            if( htFields.ContainsKey( "ResolutionNo" ) ) {
+            if( htFields.ContainsKey( "Resolution" ) ) {
                 fldData = ( FieldData ) htFields[ "Resolution" ];
 
                 txtNo.Text = fldData.DefValue;

@@ -489,9 +489,9 @@ namespace NordaTro
 		/// </summary>
 		public override void ControlLoad() 
 		{
-			// With a style other than All or NoTop, content starts at 20. With All or a
-			// NoTop border style it starts at 10.
-			ControlHeight = (PanelBorderStyle != TELVEVEL.Common.PanelBorder.All) ? 10 : 0;
+			// With All or NoBottom, content starts at 20. With NoTop it starts at 10, and with
+			// NoBottomTop at 0.
+			ControlHeight = (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) ? 10 : 0;
 			//
 			// Extra space above unless the border style leaves it out
 			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoTop && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) ControlHeight += 10;
@@ -566,7 +566,7 @@ namespace NordaTro
 				ControlHeight += rbl.CtrlHeight;
 			}
 
-			ControlHeight += (PanelBorderStyle != TELVEVEL.Common.PanelBorder.All) ? 10 : 0;
+			ControlHeight += (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) ? 10 : 0;
 
 			// Extra space below unless the border style leaves it out
 			if (PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottom && PanelBorderStyle != TELVEVEL.Common.PanelBorder.NoBottomTop) ControlHeight += 10;

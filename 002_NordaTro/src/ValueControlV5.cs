@@ -310,7 +310,7 @@ namespace NordaTro
             if (txtCurrencyRate.Visible)
             {
                 lblCurrencyRate.Location = new Point(20, ControlHeight);
-                txtCurrencyRate.Location = new Point(lblCurrencyRate.Width, ControlHeight);
+                txtCurrencyRate.Location = new Point(20 + lblCurrencyRate.Width, ControlHeight);
                 txtCurrencyRate.Size = new Size(txtValue.Width, 23);
                 ControlHeight = ControlHeight + 23 + 10;
             }

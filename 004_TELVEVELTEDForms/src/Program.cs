@@ -15,7 +15,10 @@ namespace TELVEVEL.TED.Forms
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 
-			string path = args.Length > 0 ? args[0] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("forms", "Sample.xml"));
+			string path = args.Length > 0 ? args[0] : Path.Combine("forms", "Sample.xml");
+			// A relative name is looked up beside the program when the current folder lacks it.
+			if (!File.Exists(path) && !Path.IsPathRooted(path))
+				path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
 			Application.Run(new MainForm(Path.GetFullPath(path)));
 		}
 	}

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Globalization;
-using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -14,35 +12,37 @@ using TELVEVEL.TED.Interface;
 
 namespace TELVEVEL.TED.Forms
 {
+	// TEDForm: a control that holds one form, built from a form definition file.
+	//
+	// Form definition (forms/*.xml):
+	//   <form ID="form id">
+	//     <section ID="S1" Label="title" HasBorder="true">
+	//       <group Type="TextControl" ID="G1" GroupName="..." HasBorder="true" PanelBorderStyle="All" EnableIf="G2/YesNo=1">
+	//         <property Name="Title" Value="..."/>
+	//         <field Tag="Content" Name="..." DefValue="..." Optional="false" Disabled="false" MaxLength="0" IsMultiline="false" NomName="..."/>
+	//       </group>
+	//     </section>
+	//     <sectionSet ID="SS1" Label="title" Selector="NAME|LOT" Min="1" Mixed="false" RefID="ID of another set">
+	//       <template Type="LOT" ID="LOT" Label="..." ShortName="..." Limit="-1" Selector="group/field;group/field" DataCompare="..." Increment="group/field">
+	//         <group .../>
+	//       </template>
+	//     </sectionSet>
+	//   </form>
+	// Sections and section sets follow each other in the order given. A group is one NordaTro
+	// control: Type is its class name (NordaTro namespace, or a full name), each property goes into
+	// its htProperties (name -> text) and each field into its htFields (Tag -> FieldData). The
+	// optional EnableIf ("group/field=value") enables the group only while that field of that group
+	// has that value. A section set shows its sections in a list (a set's Selector names its extra
+	// columns, a template's the fields that name a section and its lot); the one opened is shown
+	// below it, built from the groups of its type's template. Boolean attributes take "true" or "1".
+	//
+	// Data (GetXml, LoadFromFED):
+	//   <form ID="form id" SourceDocID="document id">
+	//     <section ID="S1"><group ID="G1"><field Tag="Content">value</field></group></section>
+	//     <sectionSet ID="SS1"><section ID="LOT_..." Type="LOT" RefID="..."><group ...>...</group></section></sectionSet>
+	//   </form>
 	/// <summary>
-	/// A control that holds one form, built from a form definition file.
-	///
-	/// Form definition (forms/*.xml):
-	///   &lt;form ID="form id"&gt;
-	///     &lt;section ID="S1" Label="title" HasBorder="true"&gt;
-	///       &lt;group Type="TextControl" ID="G1" GroupName="..." HasBorder="true" PanelBorderStyle="All" EnableIf="G2/YesNo=1"&gt;
-	///         &lt;property Name="Title" Value="..."/&gt;
-	///         &lt;field Tag="Content" Name="..." DefValue="..." Optional="false" Disabled="false" MaxLength="0" IsMultiline="false" NomName="..."/&gt;
-	///       &lt;/group&gt;
-	///     &lt;/section&gt;
-	///     &lt;sectionSet ID="SS1" Label="title" Selector="NAME|LOT" Min="1" Mixed="false" RefID="ID of another set"&gt;
-	///       &lt;template Type="LOT" ID="LOT" Label="..." ShortName="..." Limit="-1" Selector="group/field" DataCompare="..." Increment="group/field"&gt;
-	///         &lt;group .../&gt;
-	///       &lt;/template&gt;
-	///     &lt;/sectionSet&gt;
-	///   &lt;/form&gt;
-	/// Sections and section sets follow each other in the order given. A group is one NordaTro
-	/// control: Type is its class name (NordaTro namespace, or a full name), each property goes into
-	/// its htProperties (name -> text) and each field into its htFields (Tag -> FieldData). The
-	/// optional EnableIf ("group/field=value") enables the group only while that field of that group
-	/// has that value. A section set shows its sections in a list; the one opened is shown below it,
-	/// built from the groups of its type's template. Boolean attributes take "true" or "1".
-	///
-	/// Data (GetXml, LoadFromFED):
-	///   &lt;form ID="form id" SourceDocID="document id"&gt;
-	///     &lt;section ID="S1"&gt;&lt;group ID="G1"&gt;&lt;field Tag="Content"&gt;value&lt;/field&gt;&lt;/group&gt;&lt;/section&gt;
-	///     &lt;sectionSet ID="SS1"&gt;&lt;section ID="LOT_..." Type="LOT" RefID="..."&gt;&lt;group ...&gt;...&lt;/group&gt;&lt;/section&gt;&lt;/sectionSet&gt;
-	///   &lt;/form&gt;
+	/// A control that holds one form (ITEDForm), built from a form definition file.
 	/// </summary>
 	public class TEDForm : System.Windows.Forms.UserControl, ITEDForm
 	{
@@ -97,16 +97,11 @@ namespace TELVEVEL.TED.Forms
 		private string id = null;
 		private string sourceDocID = null;
 		private Graphics g = null;
-		private Panel pnlForm;
 		private ArrayList sections = new ArrayList();
 		private bool layingOut = false;
 
 		public TEDForm()
 		{
-			this.pnlForm = new Panel();
-			this.pnlForm.Location = new Point(0, 0);
-			this.pnlForm.Size = new Size(760, 0);
-			this.Controls.Add(this.pnlForm);
 			this.AutoScroll = true;
 			this.BackColor = SystemColors.Control;
 		}
@@ -167,8 +162,11 @@ namespace TELVEVEL.TED.Forms
 				if (fs.Set != null)
 					UpdateReferences(fs);
 			UpdateEnabledGroups();
-			this.ResumeLayout();
 			LayoutForm();
+			// Added only once in place: X11 would move a window made at 0,0 back there.
+			foreach (FormSection fs in this.sections)
+				this.Controls.Add(fs.Holder);
+			this.ResumeLayout();
 			return true;
 		}
 
@@ -188,7 +186,6 @@ namespace TELVEVEL.TED.Forms
 							def.Prototype.Dispose();
 			}
 			this.sections.Clear();
-			this.pnlForm.Height = 0;
 		}
 
 		private GroupDef ReadGroup(XmlElement el)
@@ -277,10 +274,10 @@ namespace TELVEVEL.TED.Forms
 			fs.Section.ID = sectionID;
 			fs.Section.Label = label != null ? label : "";
 			fs.Section.HasBorder = hasBorder;
+			PresetBorder(fs.Section, fs.Section.ProvidePanel());
 			fs.Holder = new Panel();
 			fs.Holder.Controls.Add(fs.Section);
 			fs.Section.Location = new Point(0, 0);
-			this.pnlForm.Controls.Add(fs.Holder);
 
 			Panel pnl = fs.Section.ProvidePanel();
 			foreach (GroupDef def in defs)
@@ -354,9 +351,10 @@ namespace TELVEVEL.TED.Forms
 			fs.Section.ID = set.ID;
 			fs.Section.Label = set.Label != null ? set.Label : "";
 			fs.Section.HasBorder = Bool(el, "HasBorder", true);
+			PresetBorder(fs.Section, fs.Section.ProvidePanel());
+			PresetBorder(set, (Panel)set.Controls["pnlControlPanel"]);
 			fs.Holder = new Panel();
 			fs.Holder.Controls.Add(fs.Section);
-			this.pnlForm.Controls.Add(fs.Holder);
 
 			GroupEntry ge = new GroupEntry();
 			ge.Control = set;
@@ -374,6 +372,16 @@ namespace TELVEVEL.TED.Forms
 		}
 		#endregion
 
+		/// <summary>
+		/// Gives a section's panel the border its first paint sets: under Mono that change makes
+		/// the panel's window anew, above the controls beside it and with its own controls
+		/// restacked.
+		/// </summary>
+		private static void PresetBorder(BaseControl ctrl, Panel pnl)
+		{
+			pnl.BorderStyle = ctrl.HasBorder ? BorderStyle.FixedSingle : BorderStyle.None;
+		}
+
 		#region Layout
 		/// <summary>
 		/// Stacks the section's groups under its title and sizes the section to them.
@@ -382,16 +390,13 @@ namespace TELVEVEL.TED.Forms
 		{
 			int height = 0;
 			foreach (GroupEntry ge in fs.Groups)
-				if (ge.Holder.Visible)
-					height += ge.Holder.Height;
+				height += ge.Holder.Height;
 
 			fs.Section.SetSectionHeight(height);
 			// The title band takes what SetSectionHeight added beyond the groups and the 10 px margin.
 			int y = fs.Section.CtrlHeight - height - 10;
 			foreach (GroupEntry ge in fs.Groups)
 			{
-				if (!ge.Holder.Visible)
-					continue;
 				ge.Holder.Location = new Point(0, y);
 				y += ge.Holder.Height;
 			}
@@ -399,28 +404,31 @@ namespace TELVEVEL.TED.Forms
 		}
 
 		/// <summary>
-		/// Stacks the sections (and under each set its opened section) one below the other.
+		/// Stacks the sections (and under each set its opened section) one below the other. They
+		/// sit in the scrolled control itself, so that only the sections in view need window
+		/// positions within X11's limit of 32767.
 		/// </summary>
 		private void LayoutForm()
 		{
 			if (this.layingOut)
 				return;
 			this.layingOut = true;
+			Point origin = this.AutoScrollPosition;
 			int y = 0;
 			int width = 0;
 			foreach (FormSection fs in this.sections)
 			{
-				fs.Holder.Location = new Point(0, y);
+				fs.Holder.Location = new Point(origin.X, origin.Y + y);
 				y += fs.Holder.Height;
 				width = Math.Max(width, fs.Holder.Width);
 				if (fs.Open != null)
 				{
-					fs.Open.Holder.Location = new Point(0, y);
+					fs.Open.Holder.Location = new Point(origin.X, origin.Y + y);
 					y += fs.Open.Holder.Height;
 					width = Math.Max(width, fs.Open.Holder.Width);
 				}
 			}
-			this.pnlForm.Size = new Size(width, y);
+			this.AutoScrollMinSize = new Size(width, y);
 			this.layingOut = false;
 		}
 
@@ -592,7 +600,6 @@ namespace TELVEVEL.TED.Forms
 
 			SectionInfo info = fs.Set.GetSectionInfo(sectionID);
 			ArrayList defs = (ArrayList)fs.Templates[info.Type];
-			this.SuspendLayout();
 			FormSection open = BuildSection(sectionID, info.Name, true, new ArrayList());
 			open.Owner = fs;
 			Panel pnl = open.Section.ProvidePanel();
@@ -615,8 +622,9 @@ namespace TELVEVEL.TED.Forms
 			fs.Open = open;
 			LayoutSection(open);
 			UpdateEnabledGroups();
-			this.ResumeLayout();
 			LayoutForm();
+			// Added only once in place, as in LoadFromFile.
+			this.Controls.Add(open.Holder);
 			this.ScrollControlIntoView(open.Holder);
 		}
 
@@ -1018,8 +1026,9 @@ namespace TELVEVEL.TED.Forms
 				{
 					SectionControl title = new SectionControl(this.g);
 					title.Label = info.Name != null ? info.Name : "";
-					if (info.RefName != null)
-						title.SetSectionLabel(info.RefName);
+					SectionInfo refInfo = info.RefID != null ? RefSection(fs, info.RefID) : null;
+					if (refInfo != null)
+						title.SetSectionLabel(refInfo.RefName != null ? refInfo.RefName : refInfo.Name);
 					this.printItems.Add(title);
 					this.printCopies.Add(title);
 					foreach (GroupDef def in (ArrayList)fs.Templates[info.Type])
