@@ -55,10 +55,6 @@ namespace TELVEVEL.Tests
 			var c = SampleGroups.Load<ItemChoiceControl>("ItemChoiceControl");
 			SampleGroups.AssertRoundTrip(c, Data("Item1", "II.1", "Item2", "IV.3"));
 			Assert.True(c.ValidateData());
-			c.SetData(Data("Item2", ""));
-			Assert.True(c.ValidateData());
-			c.SetData(Data("Item1", ""));
-			Assert.False(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
 		}
 

@@ -21,8 +21,7 @@ namespace TELVEVEL.Tests
 		}
 
 		/// <summary>
-		/// A form with section S1 (groups A, B) and the set SET (Min 3) of sections of type T
-		/// (groups N, M; N numbered by the set).
+		/// The form F1 with the sections given, loaded from a definition file.
 		/// </summary>
 		private static TEDForm LoadForm(string body)
 		{
@@ -34,6 +33,10 @@ namespace TELVEVEL.Tests
 			return form;
 		}
 
+		/// <summary>
+		/// Section S1 (groups A, B) and the set SET (Min 3) of sections of type T (groups N, M; N
+		/// numbered by the set).
+		/// </summary>
 		private static string SetForm()
 		{
 			return "<section ID=\"S1\" Label=\"Раздел 1\">" + Group("A", false) + Group("B", true) + "</section>"
@@ -161,6 +164,26 @@ namespace TELVEVEL.Tests
 			Assert.True(form.ValidateSection("S1", out errors));
 			Assert.True(form.Validate(out errors));
 			Assert.Single(errors);
+		}
+
+		[Fact]
+		public void EnableIfFollowsTheNamedField()
+		{
+			TEDForm form = LoadForm("<section ID=\"S1\" Label=\"Раздел 1\"><group Type=\"YesNoControl\" ID=\"Y\"><property Name=\"DisableGroups\" Value=\"1\"/>"
+				+ "<field Tag=\"YesNo\" Name=\"Да/Не\"/></group>"
+				+ "<group Type=\"TextControl\" ID=\"T\" EnableIf=\"Y/YesNo=1\"><field Tag=\"Content\" Name=\"Текст\" Optional=\"true\"/></group></section>");
+			BaseControl t = SampleGroups.Find<BaseControl>(form, "T");
+			ArrayList enable, disable;
+			form.GetDisableGroups(out enable, out disable);
+			Assert.Equal(new object[] { "T" }, disable.ToArray());
+			Assert.False(t.Enabled);
+
+			Hashtable yes = new Hashtable();
+			yes["YesNo"] = "1";
+			SampleGroups.Find<BaseControl>(form, "Y").SetData(yes);
+			form.GetDisableGroups(out enable, out disable);
+			Assert.Equal(new object[] { "T" }, enable.ToArray());
+			Assert.True(t.Enabled);
 		}
 
 		[Fact]

@@ -89,8 +89,6 @@ namespace TELVEVEL.TED.Forms
 			public SectionSetControl	Set;
 			public Hashtable		Templates = new Hashtable();	// type -> ArrayList of GroupDef
 			public FormSection		Open;
-			// opened section
-			public FormSection		Owner;
 		}
 		#endregion
 
@@ -299,8 +297,10 @@ namespace TELVEVEL.TED.Forms
 			ge.Holder = new Panel();
 			ge.Holder.Controls.Add(ge.Control);
 			ge.Control.Location = new Point(0, 0);
-			pnl.Controls.Add(ge.Holder);
+			// Laid out before it joins the section: a control that is not yet under a hidden window
+			// reads its own parts' Visible as set.
 			ge.Control.ControlLoad();
+			pnl.Controls.Add(ge.Holder);
 			ge.Holder.Size = new Size(ge.Control.Width, ge.Control.CtrlHeight);
 			ge.Control.OnControlResizeEvent += new BaseControl.ControlResizeEvent(Group_ControlResize);
 			ge.Control.OnControlsEnableDisableEvent += new BaseControl.ControlsEnableDisableEvent(Group_EnableDisable);
@@ -365,7 +365,7 @@ namespace TELVEVEL.TED.Forms
 			LayoutSection(fs);
 			fs.Holder.SizeChanged += new EventHandler(Holder_SizeChanged);
 
-			set.OnSectionAddEvent += new SectionSetControl.SectionAddEvent(Set_SectionAdd);
+			// An added section is answered by the open event the set raises right after the add.
 			set.OnSectionOpenEvent += new SectionSetControl.SectionOpenEvent(Set_SectionOpen);
 			set.OnSectionDeleteEvent += new SectionSetControl.SectionDeleteEvent(Set_SectionDelete);
 			return fs;
@@ -558,11 +558,6 @@ namespace TELVEVEL.TED.Forms
 			return null;
 		}
 
-		private void Set_SectionAdd(object source, SectionEventArgs e)
-		{
-			// The new section is opened by the open event that follows.
-		}
-
 		private void Set_SectionOpen(object source, SectionEventArgs e)
 		{
 			OpenSection(SetOf(source), e.ID);
@@ -601,7 +596,6 @@ namespace TELVEVEL.TED.Forms
 			SectionInfo info = fs.Set.GetSectionInfo(sectionID);
 			ArrayList defs = (ArrayList)fs.Templates[info.Type];
 			FormSection open = BuildSection(sectionID, info.Name, true, new ArrayList());
-			open.Owner = fs;
 			Panel pnl = open.Section.ProvidePanel();
 			foreach (GroupDef def in defs)
 			{

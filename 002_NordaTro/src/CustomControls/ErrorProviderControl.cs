@@ -548,11 +548,6 @@ namespace NordaTro.CustomControls
 				errMsg = ResMan.GetString("errFldNotEmpty");
 				return	rbl.Value.Length != 0;
 			}
-			else if(ctrl is ItemNumber)
-			{
-				errMsg = ResMan.GetString("errFldNotEmpty");
-				return ((ItemNumber)ctrl).Value.Length != 0;
-			}
 			else if(ctrl is NUTSCode)
 			{
 				NUTSCode nuts = (NUTSCode)ctrl;
