@@ -40,7 +40,7 @@ namespace TELVEVEL.Tests
 
 		private static string NewForm()
 		{
-			return "<form ID=\"" + Guid.NewGuid().ToString("N") + "\"><section ID=\"I\"><field>Община Пловдив</field></section></form>";
+			return "<form ID=\"F02\" SourceDocID=\"" + Guid.NewGuid() + "\"><section ID=\"I\"><field>Община Пловдив</field></section></form>";
 		}
 
 		[Fact]
@@ -98,10 +98,10 @@ namespace TELVEVEL.Tests
 				int docID;
 				Assert.True(service.AuthenticateOperator("operator", "parola"));
 
-				Assert.False(service.ImportDocument("<form ID=\"x\"><section>", false, out docID));
+				Assert.False(service.ImportDocument("<form ID=\"F02\" SourceDocID=\"x\"><section>", false, out docID));
 				Assert.Equal(PPRImportError.ParserError, service.Error);
 
-				Assert.False(service.ImportDocument("<form><section/></form>", false, out docID));
+				Assert.False(service.ImportDocument("<form ID=\"F02\"><section/></form>", false, out docID));
 				Assert.Equal(PPRImportError.DataError, service.Error);
 
 				standIn.Server.MinClientVersion = new Version(new Version(System.Windows.Forms.Application.ProductVersion).Major + 1, 0);

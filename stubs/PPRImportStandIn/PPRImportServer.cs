@@ -254,11 +254,12 @@ namespace PPRImportStandIn
 		}
 
 		/// <summary>
-		/// The document's own ID: the ID attribute of the root element.
+		/// The document's own ID: the SourceDocID attribute of the root element (TEDForm.GetXml
+		/// writes the form definition's ID in ID and the document's own in SourceDocID).
 		/// </summary>
 		private static string SourceDocID(XmlDocument doc)
 		{
-			return doc.DocumentElement.GetAttribute("ID").Trim();
+			return doc.DocumentElement.GetAttribute("SourceDocID").Trim();
 		}
 
 		private static string Arg(XmlElement call, string name)
