@@ -1,6 +1,7 @@
 using System.Collections;
 using NordaTro;
 using Xunit;
+using static TELVEVEL.Tests.SampleGroups;
 
 namespace TELVEVEL.Tests
 {
@@ -9,13 +10,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsATests
 	{
-		private static Hashtable Data(params string[] keyValues)
-		{
-			Hashtable ht = new Hashtable();
-			for (int i = 0; i < keyValues.Length; i += 2)
-				ht[keyValues[i]] = keyValues[i + 1];
-			return ht;
-		}
 
 		[Fact]
 		public void TopTextControlV5_LoadsAndPrintsTheHeading()
@@ -165,10 +159,6 @@ namespace TELVEVEL.Tests
 		}
 	
 
-		private static string Day(int fromToday)
-		{
-			return System.DateTime.Today.AddDays(fromToday).ToString("dd/MM/yyyy");
-		}
 
 		[Fact]
 		public void AddressControl_NameAddressesAndContacts()

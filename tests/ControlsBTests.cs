@@ -1,6 +1,7 @@
 using System.Collections;
 using NordaTro;
 using Xunit;
+using static TELVEVEL.Tests.SampleGroups;
 
 namespace TELVEVEL.Tests
 {
@@ -10,13 +11,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsBTests
 	{
-		private static Hashtable Data(params string[] keyValues)
-		{
-			Hashtable ht = new Hashtable();
-			for (int i = 0; i < keyValues.Length; i += 2)
-				ht[keyValues[i]] = keyValues[i + 1];
-			return ht;
-		}
 
 		[Fact]
 		public void TopTextControl_LoadsAndPrintsItsFixedText()

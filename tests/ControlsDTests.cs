@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using NordaTro;
 using Xunit;
+using static TELVEVEL.Tests.SampleGroups;
 
 namespace TELVEVEL.Tests
 {
@@ -12,18 +13,7 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsDTests
 	{
-		private static Hashtable Data(params string[] keyValues)
-		{
-			Hashtable ht = new Hashtable();
-			for (int i = 0; i < keyValues.Length; i += 2)
-				ht[keyValues[i]] = keyValues[i + 1];
-			return ht;
-		}
 
-		private static string Day(int fromToday)
-		{
-			return DateTime.Today.AddDays(fromToday).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-		}
 
 		/// <summary>
 		/// True when printing the control at (40, 40) with a width of 740 leaves everything right

@@ -5,6 +5,7 @@ using NordaTro;
 using NordaTro.CustomControls;
 using TELVEVEL.Common;
 using Xunit;
+using static TELVEVEL.Tests.SampleGroups;
 
 namespace TELVEVEL.Tests
 {
@@ -14,13 +15,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsETests
 	{
-		private static Hashtable Data(params string[] keyValues)
-		{
-			Hashtable ht = new Hashtable();
-			for (int i = 0; i < keyValues.Length; i += 2)
-				ht[keyValues[i]] = keyValues[i + 1];
-			return ht;
-		}
 
 		/// <summary>
 		/// The error messages the control reports after ValidateData, as the form collects them.

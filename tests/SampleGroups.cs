@@ -62,6 +62,25 @@ namespace TELVEVEL.Tests
 		}
 
 		/// <summary>
+		/// A data table from key, value, key, value, ...
+		/// </summary>
+		public static Hashtable Data(params object[] keyValues)
+		{
+			Hashtable ht = new Hashtable();
+			for (int i = 0; i < keyValues.Length; i += 2)
+				ht[keyValues[i]] = keyValues[i + 1];
+			return ht;
+		}
+
+		/// <summary>
+		/// A date that many days from today, in the controls' date format.
+		/// </summary>
+		public static string Day(int fromToday)
+		{
+			return System.DateTime.Today.AddDays(fromToday).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
 		/// The control's data after SetData(data), for the keys of <paramref name="data"/>.
 		/// </summary>
 		public static void AssertRoundTrip(BaseControl control, Hashtable data)

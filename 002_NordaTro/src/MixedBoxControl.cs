@@ -218,7 +218,7 @@ namespace NordaTro
 
 			if (htFields.ContainsKey("BoxGroup"))
 			{
-				this.PrintHeight += boxes.Print(g, new Rectangle(p.X + this.Offset, p.Y + this.PrintHeight + this.Offset, width, avHeight), out this.IsClipped);
+				this.PrintHeight += boxes.Print(g, new Rectangle(p.X + this.Offset, p.Y + this.PrintHeight + this.Offset, printWidth, avHeight), out this.IsClipped);
 				if (this.IsClipped) return;
 			}
 
