@@ -16,20 +16,6 @@ namespace TELVEVEL.Tests
 	public class ControlsCTests
 	{
 
-		/// <summary>
-		/// The error messages the control reports after ValidateData, as the form collects them.
-		/// </summary>
-		private static int Errors(BaseControl c)
-		{
-			c.ValidateData();
-			int n = 0;
-			foreach (ErrorProviderControl ep in c.ErrorProviders.Values)
-				foreach (ErrorMessage msg in ep.GetErrors())
-					if (msg.Type == ErrorsType.Error)
-						n++;
-			return n;
-		}
-
 		[Fact]
 		public void AddressControlV5_AuthorityAddress()
 		{
@@ -214,12 +200,12 @@ namespace TELVEVEL.Tests
 			string year = (DateTime.Today.Year - 1).ToString();
 			// the quarter is given back as a number
 			SampleGroups.AssertRoundTrip(c, Data("Quarter", 2, "Year", year));
-			Assert.Equal(0, Errors(c));
+			Assert.Equal(0, Errors(c).Count);
 			Assert.True(SampleGroups.Print(c) > 0);
 
 			// a year still to come
 			c.SetData(Data("Year", (DateTime.Today.Year + 1).ToString()));
-			Assert.Equal(1, Errors(c));
+			Assert.Equal(1, Errors(c).Count);
 		}
 
 		[Fact]

@@ -16,19 +16,6 @@ namespace TELVEVEL.Tests
 	public class ControlsETests
 	{
 
-		/// <summary>
-		/// The error messages the control reports after ValidateData, as the form collects them.
-		/// </summary>
-		private static string Errors(BaseControl c)
-		{
-			c.ValidateData();
-			StringBuilder sb = new StringBuilder();
-			foreach (ErrorProviderControl ep in c.ErrorProviders.Values)
-				foreach (ErrorMessage msg in ep.GetErrors())
-					sb.AppendLine(msg.Message);
-			return sb.ToString();
-		}
-
 		[Fact]
 		public void HeaderControlV5_ContractLotAndName()
 		{
@@ -68,7 +55,7 @@ namespace TELVEVEL.Tests
 
 			// a category of 17 to 27 needs the answer on publishing, and the message names the range
 			c.SetData(Data("ContractType", "2", "ServiceCategory", "20", "NoticeRadio", ""));
-			string errors = Errors(c);
+			string errors = string.Join("\n", Errors(c).ToArray());
 			Assert.Contains("от 17 до 27", errors);
 			Assert.DoesNotContain("{0}", errors);
 		}

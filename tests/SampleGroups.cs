@@ -92,6 +92,21 @@ namespace TELVEVEL.Tests
 		}
 
 		/// <summary>
+		/// The error messages (not the warnings) the control reports after ValidateData, as the
+		/// form collects them.
+		/// </summary>
+		public static System.Collections.Generic.List<string> Errors(BaseControl control)
+		{
+			control.ValidateData();
+			System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+			foreach (NordaTro.CustomControls.ErrorProviderControl ep in control.ErrorProviders.Values)
+				foreach (TELVEVEL.Common.ErrorMessage msg in ep.GetErrors())
+					if (msg.Type == TELVEVEL.Common.ErrorsType.Error)
+						errors.Add(msg.Message);
+			return errors;
+		}
+
+		/// <summary>
 		/// Prints the control onto a page-sized bitmap; returns the height it printed.
 		/// </summary>
 		public static int Print(BaseControl control)
