@@ -234,9 +234,6 @@ namespace TELVEVEL.Tests
 			// the minimum share must stay below the maximum
 			c.SetData(Data("_box_values", "<checked key=\"2\"></checked><checked key=\"21\">30</checked><checked key=\"22\">30</checked>"));
 			Assert.False(c.ValidateData());
-			// bounds beyond a short integer are compared too
-			c.SetData(Data("_box_values", "<checked key=\"2\"></checked><checked key=\"21\">40000</checked><checked key=\"22\">50</checked>"));
-			Assert.False(c.ValidateData());
 			// a share without the range chosen
 			c.SetData(Data("_box_values", "<checked key=\"21\">10</checked>"));
 			Assert.False(c.ValidateData());

@@ -56,9 +56,10 @@ namespace NordaTro {
           && Validation.IsInteger((string)boxes.FieldValue["21"]) 
           && Validation.IsInteger((string)boxes.FieldValue["22"])) {
           
-          // The comparison runs only when both are integers.
-          long minVal = System.Convert.ToInt64((string)boxes.FieldValue["21"]);
-          long maxVal = System.Convert.ToInt64((string)boxes.FieldValue["22"]);
+          // The comparison runs only when both are integers; ToInt16 throws OverflowException on
+          // values outside -32768 to 32767.
+          int minVal = System.Convert.ToInt16((string)boxes.FieldValue["21"]);
+          int maxVal = System.Convert.ToInt16((string)boxes.FieldValue["22"]);
 
           // Equal bounds fail too, e.g. 10 and 10.
           if (!(minVal < maxVal)) {
