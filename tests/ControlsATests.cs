@@ -10,7 +10,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsATests
 	{
-
 		[Fact]
 		public void TopTextControlV5_LoadsAndPrintsTheHeading()
 		{
@@ -158,7 +157,6 @@ namespace TELVEVEL.Tests
 			Assert.True(c.ValidateData());
 		}
 	
-
 
 		[Fact]
 		public void AddressControl_NameAddressesAndContacts()

@@ -11,7 +11,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsBTests
 	{
-
 		[Fact]
 		public void TopTextControl_LoadsAndPrintsItsFixedText()
 		{

@@ -15,7 +15,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsCTests
 	{
-
 		[Fact]
 		public void AddressControlV5_AuthorityAddress()
 		{

@@ -13,8 +13,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsDTests
 	{
-
-
 		/// <summary>
 		/// True when printing the control at (40, 40) with a width of 740 leaves everything right
 		/// of its border blank.

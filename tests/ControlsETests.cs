@@ -15,7 +15,6 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	public class ControlsETests
 	{
-
 		[Fact]
 		public void HeaderControlV5_ContractLotAndName()
 		{
