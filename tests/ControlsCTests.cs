@@ -33,6 +33,19 @@ namespace TELVEVEL.Tests
 			// a NUTS code of another country
 			c.SetData(Data("_addresses", address.Replace("BG411", "RO321")));
 			Assert.False(c.ValidateData());
+			// shown and validated, the address's error provider has its window in the panel of the
+			// addresses, which the control disposes
+			c.SetData(Data("_addresses", address));
+			Control form = c;
+			while (form.Parent != null)
+				form = form.Parent;
+			using (System.Windows.Forms.Form host = new System.Windows.Forms.Form())
+			{
+				host.Controls.Add(form);
+				host.Show();
+				Assert.True(c.ValidateData());
+				c.Dispose();
+			}
 		}
 
 		[Fact]

@@ -196,8 +196,9 @@ namespace NordaTro
             }
 
             // The child list is copied before Clear so each address can still be disposed after it
-            // leaves the panel.
-            List<AddressV5> list = pnlAddresses.Controls.Cast<AddressV5>().ToList();
+            // leaves the panel. Only the addresses are taken: after validation the panel also holds
+            // the icons of their error providers.
+            List<AddressV5> list = pnlAddresses.Controls.OfType<AddressV5>().ToList();
             pnlAddresses.Controls.Clear();
             foreach (AddressV5 item in list)
             {
