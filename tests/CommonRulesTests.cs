@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Drawing;
 using System.Text;
+using System.Text.RegularExpressions;
 using TELVEVEL.Common;
 using Xunit;
 
@@ -48,6 +49,9 @@ namespace TELVEVEL.Tests
 
 			Assert.True(Validation.ValidatePhoneTED("+359 29407500"));
 			Assert.False(Validation.ValidatePhoneTED("02 9407500"));
+			// the example the message gives passes the rule
+			string example = Regex.Match(TELVEVEL.Common.Resources.ResMan.GetString("errInvalidPhoneTED"), @"\+[0-9 ]*[0-9]").Value;
+			Assert.True(Validation.ValidatePhoneTED(example));
 
 			Assert.True(Validation.ValidateUrlTED("http://www.example.bg/buyer"));
 			Assert.True(Validation.ValidateUrlTED("www.example.bg"));
@@ -67,6 +71,15 @@ namespace TELVEVEL.Tests
 			Assert.True(Validation.ValidateSGN("2009/S 123-456789"));
 			Assert.False(Validation.ValidateSGN("2009/S 1234-456789"));
 			Assert.False(Validation.ValidateSGN("2009-123-456789"));
+		}
+
+		[Fact]
+		public void EscapeXmlKeepsTheMarkupAndEscapesTheTextsAsTyped()
+		{
+			string stored = "<name>Срок < 30 дни & x<5 &amp; &#38;</name><e k=\"a < b\" /><w></w>";
+			string loadable = Utils.EscapeXml(stored);
+			Assert.Equal("<name>Срок &lt; 30 дни &amp; x&lt;5 &amp; &#38;</name><e k=\"a &lt; b\" /><w></w>", loadable);
+			new System.Xml.XmlDocument().LoadXml("<root>" + loadable + "</root>");
 		}
 
 		[Fact]
@@ -128,6 +141,12 @@ namespace TELVEVEL.Tests
 				int top0 = (row - Printing.BoxSize) / 2;
 				Assert.False(Dark(bmp, new Rectangle(c - 1, top0 + c - 1, 3, 3)));
 				Assert.True(Dark(bmp, new Rectangle(c - 1, row + top0 + c - 1, 3, 3)));
+
+				// Aligned otherwise, in two columns, a box follows its own text: the end of the
+				// column, right before the next option, stays blank.
+				g.Clear(Color.White);
+				Printing.PrintButtonList(g, new Rectangle(0, 0, 200, 200), 2, Align.Top, new ArrayList { "Без ДДС", "С ДДС" }, new ArrayList { 0 }, new ArrayList(), -1, null, ref clipped);
+				Assert.False(Dark(bmp, new Rectangle(100 - Printing.Offset, 0, Printing.Offset, row)));
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Windows.Forms;
 using NordaTro;
 using Xunit;
 using static TELVEVEL.Tests.SampleGroups;
@@ -200,9 +201,19 @@ namespace TELVEVEL.Tests
 			Assert.True(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
 
+			// the shared fields end above the contact rows, and show whole
+			Control view = Named(c, "pnlShortView"), panel = Named(c, "panel1");
+			Assert.True(view.Bottom <= panel.Top + Named(c, "lblContactPoint").Top);
+			Assert.True(Named(c, "txtCountry").Bottom <= view.Height);
+
 			// a second address without its town
 			c.SetData(Data("_addresses", address.Replace("<Town>София</Town>", "<Town></Town>")));
 			Assert.False(c.ValidateData());
+		}
+
+		private static Control Named(Control root, string name)
+		{
+			return root.Controls.Find(name, true)[0];
 		}
 
 		[Fact]

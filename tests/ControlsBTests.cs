@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Windows.Forms;
 using NordaTro;
 using Xunit;
 using static TELVEVEL.Tests.SampleGroups;
@@ -201,6 +202,10 @@ namespace TELVEVEL.Tests
 				"PriceRangeLo", "", "PriceRangeHi", "", "PriceRangeCurr", "", "YesNo", "1", "Publish", "1"));
 			Assert.True(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
+			// the row of the price, its currency and the publish question ends inside the panel
+			foreach (Control yn in c.Controls)
+				if (yn is NordaTro.CustomControls.YesNoGroup)
+					Assert.True(yn.Right <= c.Width - 10);
 			c.SetData(Data("PriceRangeLo", "300000", "PriceRangeHi", "200000", "PriceRangeCurr", "BGN"));
 			Assert.False(c.ValidateData());
 		}

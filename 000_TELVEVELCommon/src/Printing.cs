@@ -246,8 +246,8 @@ namespace TELVEVEL.Common
 		}
 
 		/// <summary>
-		/// One option: with Align.Left the box and then the text, otherwise the text and the box at
-		/// the right edge. The box is drawn beside the first row, when that row fits.
+		/// One option: with Align.Left the box and then the text, otherwise the text and then the
+		/// box. The box is drawn beside the first row, when that row fits.
 		/// </summary>
 		private static int PrintButton(Graphics g, Rectangle r, bool isChecked, string text, Font font, Align align, ref bool clipped)
 		{
@@ -255,11 +255,14 @@ namespace TELVEVEL.Common
 			Rectangle textRect = align == Align.Left
 				? new Rectangle(r.X + room, r.Y, r.Width - room, r.Height)
 				: new Rectangle(r.X, r.Y, r.Width - room, r.Height);
-			int h = PrintString(g, text, textRect, font, ref clipped);
+			SizeF size = SizeF.Empty;
+			int h = PrintString(g, text, textRect, font, ref clipped, ref size);
 			if (h > 0)
 			{
 				int boxY = r.Y + Math.Max(0, (LineHeight(g, font) - BoxSize) / 2);
-				DrawBox(g, align == Align.Left ? r.X : r.Right - BoxSize, boxY, isChecked);
+				// After the text the box follows it, so the room left in the column parts it from
+				// the next option.
+				DrawBox(g, align == Align.Left ? r.X : r.X + Math.Min((int)Math.Ceiling(size.Width) + Offset, r.Width - BoxSize), boxY, isChecked);
 			}
 			return Math.Max(h, h > 0 ? BoxSize : 0);
 		}

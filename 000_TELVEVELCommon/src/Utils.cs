@@ -63,12 +63,14 @@ namespace TELVEVEL.Common
 		}
 
 		/// <summary>
-		/// Makes a stored XML fragment loadable: an "&amp;" that does not begin an entity or a
-		/// character reference is written as "&amp;amp;". The markup itself is kept.
+		/// Makes a stored XML fragment whose texts were written as typed loadable: an "&amp;" that
+		/// does not begin an entity or a character reference is written as "&amp;amp;", and a "&lt;"
+		/// that does not begin a start, end or empty tag as "&amp;lt;". The markup itself is kept.
 		/// </summary>
 		public static string EscapeXml(string xml)
 		{
-			return Regex.Replace(xml, @"&(?!(#[0-9]+|#x[0-9a-fA-F]+|[A-Za-z][A-Za-z0-9]*);)", "&amp;");
+			xml = Regex.Replace(xml, @"&(?!(#[0-9]+|#x[0-9a-fA-F]+|[A-Za-z][A-Za-z0-9]*);)", "&amp;");
+			return Regex.Replace(xml, @"<(?!/?[A-Za-z_][\w.:-]*(\s+[A-Za-z_][\w.:-]*\s*=\s*(""[^""]*""|'[^']*'))*\s*/?>)", "&lt;");
 		}
 
 		/// <summary>

@@ -106,8 +106,14 @@ namespace NordaTro.CustomControls
 				this.panel1.Size = new Size(635, 472);
 				// In the full layout y=54 puts the shared fields just under the title row, which
 				// ends at 8+24+20=52 inside panel1 at y=8. The contact rows at panel y=200 and
-				// below stay clear.
+				// below stay clear: the rows under the hidden national ID row move up into its
+				// place, and the panel ends where the contact rows begin.
 				this.pnlShortView.Location = new Point(8, 54);
+				int natRow = this.lblAddress.Top - this.lblNatNumber.Top;
+				foreach (Control ctrl in this.pnlShortView.Controls)
+					if (ctrl.Top > this.txtNatNumber.Top)
+						ctrl.Top -= natRow;
+				this.pnlShortView.Height = this.panel1.Top + this.lblContactPoint.Top - this.pnlShortView.Top;
 				this.btnDelete.Location = new Point(640, 216);
 				this.Size = new Size(670, 488);
 			}

@@ -510,9 +510,9 @@ namespace NordaTro.CustomControls
 
         /// <summary>
         /// Builds the child elements as a plain string with no root. Field text is inserted as-is,
-        /// with no XML escaping, so a value containing '&lt;' or '&amp;' makes the fragment
-        /// unreadable for FillXmlData. The element set depends on AddressType and must match
-        /// FillXmlData.
+        /// with no XML escaping; the controls that store the fragment pass it through
+        /// Utils.EscapeXml before FillXmlData reads it. The element set depends on AddressType and
+        /// must match FillXmlData.
         /// </summary>
         public String GetXmlData()
         {

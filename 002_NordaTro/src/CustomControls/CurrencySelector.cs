@@ -10,6 +10,7 @@ namespace NordaTro.CustomControls
 	/// <summary>
 	/// A "Валута: " label with a drop-down of the currencies from the CURRENCY nomenclature
 	/// (Key/Value columns). The first row is empty, so Value reads "" until a currency is chosen.
+	/// The list is as wide as a three-letter code needs, so the rows that place it fit.
 	/// </summary>
 	public class CurrencySelector : System.Windows.Forms.UserControl
 	{
@@ -112,7 +113,7 @@ namespace NordaTro.CustomControls
 			this.cbCurrency.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbCurrency.Location = new System.Drawing.Point(50, 0);
 			this.cbCurrency.Name = "cbCurrency";
-			this.cbCurrency.Size = new System.Drawing.Size(170, 21);
+			this.cbCurrency.Size = new System.Drawing.Size(70, 21);
 			this.cbCurrency.TabIndex = 1;
 			// 
 			// CurrencySelector
@@ -120,7 +121,7 @@ namespace NordaTro.CustomControls
 			this.Controls.Add(this.cbCurrency);
 			this.Controls.Add(this.lblCurrency);
 			this.Name = "CurrencySelector";
-			this.Size = new System.Drawing.Size(220, 22);
+			this.Size = new System.Drawing.Size(120, 22);
 			this.ResumeLayout(false);
 		}
 		#endregion
