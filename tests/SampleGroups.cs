@@ -17,7 +17,7 @@ namespace TELVEVEL.Tests
 	/// </summary>
 	internal static class SampleGroups
 	{
-		private static string SamplePath([CallerFilePath] string here = "")
+		internal static string SamplePath([CallerFilePath] string here = "")
 		{
 			return Path.Combine(Path.GetDirectoryName(here), "..", "004_TELVEVELTEDForms", "forms", "Sample.xml");
 		}

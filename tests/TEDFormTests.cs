@@ -111,6 +111,114 @@ namespace TELVEVEL.Tests
 		}
 
 		[Fact]
+		public void SectionSetSelectsTheOpenedSectionAndDeletesIt()
+		{
+			TEDForm form = LoadForm(SetForm());
+			SectionSetControl set = SampleGroups.Find<SectionSetControl>(form, "SET");
+			foreach (string name in new string[] { "Първа", "Втора", "Трета" })
+			{
+				AddSection(form);
+				Set(form, "M", name);
+			}
+			ListView list = null;
+			Button delete = null;
+			foreach (Control c in set.Controls)
+			{
+				if (c is ListView)
+					list = (ListView)c;
+				if (c is Button)
+					delete = (Button)c;
+			}
+
+			// The third is open; a double click on the first opens the first and selects it.
+			Open(list, 0);
+			Assert.Equal("Първа", SampleGroups.Find<BaseControl>(form, "M").GetData()["Content"]);
+			Assert.Equal(((SectionInfo)set.SetSections[0]).ID, ((SectionItem)list.SelectedItems[0]).ID);
+			string[] left = { ((SectionInfo)set.SetSections[1]).ID, ((SectionInfo)set.SetSections[2]).ID };
+			Delete(delete);
+			Assert.Equal(left, new string[] { ((SectionInfo)set.SetSections[0]).ID, ((SectionInfo)set.SetSections[1]).ID });
+			Assert.Null(SampleGroups.Find<BaseControl>(form, "M"));
+
+			// The last opened, the first deleted: the list selects the open one again.
+			Open(list, 1);
+			list.Items[0].Selected = true;
+			Delete(delete);
+			Application.DoEvents();
+			Assert.Equal(left[1], ((SectionItem)list.SelectedItems[0]).ID);
+		}
+
+		/// <summary>
+		/// A double click on the row, as the user opens a section.
+		/// </summary>
+		private static void Open(ListView list, int row)
+		{
+			list.Items[row].Selected = true;
+			typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// The delete button, its confirmation answered with Yes.
+		/// </summary>
+		private static void Delete(Button delete)
+		{
+			Timer yes = new Timer();
+			yes.Interval = 100;
+			yes.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+					if (f.Modal)
+					{
+						yes.Stop();
+						f.DialogResult = DialogResult.Yes;
+						return;
+					}
+			};
+			yes.Start();
+			delete.PerformClick();
+			yes.Dispose();
+		}
+
+		[Fact]
+		public void TextsWithMarkupCharactersOpenAgainAndUnreadableDataIsRefused()
+		{
+			string body = "<section ID=\"S1\" Label=\"Раздел 1\"><group Type=\"CriteriaControlV5\" ID=\"C\"><property Name=\"HasCriteriaCheck\" Value=\"1\"/></group></section>";
+			TEDForm form = LoadForm(body);
+			Hashtable criteria = new Hashtable();
+			criteria["_award_criteria"] = "<award value=\"1\" /><weights><criteria type=\"1\"><name>Срок < 30 дни & повече</name><weight>40</weight></criteria></weights>";
+			SampleGroups.Find<BaseControl>(form, "C").SetData(criteria);
+			string xml = form.GetXml();
+
+			TEDForm copy = LoadForm(body);
+			Assert.True(copy.LoadFromFED(xml));
+			Assert.Equal(criteria["_award_criteria"], SampleGroups.Find<BaseControl>(copy, "C").GetData()["_award_criteria"]);
+
+			// a criterion of no type: the control can't read it
+			Assert.False(LoadForm(body).LoadFromFED(xml.Replace("type=\"1\"", "type=\"x\"")));
+		}
+
+		[Fact]
+		public void PrintPreviewShowsThePagesEachTime()
+		{
+			MainForm main = new MainForm(Path.GetFullPath(SampleGroups.SamplePath()));
+			for (int i = 0; i < 2; i++)
+				using (PrintPreviewDialog dlg = main.CreatePrintPreview())
+				using (Bitmap bmp = new Bitmap(400, 400))
+				{
+					PrintPreviewControl preview = dlg.PrintPreviewControl;
+					preview.Size = bmp.Size;
+					preview.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+					// the pages are white on the grey of the preview
+					int white = 0;
+					for (int x = 0; x < bmp.Width; x += 4)
+						for (int y = 0; y < bmp.Height; y += 4)
+							if (bmp.GetPixel(x, y).ToArgb() == Color.White.ToArgb())
+								white++;
+					Assert.True(white > 1000);
+				}
+			main.Dispose();
+		}
+
+		[Fact]
 		public void GetXmlAndLoadFromFEDRoundTrip()
 		{
 			TEDForm form = LoadForm(SetForm());

@@ -97,7 +97,11 @@ namespace TELVEVEL.TED.Forms
 				this.tedForm.LoadFromFile(this.formPath);
 				this.lbErrors.Visible = false;
 				if (!this.tedForm.LoadFromFED(xml))
+				{
+					// What was read before the failure goes with it.
+					this.tedForm.LoadFromFile(this.formPath);
 					MessageBox.Show(this, "Файлът не съдържа данни за този формуляр.", Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 		}
 
@@ -153,14 +157,24 @@ namespace TELVEVEL.TED.Forms
 		#region Printing
 		private void mnuPrintPreview_Click(object sender, EventArgs e)
 		{
-			using (PrintPreviewDialog dlg = new PrintPreviewDialog())
-			{
-				dlg.Document = this.printDocument;
-				dlg.Text = "Преглед за печат";
-				dlg.Width = 800;
-				dlg.Height = 700;
+			using (PrintPreviewDialog dlg = CreatePrintPreview())
 				dlg.ShowDialog(this);
-			}
+		}
+
+		/// <summary>
+		/// The print preview of the form's pages, not yet shown.
+		/// </summary>
+		public PrintPreviewDialog CreatePrintPreview()
+		{
+			PrintPreviewDialog dlg = new PrintPreviewDialog();
+			// Mono's preview prints through the controller a document already has from an earlier
+			// preview, so a new preview would get no pages: each one starts from a plain controller.
+			this.printDocument.PrintController = new StandardPrintController();
+			dlg.Document = this.printDocument;
+			dlg.Text = "Преглед за печат";
+			dlg.Width = 800;
+			dlg.Height = 700;
+			return dlg;
 		}
 
 		private void printDocument_BeginPrint(object sender, PrintEventArgs e)

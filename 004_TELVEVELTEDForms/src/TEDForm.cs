@@ -362,6 +362,8 @@ namespace TELVEVEL.TED.Forms
 			ge.Def = new GroupDef();
 			ge.Def.ID = set.ID;
 			AddGroup(fs, ge, fs.Section.ProvidePanel());
+			// The set's delete button takes its colour from here, as beside a section of the form.
+			ge.Holder.BackColor = this.BackColor;
 			LayoutSection(fs);
 			fs.Holder.SizeChanged += new EventHandler(Holder_SizeChanged);
 
@@ -395,9 +397,13 @@ namespace TELVEVEL.TED.Forms
 			fs.Section.SetSectionHeight(height);
 			// The title band takes what SetSectionHeight added beyond the groups and the 10 px margin.
 			int y = fs.Section.CtrlHeight - height - 10;
+			// A set is laid out as a section is, its own panel at x=10: it stands at the section's
+			// x, so that its panel and its delete button lie within the section's frame.
+			Panel pnl = fs.Section.ProvidePanel();
+			int setX = -pnl.Left - (pnl.Width - pnl.ClientSize.Width) / 2;
 			foreach (GroupEntry ge in fs.Groups)
 			{
-				ge.Holder.Location = new Point(0, y);
+				ge.Holder.Location = new Point(ge.Control == fs.Set ? setX : 0, y);
 				y += ge.Holder.Height;
 			}
 			fs.Holder.Size = new Size(fs.Section.Width, fs.Section.CtrlHeight);
@@ -578,6 +584,13 @@ namespace TELVEVEL.TED.Forms
 				}
 			// The set removes the section only after this event.
 			UpdateReferences(fs, e.ID);
+			// Its list then selects its first row: the section still open is selected again.
+			if (fs.Open != null && this.IsHandleCreated)
+				this.BeginInvoke(new MethodInvoker(delegate
+				{
+					if (fs.Open != null)
+						fs.Set.LoadSectionSelector(fs.Open.ID);
+				}));
 		}
 
 		/// <summary>
@@ -614,6 +627,8 @@ namespace TELVEVEL.TED.Forms
 					open.Section.SetSectionLabel(refInfo.RefName != null ? refInfo.RefName : refInfo.Name);
 			}
 			fs.Open = open;
+			// Storing the section open before selected it in the list; the list shows the one opened.
+			fs.Set.LoadSectionSelector(sectionID);
 			LayoutSection(open);
 			UpdateEnabledGroups();
 			LayoutForm();
@@ -772,7 +787,20 @@ namespace TELVEVEL.TED.Forms
 				return false;
 			if (root.HasAttribute("SourceDocID"))
 				this.sourceDocID = root.GetAttribute("SourceDocID");
+			try
+			{
+				FillFromFED(root);
+			}
+			catch (Exception)
+			{
+				// Data that a control can't read.
+				return false;
+			}
+			return true;
+		}
 
+		private void FillFromFED(XmlElement root)
+		{
 			foreach (XmlElement el in root.SelectNodes("section"))
 			{
 				FormSection fs = FindSection(el.GetAttribute("ID"));
@@ -814,7 +842,6 @@ namespace TELVEVEL.TED.Forms
 				if (fs.Set != null)
 					UpdateReferences(fs);
 			UpdateEnabledGroups();
-			return true;
 		}
 
 		public ArrayList GetFormData()
