@@ -8,6 +8,9 @@ using NordaTro;
 using TELVEVEL.TED.Forms;
 using Xunit;
 
+// Mono's GDI+ and Windows Forms are not safe on several threads at once: the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TELVEVEL.Tests
 {
 	/// <summary>
