@@ -76,9 +76,9 @@ namespace TELVEVEL.Tests
 		[Fact]
 		public void EscapeXmlKeepsTheMarkupAndEscapesTheTextsAsTyped()
 		{
-			string stored = "<name>Срок < 30 дни & x<5 &amp; &#38;</name><e k=\"a < b\" /><w></w>";
+			string stored = "<name>Срок < 30 дни & x<5 &amp; &#38; R&D; <A4></name><e k=\"a < b\" /><w></w><t><b>a</t><t>c</b></t>";
 			string loadable = Utils.EscapeXml(stored);
-			Assert.Equal("<name>Срок &lt; 30 дни &amp; x&lt;5 &amp; &#38;</name><e k=\"a &lt; b\" /><w></w>", loadable);
+			Assert.Equal("<name>Срок &lt; 30 дни &amp; x&lt;5 &amp; &#38; R&amp;D; &lt;A4></name><e k=\"a &lt; b\" /><w></w><t>&lt;b>a</t><t>c&lt;/b></t>", loadable);
 			new System.Xml.XmlDocument().LoadXml("<root>" + loadable + "</root>");
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -64,13 +65,29 @@ namespace TELVEVEL.Common
 
 		/// <summary>
 		/// Makes a stored XML fragment whose texts were written as typed loadable: an "&amp;" that
-		/// does not begin an entity or a character reference is written as "&amp;amp;", and a "&lt;"
-		/// that does not begin a start, end or empty tag as "&amp;lt;". The markup itself is kept.
+		/// does not begin one of XML's five entities or a character reference is written as "&amp;amp;",
+		/// and a "&lt;" as "&amp;lt;" unless it begins an empty tag, or a start or end tag that the
+		/// fragment closes or opens in turn. The markup itself is kept.
 		/// </summary>
 		public static string EscapeXml(string xml)
 		{
-			xml = Regex.Replace(xml, @"&(?!(#[0-9]+|#x[0-9a-fA-F]+|[A-Za-z][A-Za-z0-9]*);)", "&amp;");
-			return Regex.Replace(xml, @"<(?!/?[A-Za-z_][\w.:-]*(\s+[A-Za-z_][\w.:-]*\s*=\s*(""[^""]*""|'[^']*'))*\s*/?>)", "&lt;");
+			const string tag = @"(/?)([A-Za-z_][\w.:-]*)(\s+[A-Za-z_][\w.:-]*\s*=\s*(""[^""]*""|'[^']*'))*\s*(/?)>";
+			xml = Regex.Replace(xml, @"&(?!(amp|lt|gt|quot|apos|#[0-9]+|#x[0-9a-fA-F]+);)", "&amp;");
+			xml = Regex.Replace(xml, "<(?!" + tag + ")", "&lt;");
+			List<Match> open = new List<Match>(), loose = new List<Match>();
+			foreach (Match m in Regex.Matches(xml, "<" + tag))
+			{
+				if (m.Groups[5].Value == "/") continue;
+				if (m.Groups[1].Value == "") { open.Add(m); continue; }
+				int i = open.FindLastIndex(o => o.Groups[2].Value == m.Groups[2].Value);
+				if (i < 0) { loose.Add(m); continue; }
+				loose.AddRange(open.GetRange(i + 1, open.Count - i - 1));
+				open.RemoveRange(i, open.Count - i);
+			}
+			loose.AddRange(open);
+			loose.Sort((a, b) => b.Index - a.Index);
+			foreach (Match m in loose) xml = xml.Remove(m.Index, 1).Insert(m.Index, "&lt;");
+			return xml;
 		}
 
 		/// <summary>
