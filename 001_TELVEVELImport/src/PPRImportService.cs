@@ -39,7 +39,7 @@ namespace TELVEVEL.Import
             //
             try
             {
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(ValidateRemoteCertificate);
                 service = new PPRImport(serviceEndpoint);
                 service.AllowAutoRedirect = true;
