@@ -33,6 +33,10 @@ namespace TELVEVEL.Tests
 			// a NUTS code of another country
 			c.SetData(Data("_addresses", address.Replace("BG411", "RO321")));
 			Assert.False(c.ValidateData());
+			// data of one address opened over two, the second wrong: only the opened address is checked
+			c.SetData(Data("_addresses", address + address.Replace("op@sofia.bg", "op@sofia")));
+			c.SetData(Data("_addresses", address));
+			Assert.True(c.ValidateData());
 			// shown and validated, the address's error provider has its window in the panel of the
 			// addresses, which the control disposes
 			c.SetData(Data("_addresses", address));

@@ -245,9 +245,9 @@ namespace NordaTro
             }
 
             XmlNodeList nodeList = doc.SelectNodes("root/address");
-            // Only entry 0 goes through RemoveAddressControl, so only its error-provider keys are
-            // dropped. Clear then empties the rest of the list.
-            if (arrAddr.Count > 0)
+            // Every entry goes through RemoveAddressControl, so the error-provider keys of all of
+            // them are dropped. Clear then leaves the list empty.
+            while (arrAddr.Count > 0)
             {
                 AddressV5 addr = (AddressV5)arrAddr[0];
                 RemoveAddressControl(addr);
