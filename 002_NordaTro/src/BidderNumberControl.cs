@@ -293,7 +293,7 @@ namespace NordaTro {
 				bool hasMaxNumber = txtMaxNumber.Text.Trim().Length > 0;
 			
 				if(hasNumber && (hasMinNumber || hasMaxNumber)) {
-					((ErrorProviderControl)errProviders["Number"]).AddCustomError(ResMan.GetString("errCtrlBNJustOne"));
+					if(errProviders["Number"] != null) ((ErrorProviderControl)errProviders["Number"]).AddCustomError(ResMan.GetString("errCtrlBNJustOne"));
 					if(hasMinNumber) {
 						((ErrorProviderControl)errProviders["MinNumber"]).AddCustomError(ResMan.GetString("errCtrlBNJustOne"));
 					}
@@ -319,7 +319,7 @@ namespace NordaTro {
 			}
 			else{
 				if(txtNumber.Text.Trim().Length > 0 && (txtMinNumber.Text.Trim().Length > 0 || txtMaxNumber.Text.Trim().Length > 0)) {
-					((ErrorProviderControl)errProviders["Number"]).AddCustomError(ResMan.GetString("errCtrlBNJustOne"));
+					if(errProviders["Number"] != null) ((ErrorProviderControl)errProviders["Number"]).AddCustomError(ResMan.GetString("errCtrlBNJustOne"));
 					if(txtMinNumber.Text.Trim().Length > 0) {
 						((ErrorProviderControl)errProviders["MinNumber"]).AddCustomError(ResMan.GetString("errCtrlBNJustOne"));
 					}
