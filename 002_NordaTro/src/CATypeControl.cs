@@ -289,14 +289,14 @@ namespace NordaTro
         }
       }
       // rbl and chk are created only when their field is configured, and errProviders holds the
-      // "CaType" and "CaActivity" keys only then, so validation relies on both fields being
+      // "CaType" and "CaActivity" keys only then, so each check runs only when its field is
       // present.
-      if(!rbl.ValidateOther())
+      if(hasCaType && !rbl.ValidateOther())
       {
         ((ErrorProviderControl)errProviders["CaType"]).AddCustomError(ResMan.GetString("errListOther"));
         res = false;
       }
-      if(!chk.ValidateOther())
+      if(hasCaActivity && !chk.ValidateOther())
       {
         ((ErrorProviderControl)errProviders["CaActivity"]).AddCustomError(ResMan.GetString("errListOther"));
         res = false;
