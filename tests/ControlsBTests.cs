@@ -83,6 +83,21 @@ namespace TELVEVEL.Tests
 			SampleGroups.AssertRoundTrip(c, Data("_cpv", "<mcpv value=\"09134100-8\"><scpv value=\"AA01-1\"/><scpv value=\"AA08-2\"/></mcpv><mcpv value=\"09132000-3\"></mcpv>"));
 			Assert.True(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
+			// the supplementary codes wiped out of their box
+			TextBox Box(Control root)
+			{
+				foreach (Control k in root.Controls)
+				{
+					TextBox found = k is TextBox && k.Text.StartsWith("AA01-1") ? (TextBox)k : Box(k);
+					if (found != null)
+						return found;
+				}
+				return null;
+			}
+			TextBox scpv = Box(c);
+			scpv.Text = "";
+			SampleGroups.Raise(scpv, "OnLeave");
+			Assert.Equal("<mcpv value=\"09134100-8\"></mcpv><mcpv value=\"09132000-3\"></mcpv>", c.GetData()["_cpv"]);
 			c.SetData(Data("_cpv", ""));
 			Assert.False(c.ValidateData());
 		}

@@ -65,6 +65,16 @@ namespace TELVEVEL.Tests
 		}
 
 		/// <summary>
+		/// Raises the child control's event as the user's act does (OnClick, OnLeave, ...), also
+		/// while the form is not shown.
+		/// </summary>
+		public static void Raise(Control control, string onEvent)
+		{
+			typeof(Control).GetMethod(onEvent, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(control, new object[] { System.EventArgs.Empty });
+		}
+
+		/// <summary>
 		/// A data table from key, value, key, value, ...
 		/// </summary>
 		public static Hashtable Data(params object[] keyValues)

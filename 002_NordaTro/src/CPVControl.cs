@@ -1168,6 +1168,7 @@ namespace NordaTro
 					if (TELVEVEL.Common.MessageBoxEx.Show(message, "", MessageBoxIcon.Question, MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						currSCPV.Text = TELVEVEL.Common.Utils.JoinArrayList(scpvListValidNoRepeat, ", ");
+						scpvValues[int.Parse(currSCPV.Tag.ToString())] = currSCPV.Text;
 						SetFormCanClose(true);
 					}
 				}
@@ -1179,12 +1180,13 @@ namespace NordaTro
 					if (TELVEVEL.Common.MessageBoxEx.Show(message, "", MessageBoxIcon.Question, MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						currSCPV.Text = TELVEVEL.Common.Utils.JoinArrayList(scpvListValidNoRepeat, ", ");
+						scpvValues[int.Parse(currSCPV.Tag.ToString())] = currSCPV.Text;
 						SetFormCanClose(true);
 					}
 				}
 
-				// The row's stored value changes here only when every code was valid and none
-				// repeated. The box is then normalised to "A, B" form.
+				// When every code was valid and none repeated, the row's stored value is set here
+				// and the box is normalised to "A, B" form.
 				if (scpvListInvalid.Count == 0 && scpvListRepeat.Count == 0)
 				{
 					TextBox currBox = (TextBox)sender;
@@ -1196,6 +1198,7 @@ namespace NordaTro
 			}
 			else
 			{
+				scpvValues[int.Parse(currSCPV.Tag.ToString())] = "";
 				SetFormCanClose(true);
 			}
 		}
