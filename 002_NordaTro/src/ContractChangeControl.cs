@@ -756,6 +756,16 @@ namespace NordaTro
 			// LoadCCControls clears the panel and re-adds only the listed rows.
 			this.arrCC.RemoveAt(index);
 
+			// Shift the providers of the rows after the deleted one down by one, so each
+			// "CC"+index key matches the row's new position in arrCC.
+			for (int i = index; i < this.arrCC.Count; i++)
+			{
+				ErrorProviderControl epMoved = (ErrorProviderControl)this.errProviders["CC"+(i+1).ToString()];
+				epMoved.FieldName = "CC"+i.ToString();
+				this.errProviders["CC"+i.ToString()] = epMoved;
+			}
+			this.errProviders.Remove("CC"+this.arrCC.Count.ToString());
+
 			btnAdd.Enabled = true;
 
 			this.ReloadAll(e);
