@@ -554,7 +554,7 @@ namespace NordaTro
 
                 this.ControlHeight += lblLocation.Height+10;
 
-                int nutsLeft = 0;
+                int nutsLeft = wControl;
                 if (this.hasNUTS)
                 {
                     // The NUTS control is right-aligned inside the 700-pixel width.
@@ -563,8 +563,8 @@ namespace NordaTro
                     nuts.Location = new Point(nutsLeft, this.ControlHeight);
                 }
 
-                // Without NUTS, nutsLeft stays 0 and the width becomes -40, so the box's width
-                // then depends only on how the TextBox handles a negative size.
+                // Without NUTS, nutsLeft stays at the full layout width, so the box spans the
+                // row less 40 pixels.
                 txtLocation.Size = new Size(nutsLeft - 40, 23);
                 txtLocation.Location = new Point(20, this.ControlHeight);
 
