@@ -163,10 +163,10 @@ namespace NordaTro
                     noErrors = false;
                 }
             }
-            // The two cross-field rules apply only when an Origin field is configured. An empty
-            // selection or the first option (index 0 or below) must leave the country text blank;
-            // option 1 requires it.
-            if (rbl.Visible)
+            // The two cross-field rules apply only when both an Origin and a Country field are
+            // configured. An empty selection or the first option (index 0 or below) must leave the
+            // country text blank; option 1 requires it.
+            if (rbl.Visible && htFields.ContainsKey("Country"))
             {
                 if (rbl.SelectedIndex <= 0 && txtCountry.Text.Trim().Length > 0)
                 {
