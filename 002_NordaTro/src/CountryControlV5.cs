@@ -165,12 +165,14 @@ namespace NordaTro
 		public override void SetData(Hashtable htData)
 		{
 			// Old rows are dropped first so that loading data twice does not double the list.
+			bool hadRows = arrCountries.Count > 0;
 			arrCountries.Clear();
 
 			if (htData.ContainsKey("Origin") && htData["Origin"] != null) chk.SetSeparatedValue(htData["Origin"].ToString(), FldDelimiter, ValDelimiter);
 			if (htData.ContainsKey("Country") && htData["Country"] != null) {
 				SetCountryValues(htData["Country"].ToString());
 			}
+			if (hadRows && arrCountries.Count == 0) ReloadAll(new EventArgs());
 		}
 
 		/// <summary>
