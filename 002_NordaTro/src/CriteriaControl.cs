@@ -449,7 +449,7 @@ namespace NordaTro
       bool lowPriceCriteriaSelected = pnlCriteria.Visible && !pnlCriteriaChoice.Visible && pnlWeighting.Visible && rblCriteria.SelectedIndex > 0;
 
       // V2 валидацията е нова и коригира старите правила
-      if (v2validation && pnlCriteriaChoice.Visible && rbl.SelectedIndex > 0 && arrCriteriaWeight.Count == 0) {        
+      if (v2validation && pnlCriteriaChoice.Visible && pnlWeighting.Visible && rbl.SelectedIndex > 0 && arrCriteriaWeight.Count == 0) {        
         // грешка липсващи критерии
         ((ErrorProviderControl)errProviders["Weighting"]).AddCustomError(ResMan.GetString("errCtrlCCCriteriaWeightRequiredV2"));
         isValid = false;
