@@ -208,12 +208,12 @@ namespace NordaTro.CustomControls
 
 				if(htTextValidate.ContainsKey(txt.Name))
 				{
-					string[] arrValidate = htTextValidate[txt.Name].ToString().ToUpper().Split('|');				
+					string[] arrValidate = htTextValidate[txt.Name].ToString().Split('|');				
 					if(arrValidate.Length == 0)
 						continue;
 					
 					for(int i=0; i<arrValidate.Length; i++)
-						switch(arrValidate[i])
+						switch(arrValidate[i].ToUpper())
 						{
 							case "URL":
 								error.URL=true;

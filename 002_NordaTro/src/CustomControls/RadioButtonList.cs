@@ -323,14 +323,14 @@ namespace NordaTro.CustomControls
                 if (htTextValidate.ContainsKey(txt.Name))
                 {
                     // The Validate column holds tokens separated by '|', matched upper-cased. Any
-                    // token other than URL or MULTILINE is used as the pattern, so with several
-                    // such tokens the last one wins.
-                    string[] tValidate = htTextValidate[txt.Name].ToString().ToUpper().Split('|');
+                    // token other than URL or MULTILINE is used as the pattern, as written, so with
+                    // several such tokens the last one wins.
+                    string[] tValidate = htTextValidate[txt.Name].ToString().Split('|');
                     if (tValidate.Length == 0) continue;
 
                     for (int i = 0; i < tValidate.Length; i++)
                     {
-                        switch (tValidate[i])
+                        switch (tValidate[i].ToUpper())
                         {
                             case "URL":
                                 ec.URL = true;
