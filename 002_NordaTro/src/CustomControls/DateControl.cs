@@ -61,6 +61,10 @@ namespace NordaTro.CustomControls
           dtFormat.ShortDatePattern = ResMan.GetString( "DateFormat" );
           dpDate.Value = DateTime.Parse( value, dtFormat );
         }
+        else
+        {
+          Clear();
+        }
         dateValue = value;
       }
     }
@@ -91,7 +95,7 @@ namespace NordaTro.CustomControls
       set
       {
         dpDate.Value = value;
-        dateValue = value.ToString( ResMan.GetString( "DateFormat" ) );
+        dateValue = value.ToString( PrintDateFormat );
       }
     }
 
@@ -176,10 +180,12 @@ namespace NordaTro.CustomControls
     #endregion
 
     /// <summary>
-    /// Only the display and dateValue are reset, and dpDate.Value keeps the old date.
+    /// The display and dateValue are reset, and dpDate.Value is moved to the current time, so any
+    /// later date that is set or picked raises ValueChanged.
     /// </summary>
     public void Clear()
     {
+      dpDate.Value = DateTime.Now;
       dpDate.Checked = false;
       dpDate.CustomFormat = " ";
       dpDate.Format = DateTimePickerFormat.Custom;
