@@ -264,7 +264,7 @@ namespace NordaTro.CustomControls
         /// </summary>
         public bool IsEqual() 
         {
-            return (IsCorrect() && date.DateValue==datecorr.DateValue && txtTime.Text==txtTimeCorr.Text);
+            return (IsCorrect() && date.DateValue.Date==datecorr.DateValue.Date && txtTime.Text==txtTimeCorr.Text);
         }
 
         public void SetInitialFocus() 
