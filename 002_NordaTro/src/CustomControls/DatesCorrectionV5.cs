@@ -272,8 +272,8 @@ namespace NordaTro.CustomControls
 			
 			sb.Append("<correction type=\"date\">");
 			sb.Append(string.Format("<section>{0}</section>", SectionNo));
-			sb.Append(string.Format("<lot>{0}</lot>", LotNo));
-			sb.Append(string.Format("<title>{0}</title>", TextTitle));
+			sb.Append(string.Format("<lot>{0}</lot>", System.Security.SecurityElement.Escape(LotNo)));
+			sb.Append(string.Format("<title>{0}</title>", System.Security.SecurityElement.Escape(TextTitle)));
 			
 			sb.Append(string.Format("<date_old>{0}</date_old><date_new>{1}</date_new>", Date1Value, Date2Value));
 			sb.Append(string.Format("<time_old>{0}</time_old><time_new>{1}</time_new>", Time1Value, Time2Value));
