@@ -873,8 +873,10 @@ namespace NordaTro.CustomControls
 				TextBox		txt = (TextBox)ctrl;
 				if (txt.Text.Length > 0)
 				{
+					short year;
 					if (!Validation.IsInteger(txt.Text)
-						|| Int16.Parse(txt.Text) < 2000 )
+						|| !Int16.TryParse(txt.Text, out year)
+						|| year < 2000 )
 					{
 						errMsg = ResMan.GetString("errFldNotYear");
 						return false;
