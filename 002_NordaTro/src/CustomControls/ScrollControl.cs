@@ -147,6 +147,11 @@ namespace NordaTro.CustomControls
 				{
 					components.Dispose();
 				}
+				if(timer != null)
+				{
+					timer.Stop();
+					timer.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}
