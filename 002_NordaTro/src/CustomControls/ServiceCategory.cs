@@ -222,6 +222,7 @@ namespace NordaTro.CustomControls
     private void btnSelect_Click(object sender, System.EventArgs e)
     {
       sc.CategoryID = txtCategory.Text;
+      sc.isSelected = false;
       sc.ShowDialog();
       // A cancelled or empty pick leaves the typed text unchanged.
       if ( sc.isSelected && (sc.rbl.Value != null) )
