@@ -581,6 +581,7 @@ namespace NordaTro
             CustomControls.DatesCorrection dc = (CustomControls.DatesCorrection)source;
             int newKey = arrDates.IndexOf(dc);
             arrDates.RemoveAt(newKey);		
+            errProviders.Remove(dc.Tag.ToString() + "_DATE");
             btnAdd.Enabled = true;
 
             ReloadAll(e);
