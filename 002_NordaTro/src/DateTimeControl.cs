@@ -355,13 +355,19 @@ namespace NordaTro
 			}
 
 			// When only one of date and time is filled in, an error is added to the other field.
-			// ret is not changed, so this alone does not fail validation.
+			// This fails validation.
 			if (requireTime)
 			{
 				if (date.Value.Length>0 && txtTime.Text.Trim().Length==0)
+				{
                     ((ErrorProviderControl)errProviders["Time"]).AddCustomError(ResMan.GetString("errCtrlDTDateTimeEmpty"));
+					ret=false;
+				}
 				if (date.Value.Length==0 && txtTime.Text.Trim().Length>0)
+				{
                     ((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateTimeEmpty"));
+					ret=false;
+				}
 			}
 
 
