@@ -448,6 +448,9 @@ namespace NordaTro
 			this.PrintHeight += h;
 			avHeight -= h;
 
+			if(this.IsClipped)
+				return;
+
 
 			// --- Печат на Header Text --- //
 			if(lblHeaderText.Text.Trim().Length > 0)
