@@ -610,9 +610,8 @@ namespace NordaTro
             }
             if (rbServices.Checked)
             {
-                // sCat is read without a hasSvrCat guard, so choosing Services when the
-                // ServiceCategory field is not configured reaches a null sCat here.
-                if (sCat.Value.Length == 0)
+                // sCat is read only when the ServiceCategory field is configured.
+                if (hasSvrCat && sCat.Value.Length == 0)
                 {
                     ((ErrorProviderControl)errProviders["ServiceCategory"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlECTNoSrvCat"));
                     flag = false;
