@@ -63,8 +63,8 @@ namespace NordaTro
 			{
 				try
 				{
-					this.hasLotMax = true;
 					lotMaxValue = int.Parse(htProperties["LotMaxValue"].ToString());
+					this.hasLotMax = true;
 				}
 				catch {}
 			}
@@ -284,7 +284,7 @@ namespace NordaTro
 			}
 
 			// A lot number without a title is rejected, and the error is reported on the Name box.
-			if (txtLotNo.Text.Length > 0 && txtName.Text.Length == 0)
+			if (htFields.ContainsKey("Name") && txtLotNo.Text.Length > 0 && txtName.Text.Length == 0)
 			{
 				((ErrorProviderControl)errProviders["Name"]).AddCustomError(ResMan.GetString("errCtrlHeaderV3"));
 				result = false;
