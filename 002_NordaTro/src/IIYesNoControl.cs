@@ -344,8 +344,8 @@ quit:
 		{
 			ControlHeight=20;
 			int innerWidth=700;
-			// This dereferences yn even when hasYN1 is false.
-			int printYNWidth=720-yn.Width;
+			// Uses the width of whichever group exists; with no group the column ends at 720.
+			int printYNWidth=720-(hasYN1 ? yn.Width : (hasYN2 ? yn2.Width : 0));
 			// Example: if yn.Width is 100, groups start at X 620 and labels wrap at 600 pixels.
 			int printWidth=printYNWidth-20;
 			
