@@ -85,6 +85,10 @@ namespace NordaTro
 
                 cbField.SelectedIndex = 0;
 
+                if (fldListValue.DefValue != null) {
+                    cbField.SelectedValue = fldListValue.DefValue;
+                }
+
 
 
                 isRequired = !fldListValue.Optional;
@@ -118,7 +122,7 @@ namespace NordaTro
                 }
             }
 
-            if (isRequired && cbField.SelectedValue.ToString() == "")
+            if (isRequired && (cbField.SelectedValue == null || cbField.SelectedValue.ToString() == ""))
             {
                 ((CustomControls.ErrorProviderControl) errProviders["ListValue"]).AddCustomError(ResMan.GetString("errListNotEmpty"));
                 isValid = false;
