@@ -533,7 +533,7 @@ namespace NordaTro
 				code = ni.Current.GetAttribute("id","");
 				// Substring match, case-sensitive, so one preset entry can add several codes, and
 				// none is added if no id contains it.
-				if (code.IndexOf(mcpv) >= 0)
+				if (mcpv.Length > 0 && code.IndexOf(mcpv) >= 0)
 				{
 					lbSelect.Items.Add(code);
 				}
