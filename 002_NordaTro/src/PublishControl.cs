@@ -312,7 +312,7 @@ namespace NordaTro
 				if(this.txtSGNumber.Text.Trim().Length > 0 && this.date.Value.Length == 0 
 					|| this.txtSGNumber.Text.Trim().Length == 0 && this.date.Value.Length > 0)
 				{
-					((ErrorProviderControl)this.errProviders["SGNumber"]).AddCustomError( TELVEVEL.Common.Resources.ResMan.GetString("errCtrlPublishSGN"));
+					((ErrorProviderControl)(this.errProviders["SGNumber"] ?? this.errProviders["Date"])).AddCustomError( TELVEVEL.Common.Resources.ResMan.GetString("errCtrlPublishSGN"));
 					ret = false;
 				}
 			}
