@@ -217,8 +217,8 @@ namespace NordaTro
 		/// <returns>Returns True of False</returns>
 		public override bool ValidateData()
 		{
-			// The result comes only from each provider's Validate. The quarter and year checks
-			// below add messages through AddCustomError and do not change bResult.
+			// The result comes from each provider's Validate. The quarter and year checks
+			// below add messages through AddCustomError and also set bResult to false.
 			bool bResult = true;
 			NordaTro.CustomControls.ErrorProviderControl epc;
 			//Validate all error providers
@@ -231,16 +231,19 @@ namespace NordaTro
 			//Check quarter
 			if (cbQuarter.Visible && cbQuarter.SelectedIndex == -1) {
 				((NordaTro.CustomControls.ErrorProviderControl)errProviders["Quarter"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errQuarter"));
+				bResult = false;
 			}
 			//Check year
-			if (cbYear.SelectedIndex == 0) {
+			if (htFields.ContainsKey("Year") && cbYear.SelectedIndex == 0) {
 				((NordaTro.CustomControls.ErrorProviderControl)errProviders["Year"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errQuarterYearEmpty"));
+				bResult = false;
 			}
 			// The index > 0 guard keeps int.Parse off the first entry, which the check above
 			// treats as an empty year. A year after the current calendar year is rejected; the
 			// current year itself passes.
-			if (cbYear.SelectedIndex > 0 && int.Parse(cbYear.SelectedValue.ToString()) > DateTime.Today.Year) {
+			if (htFields.ContainsKey("Year") && cbYear.SelectedIndex > 0 && int.Parse(cbYear.SelectedValue.ToString()) > DateTime.Today.Year) {
 				((NordaTro.CustomControls.ErrorProviderControl)errProviders["Year"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errQuarterYear"));
+				bResult = false;
 			}
 
 
