@@ -694,10 +694,10 @@ namespace NordaTro
 			if(IsAdminUser)
 			{
 				// The SG date may not lie in the future. The error is passed with
-				// ErrorsType.Error, and this check leaves blnValid as it is.
+				// ErrorsType.Error, and this check marks the data as invalid.
 				if(this.showSG && dcSGDate.Value.Length>0 && Utils.IsAfterToday(this.dcSGDate.Value))
 				{
-					((ErrorProviderControl)this.errProviders["SGDate"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errDateBeforeToday"), ErrorsType.Error);
+					((ErrorProviderControl)this.errProviders["SGDate"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errDateBeforeToday"), ErrorsType.Error); blnValid = false;
 				}
 				// The outgoing date may not come after the incoming date. The check runs only when
 				// both are filled.
