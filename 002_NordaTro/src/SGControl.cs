@@ -153,9 +153,9 @@ namespace NordaTro
         ((ErrorProviderControl)errProviders["SGN"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlSGElementEmpty"));
         result = false;
       }
-      // Format checks run whenever any one part is filled, even for an optional field, so a
-      // half-entered number is rejected as malformed.
-      if (txtPrefix.Text.Length  > 0 || txtNum1.Text.Length  > 0 || txtNum2.Text.Length  > 0)
+      // When SGN is configured, format checks run whenever any one part is filled, even for an
+      // optional field, so a half-entered number is rejected as malformed.
+      if (htFields.ContainsKey("SGN") && (txtPrefix.Text.Length  > 0 || txtNum1.Text.Length  > 0 || txtNum2.Text.Length  > 0))
       {
         string sgn = string.Format("{0}/S {1}-{2}", txtPrefix.Text, txtNum1.Text, txtNum2.Text);
         //if num type 1 - 259
