@@ -352,7 +352,7 @@ namespace NordaTro
 					if(path.Length==2 && info.GroupsData.ContainsKey(path[0]))
 					{
 						Hashtable values = (Hashtable)info.GroupsData[path[0]];
-						if(values.ContainsKey(path[1]))
+						if(values.ContainsKey(path[1]) && values[path[1]]!=null)
 						{
 							info.RefName = values[path[1]].ToString();
 						}
@@ -636,7 +636,7 @@ namespace NordaTro
 					// skipped, so a limit only caps existing sections and never requires one.
 					if(numSections.ContainsKey(key) && (int)this.htSectionsLimit[key] != -1 && (int)numSections[key] > (int)this.htSectionsLimit[key])
 					{
-						((ErrorProviderControl)this.errProviders["section"]).AddCustomError(string.Format(ResMan.GetString("errCtrlSectionSetLimit"), this.htSectionsNames[key].ToString()));
+						((ErrorProviderControl)this.errProviders["section"]).AddCustomError(string.Format(ResMan.GetString("errCtrlSectionSetLimit"), this.htSectionsNames.ContainsKey(key) ? this.htSectionsNames[key].ToString() : key));
 					result = false;
 					}
 				}
@@ -805,7 +805,7 @@ namespace NordaTro
 						if(sinfo.RefID == sectionRefID && sinfo.GroupsData.ContainsKey(p[0]))
 						{
 							Hashtable values = (Hashtable)sinfo.GroupsData[p[0]];
-							string value = values[p[1]].ToString();
+							string value = Convert.ToString(values[p[1]]);
 							if(Validation.IsInteger(value))
 							{
 								if(int.Parse(value)>maxIncrement)
