@@ -345,7 +345,7 @@ namespace NordaTro
 					
 			}
 
-			if(chkSubcontract.Checked && txtDescription.Text.Length == 0)
+			if(chkSubcontract.Checked && txtDescription.Text.Length == 0 && htFields.ContainsKey("Description"))
 			{
 				string sMessage = string.Format(TELVEVEL.Common.Resources.ResMan.GetString("errFldNotEmpty"),((TELVEVEL.Common.FieldData) htFields["Description"]).Name);
 				((ErrorProviderControl) errProviders["Description"]).AddCustomError(sMessage);
