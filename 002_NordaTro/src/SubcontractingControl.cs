@@ -56,10 +56,10 @@ namespace NordaTro {
           && Validation.IsInteger((string)boxes.FieldValue["21"]) 
           && Validation.IsInteger((string)boxes.FieldValue["22"])) {
           
-          // The comparison runs only when both are integers; ToInt16 throws OverflowException on
-          // values outside -32768 to 32767.
-          int minVal = System.Convert.ToInt16((string)boxes.FieldValue["21"]);
-          int maxVal = System.Convert.ToInt16((string)boxes.FieldValue["22"]);
+          // The comparison runs only when both are integers; they are read as decimal so that
+          // values beyond the 16-bit range are compared too.
+          decimal minVal = System.Convert.ToDecimal((string)boxes.FieldValue["21"]);
+          decimal maxVal = System.Convert.ToDecimal((string)boxes.FieldValue["22"]);
 
           // Equal bounds fail too, e.g. 10 and 10.
           if (!(minVal < maxVal)) {
