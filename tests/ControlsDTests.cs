@@ -247,6 +247,11 @@ namespace TELVEVEL.Tests
 			Assert.True(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
 
+			// a row deleted and a new one added: the new, empty row is reported
+			Raise(c.Controls.Find("btnDelete", true)[0], "OnClick");
+			Raise(c.Controls.Find("btnAdd", true)[0], "OnClick");
+			Assert.Contains(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlSubcontractorsAll"), Errors(c));
+
 			// a share above 100 %
 			c = SampleGroups.Load<SubcontractorsControl>("SubcontractorsControl");
 			c.SetData(Data("_subcontractors", "<subcontractors YesNo=\"1\"><contractor name=\"Строймонтаж ЕООД\" activity=\"Електромонтажни работи\" percent=\"150\" /></subcontractors>"));

@@ -610,6 +610,15 @@ namespace NordaTro
                         // after each removal.
                         this.arrSC.RemoveAt(index);
 
+                        // Keep the "SC" + index keys of the error providers in step with the rows.
+                        for (int i = index; i < this.arrSC.Count; i++)
+                        {
+                                ErrorProviderControl next = (ErrorProviderControl)this.errProviders["SC" + (i + 1).ToString()];
+                                next.FieldName = "SC" + i.ToString();
+                                this.errProviders["SC" + i.ToString()] = next;
+                        }
+                        this.errProviders.Remove("SC" + this.arrSC.Count.ToString());
+
                         btnAdd.Enabled = true;
 
                         this.ReloadAll(e);
