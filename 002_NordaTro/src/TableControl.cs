@@ -99,7 +99,7 @@ namespace NordaTro
                 int x1 = p.X + Offset;
                 // x2 is the key column width until a TITLE row resets it to the title width plus
                 // 5. Later rows then put their values after that width.
-                int x2 = p.X + 5 * Offset;
+                int x2 = 5 * Offset;
                 int xx = 0;
                 // xxb is only updated here and never used.
                 int xxb = x1 + x2;
