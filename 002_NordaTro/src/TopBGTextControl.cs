@@ -528,16 +528,15 @@ namespace NordaTro
 				new Rectangle(p.X + Offset, p.Y + PrintHeight + Offset, currentWidth, avHeight), 
 				f_t, StringAlignment.Far, ref IsClipped);
 
+			PrintHeight += h5;
+
 			if(showSG)
 			{
-				Printing.PrintString(g, 
+				PrintHeight += Printing.PrintString(g, 
 					llSGEmail2.Text, 
 					new Rectangle(p.X + Offset, p.Y + PrintHeight + Offset, max_y, avHeight), 
 					f_l, StringAlignment.Far, ref IsClipped);
 			}
-
-
-			PrintHeight += h5;
 
 			Rectangle bounds6 =	new Rectangle(p.X + Offset, p.Y + PrintHeight + Offset, lblAOPW, avHeight);
 			SizeF textSize6 = g.MeasureString(llURL.Text, f_l, 
