@@ -357,6 +357,9 @@ namespace NordaTro
                 gps.DrawLine(whitePen,topRight,bottomRight);
                 gps.DrawLine(whitePen,bottomLeft,bottomRight);
             }
+            whitePen.Dispose();
+            blackPen.Dispose();
+            gps.Dispose();
         }
 
         #region cascading events
