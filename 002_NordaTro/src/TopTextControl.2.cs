@@ -289,7 +289,7 @@ namespace NordaTro
 		}
 		private void llEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			System.Diagnostics.Process.Start("mailto:ojs@opoce.cec.eu.int");
+			System.Diagnostics.Process.Start("mailto:" + llEmail.Text);
 		}
 		#endregion
 	}

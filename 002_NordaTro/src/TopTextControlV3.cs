@@ -300,7 +300,7 @@ namespace NordaTro
 
 		private void llEmail_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			System.Diagnostics.Process.Start("mailto:ojs@opoce.cec.eu.int");	
+			System.Diagnostics.Process.Start("mailto:" + llEmail.Text);	
 		}
 	}
 }
