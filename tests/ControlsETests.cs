@@ -124,6 +124,10 @@ namespace TELVEVEL.Tests
 			// a rate given for leva
 			c.SetData(Data("Value", "1250000", "Currency", "BGN", "CurrencyRate", "1.72"));
 			Assert.False(c.ValidateData());
+			// leva chosen again after a foreign currency with its rate: the rate is let go
+			c.SetData(Data("Value", "1250000", "Currency", "USD", "CurrencyRate", "1.72"));
+			((System.Windows.Forms.ComboBox)c.Controls.Find("cbCurrency", true)[0]).SelectedValue = "BGN";
+			Assert.True(c.ValidateData());
 		}
 
 		[Fact]

@@ -139,8 +139,8 @@ namespace NordaTro
                 FieldData f = (FieldData)htFields["CurrencyRate"];
                 txtCurrencyRate.Text = f.DefValue;
                 txtCurrencyRate.Visible = true;
-                // The rate box starts disabled until a currency event enables it.
-                txtCurrencyRate.Enabled = false;
+                // The rate box starts enabled only for a currency other than BGN.
+                txtCurrencyRate.Enabled = currency.Value != "BGN";
                 lblCurrencyRate.Visible = true;
                 ErrorProviderControl errorProvider = new ErrorProviderControl(this, txtCurrencyRate);
                 errorProvider.Decimal = true;
@@ -452,8 +452,10 @@ namespace NordaTro
 
 		private void OnCurrencyChangeEvent(object source, EventArgs e)
 		{
-            // Any currency except BGN enables the rate entry.
+            // Any currency except BGN enables the rate entry; BGN clears it.
             txtCurrencyRate.Enabled = currency.Value != "BGN";
+            if (currency.Value == "BGN")
+                txtCurrencyRate.Text = "";
 		}
 
 
