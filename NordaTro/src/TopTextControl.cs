@@ -1,748 +1,56 @@
-using System;
-using System.Collections;
 using System.Drawing;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Linq;
-using System.Windows.Forms;
-using System.Drawing.Text;
-using TELVEVEL.Common;
-using TELVEVEL.Common.Resources;
+using System.Collections;
 using System.Diagnostics;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using TELVEVEL.Common;
+using NordaTro.CustomControls;
+
 
 namespace NordaTro
 {
-    public class BaseControl : System.Windows.Forms.UserControl
-    {
-        protected const int TextRowHeight = 16;
-        protected const int MarginSize = 10;
-        protected const int ComponentHeight = 23;
-        protected const int DatePickerWidth = 90;
-        protected const int DatePickerHeight = 20;
-        protected const int ControlWidth = 740;
-        protected const int ButtonWidth = 100;
-        protected const int ImageButtonWidth = 116;
-        protected const int SquareImageButtonBigSize = 32;
-
-        protected const String FldDelimStr = "^";
-        protected const String ValDelimStr = "|";
-        protected const String NewLine = "\n";
-
-        #region Colors & Fonts
-        protected Color TextColor;
-        protected Color BorderColor;
-        protected Font TextFont;
-        protected Font LabelFont;
-        protected Font LabelFontBold;
-        protected Font LabelFontItalic;
-        protected Font LabelFontUnderline;
-        protected Font SectionFontBold;
-        protected int Offset;
-        protected int GroupYesNoOffset;
-        protected StringFormat TextFormat;
-
-        protected Panel pnlControlPanel;
-        private PictureBox pbCollapse;
-        private Image bmpExpand;
-        private Image bmpCollapse;
-        private Image bmpCollapseExpand;
-        #endregion
-
-        protected char[] FldDelimiter;
-        protected char[] ValDelimiter;
-        protected CommonData comData;
-        private System.ComponentModel.IContainer components;
-        private ToolTip ttCollapse;
-        private Label errLabel = new Label();    //error (indicator) label per control
-        protected int ControlHeight = 0;      //default value
-        protected Hashtable errProviders = new Hashtable();
-        protected Color PanelBackColor = Color.White;
-        private string id = null;
-        private string name = null;
-
-        //datetime pickers
-        protected string DateFormat = ResMan.GetString("DateFormat");
-        //printing
-        protected int PrintHeight = 0;
-        
-        protected bool IsClipped = false;
-
-        protected bool IsAdminUser = false;
-
-        #region Debug/Default properties
-        public Hashtable DefProperties;
-        public Hashtable DefFields;
-        #endregion
-
-        #region Event declaration
-        /// <summary>
-        /// Delegate declaration for the event handler
-        /// </summary>
-        public delegate void ControlResizeEvent(object source, EventArgs e);
-        /// <summary>
-        /// Delegate declaration for the event handler
-        /// </summary>
-        public delegate void ControlsEnableDisableEvent(object source, EventArgs e);
-
-        /// <summary>
-        /// Event declaration for cascading control resize event
-        /// </summary>
-        public event ControlResizeEvent OnControlResizeEvent;
-        /// <summary>
-        /// Event declaration for cascading control enable/disable event
-        /// </summary>
-        public event ControlsEnableDisableEvent OnControlsEnableDisableEvent;
-        #endregion
-
-        public BaseControl()
-        {
-            this.comData = CommonData.Instance;
-
-            //Initializing designer-defined components
-            InitializeComponent();
-
-            // This runs after InitializeComponent, so it replaces any font the designer code set.
-            this.Font = new System.Drawing.Font("Trebuchet MS", 8.5f);
-            
-            //default settings
-            TextColor = Printing.TextColor;
-            BorderColor = Printing.BorderColor;
-            TextFont = Printing.TextFont;
-            LabelFont = Printing.LabelFont;
-            LabelFontBold = Printing.LabelFontBold;
-            LabelFontItalic = Printing.LabelFontItalic;
-            LabelFontUnderline = Printing.LabelFontUnderline;
-            SectionFontBold = Printing.SectionFontBold;
-            Offset = Printing.Offset;
-            GroupYesNoOffset = Printing.GroupYesNoOffset;
-            TextFormat = Printing.TextFormat;
-
-            this.EnabledChanged += new EventHandler(BaseControl_EnabledChanged);
-
-            // These arrays split stored values: "^" between fields, "|" between values.
-            FldDelimiter = FldDelimStr.ToCharArray();
-            ValDelimiter = ValDelimStr.ToCharArray();
-
-            // Only the exact string "1001" sets the flag. A missing setting leaves it false.
-            if (System.Configuration.ConfigurationManager.AppSettings["IsPPAUser"] == "1001")
-            {
-                IsAdminUser = true;
-            }
-        }
-
-        private void BaseControl_EnabledChanged(object sender, EventArgs e)
-        {
-            
-        }
-
-        public int CtrlHeight
-        {
-            get
-            {
-                // A collapsed control reports the height recorded by its last Collapse call, not
-                // its layout height.
-                if (collapsed)
-                {
-                    return collapsedHeight;
-                }
-                else
-                {
-                    return ControlHeight;
-                }
-            }
-        }
-        public string ID
-        {
-            get
-            {
-                return id;
-            }
-            set
-            {
-                id = value;
-            }
-        }
-        string autofillId = null;
-        public string AutoFillID
-        {
-            get
-            {
-                return autofillId;
-            }
-            set
-            {
-                autofillId = value;
-            }
-        }
-
-        //panel border
-        bool hasBorder=true;
-        public bool HasBorder
-        {
-            get
-            {
-                return hasBorder;
-            }
-            set
-            {
-                hasBorder=value;
-            }
-        }
-        PanelBorder panelBorderStyle=PanelBorder.All;
-        public PanelBorder PanelBorderStyle
-        {
-            get
-            {
-                return panelBorderStyle;
-            }
-            set
-            {
-                panelBorderStyle=value;
-            }
-        }
-
-        public Boolean EnableLostFocusEvent
-        {
-            get
-            {
-                return enableLostFocusEvent;
-            }
-            set
-            {
-                enableLostFocusEvent = value;
-            }
-        }
-        bool enableLostFocusEvent=false;
-
-        // property for printing height
-        public int PrintedHeight
-        {
-            get
-            {
-                return PrintHeight;
-            }
-            set
-            {
-                PrintHeight=value;
-            }
-        }
-
-        //property for check, if the control is clipped between print pages
-        public Boolean Clipped
-        {
-            get
-            {
-                return IsClipped;
-            }
-        }
-
-        //enable disable methods
-        public void EnableControl(bool enabled, bool signed)
-        {
-            this.Enabled = enabled;
-
-            // Disabling an unsigned form discards its input. A SectionControl keeps its data, a
-            // SectionSetControl drops its sections, and any other control is blanked through
-            // ClearData.
-            if (!enabled && !signed)
-            {
-                //If Section control in this, do not clear any data or we will lost control over SectionSetControl
-                if (this is SectionControl)
-                    return;
-                else if (this is SectionSetControl)
-                {
-                    SectionSetControl ssc = (SectionSetControl)this;
-                    ssc.RemoveAllSections();
-                }
-                else
-                    ClearData();
-            }
-        }
-        public void BaseDraw()
-        {
-            BaseDraw(false, 0);
-        }
-        public void BaseDraw(bool enableCollapse, int titleHeight)
-        {
-            bmpCollapse = ResMan.GetImage("Collapse.png");
-            bmpExpand = ResMan.GetImage("Expand.png");
-            bmpCollapseExpand = ResMan.GetImage("CollapseExpand.png");
-
-            //initialize panel data
-            int pnlWidth = BaseControl.ControlWidth - 20;
-            // ControlHeight must be set before this call, as ControlLoad does. Example: 113 gives
-            // a 93-pixel panel, or 113 with NoBottomTop, since each hidden side gives back one
-            // margin.
-            int pnlHeight = ControlHeight-BaseControl.DatePickerHeight;
-            int borderTopOffset=BaseControl.MarginSize;
-            int borderBotOffset=BaseControl.MarginSize;
-
-            if (panelBorderStyle==PanelBorder.NoTop || panelBorderStyle==PanelBorder.NoBottomTop)
-            {
-                pnlHeight+=BaseControl.MarginSize;
-                // With no top border the panel moves up to y = 0 and takes over the top margin.
-                borderTopOffset=0;
-            }
-            if (panelBorderStyle==PanelBorder.NoBottom || panelBorderStyle==PanelBorder.NoBottomTop)
-            {
-                pnlHeight+=BaseControl.MarginSize;
-            }
-            //initialize control
-            this.Size = new System.Drawing.Size(ControlWidth, ControlHeight);
-            //initialize panel
-            this.pnlControlPanel.Size = new System.Drawing.Size(pnlWidth, pnlHeight);
-            // The x position is always MarginSize (10), whatever the border style.
-            pnlControlPanel.Location = new Point(borderBotOffset, borderTopOffset); //top left corner of panel
-
-            pbCollapse.Image = bmpCollapse;
-            pbCollapse.Visible = enableCollapse;
-
-            // Zero width keeps the error label invisible until something sizes it. It sits at the
-            // panel's right edge.
-            errLabel.Size = new System.Drawing.Size(0, ComponentHeight);
-            errLabel.Location = new System.Drawing.Point(pnlWidth, 0);
-            errLabel.Text = "";
-            this.Controls.Add(errLabel);
-            this.Controls.SetChildIndex(errLabel, MarginSize);
-
-            titleLabelHeight = titleHeight;
-        }
-        
-        //paint event
-        private void pnlControlPanel_Paint(object sender, PaintEventArgs e)
-        {
-            // Section controls use the panel's own border style instead of the lines drawn below.
-            if (this is SectionControl ||
-                this is SectionSetControl)
-            {
-                pnlControlPanel.BorderStyle = hasBorder ? BorderStyle.FixedSingle : BorderStyle.None;
-                return;
-            }
-
-            Graphics gps=this.pnlControlPanel.CreateGraphics();
-            Rectangle panelBounds=this.pnlControlPanel.ClientRectangle;
-            
-            //corners
-            Point topLeft=new Point(panelBounds.Left,panelBounds.Top);
-            // ClientRectangle's Right and Bottom lie one pixel outside the client area, hence the
-            // -1 on the corners.
-            Point topRight=new Point(panelBounds.Right-1,panelBounds.Top);
-            Point bottomLeft=new Point(panelBounds.Left,panelBounds.Bottom-1);
-            Point bottomRight=new Point(panelBounds.Right-1,panelBounds.Bottom-1);
-            //pens
-            Pen whitePen=new Pen(Color.White);
-            Pen blackPen=new Pen(Color.Black);
-
-            //draw lines
-            if (hasBorder)
-            {
-                if (panelBorderStyle==PanelBorder.NoTop || panelBorderStyle==PanelBorder.NoBottomTop)
-                    gps.DrawLine(whitePen,topLeft,topRight);
-                else
-                    gps.DrawLine(blackPen,topLeft,topRight);
-
-                if (panelBorderStyle==PanelBorder.NoBottom || panelBorderStyle==PanelBorder.NoBottomTop)
-                    gps.DrawLine(whitePen,bottomLeft,bottomRight);
-                else
-                    gps.DrawLine(blackPen,bottomLeft,bottomRight);
-
-                gps.DrawLine(blackPen,topLeft,bottomLeft);
-                //Right border
-                gps.DrawLine(blackPen,topRight,bottomRight);
-            }
-            else
-            {
-                gps.DrawLine(whitePen,topLeft,topRight);
-                gps.DrawLine(whitePen,topLeft,bottomLeft);
-                gps.DrawLine(whitePen,topRight,bottomRight);
-                gps.DrawLine(whitePen,bottomLeft,bottomRight);
-            }
-            whitePen.Dispose();
-            blackPen.Dispose();
-            gps.Dispose();
-        }
-
-        #region cascading events
-        /// <summary>
-        /// Cascading method for all controls on the form to notify change in the size of a particular control
-        /// </summary>
-        /// <param name="e"></param>
-        public void ControlResize(EventArgs e)
-        {
-            if (OnControlResizeEvent != null)
-                OnControlResizeEvent(this, e);
-        }
-
-        /// <summary>
-        /// Cascading method for all controls on the form to notify change in the enability of a particular control
-        /// </summary>
-        /// <param name="e"></param>
-        public void EnableDisableControls(EventArgs e)
-        {
-            // Nothing is raised while this control is disabled.
-            if (Enabled && OnControlsEnableDisableEvent != null)
-                OnControlsEnableDisableEvent(this, e);
-        }
-        #endregion
-
-        #region ErrorProviders
-        /// <summary>
-        /// Provides the error indicator label of the control
-        /// </summary>
-        /// <returns></returns>
-        public virtual Label ProvideErrorLabel()
-        {
-            return errLabel;
-        }
-        public Hashtable ErrorProviders
-        {
-            get { return errProviders; }
-        }
-        //clear all error providers
-        public void ClearErrorProviders()
-        {
-            foreach (NordaTro.CustomControls.ErrorProviderControl epc in errProviders.Values)
-            {
-                epc.SetErrors();
-            }
-        }
-        public virtual void AddSkipControlValidation(string ctrlName)
-        {
-
-        }
-        #endregion
-
-        public virtual void ControlLoad()
-        {
-        }
-
-        #region Printing methods
-        public virtual void Print(Graphics g, Point p, int width, int height, int topOffset)
-        {
-            
-        }
-        #endregion
-
-        #region Visualization methods
-        public virtual bool ValidateData() { return true; }
-
-        /// <summary>
-        /// Clears data from the control
-        /// </summary>
-        public virtual void ClearData()
-        {
-            Hashtable ht = GetData();
-            if (ht == null) return;
-            // Keys are copied first, because assigning to a Hashtable while enumerating its Keys
-            // breaks the enumeration. Every value becomes an empty string, and a null GetData
-            // result leaves the control untouched.
-            List<string> lst = ht.Keys.Cast<string>().ToList();
-            foreach (string key in lst)
-                ht[key] = "";
-
-            SetData(ht);
-        }
-        /// <summary>
-        /// Sets data to the control.
-        /// </summary>
-        /// <param name="data">Structure of data depends on the Control, which implements the Interface</param>
-        /// <returns></returns>
-        public virtual void SetData(Hashtable htData)
-        {
-          
-        }
-        /// <summary>
-        /// Gets data of the controls. With this method the control is responsible for providing data into the dictionary
-        /// </summary>
-        /// <returns></returns>
-        public virtual Hashtable GetData()
-        {
-            return new Hashtable();
-        }
-        /// <summary>
-        /// forms that open with errors in controls
-        /// </summary>
-        public virtual void SetFocus()
-        {
-        }
-        #endregion
-
-        #region ControlsEnableDisable methods
-        public void Collapse()
-        {
-            // Toggles the current state. The mouse-up on the collapse icon relies on this.
-            Collapse(!collapsed);
-        }
-       
-        bool collapsed=false;
-        int collapsedHeight=0;
-        int titleLabelHeight=0;
-        public void Collapse(bool collapsed)
-        {
-            this.SuspendLayout();
-            this.collapsed = collapsed;
-            this.pbCollapse.Image = (collapsed ? bmpExpand : bmpCollapse);
-            this.ttCollapse.SetToolTip(pbCollapse, (collapsed ? "Разгъни" : "Свий"));
-
-            //suppress parent 
-            Panel p = (Panel)this.Parent;
-            if (collapsed)
-            {
-                // Collapsed, only the title stays visible. With a 30-pixel title the parent
-                // becomes 50 and the inner panel 40.
-                p.Height=titleLabelHeight + BaseControl.DatePickerHeight;
-                pnlControlPanel.Height=titleLabelHeight + MarginSize;
-                this.pnlControlPanel.BackColor=System.Drawing.SystemColors.Control;
-            }
-            else
-            {
-                p.Height = ControlHeight;
-                pnlControlPanel.Height = ControlHeight - MarginSize;
-                this.pnlControlPanel.BackColor=System.Drawing.Color.White;
-            }
-            this.ResumeLayout();
-            // This is read after ResumeLayout, so CtrlHeight reports the parent height actually
-            // applied. It is also updated when expanding, but CtrlHeight uses it only while
-            // collapsed.
-            collapsedHeight = p.Height;
-        }
-        private void pbCollapse_MouseDown(object sender, MouseEventArgs e)
-        {
-            // Shows an intermediate image only while the button is held. The toggle on mouse-up
-            // replaces it with the collapse or expand image.
-            pbCollapse.Image = this.bmpCollapseExpand;
-        }
-
-        private void pbCollapse_MouseUp(object sender, MouseEventArgs e)
-        {
-            Collapse();
-        }
-
-        #endregion
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        protected override void Dispose( bool disposing )
-        {
-            if( disposing )
-            {
-                if(components != null)
-                {
-                    components.Dispose();
-                }
-            }
-            this.pbCollapse.MouseDown -= new System.Windows.Forms.MouseEventHandler(this.pbCollapse_MouseDown);
-            this.pbCollapse.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.pbCollapse_MouseUp);
-            this.pnlControlPanel.Paint -= new System.Windows.Forms.PaintEventHandler(this.pnlControlPanel_Paint);
-
-            // Each error provider drops its references before being disposed. The table is then
-            // emptied so nothing reaches disposed providers.
-            foreach (NordaTro.CustomControls.ErrorProviderControl epc in errProviders.Values)
-            {
-                epc.ClearErrorProviderRefs();
-                epc.Dispose();
-            }
-            errProviders.Clear();
-            this.EnabledChanged -= new EventHandler(BaseControl_EnabledChanged);
-
-            if (ttCollapse != null)
-            {
-                ttCollapse.RemoveAll();
-                ttCollapse.Dispose();
-                ttCollapse = null;
-            }
-            base.Dispose( disposing );
-        }
-
-        #region designer variables
-        private bool isHidden = false;
-        public bool IsHidden
-        {
-            get { return this.isHidden; }
-            set { this.isHidden = value; }
-        }
-        #endregion
-
-        #region Note fill data
-
-        public void AddValueRequest(string field, string valueLocation)
-        {
-            // On a duplicate field the first location is kept and later ones are ignored.
-            if (!htValueRequest.ContainsKey(field))
-            {
-                htValueRequest.Add(field, valueLocation);
-            }
-        }
-        Hashtable htValueRequest = new Hashtable();
-        public Hashtable ValueRequests
-        {
-            get { return htValueRequest; }
-        }
-
-        #endregion
-
-        #region Partition control
-        public BaseControl CreateCopy(Graphics g)
-        {
-            BaseControl newControl = null;
-
-            // The concrete type must have a (Graphics, Hashtable, Hashtable) constructor, or
-            // CreateInstance throws. The copy gets a null Graphics and is marked DataOnly.
-            newControl = (BaseControl)Activator.CreateInstance(this.GetType(), g, DefProperties, DefFields);
-            newControl.ID = this.ID;
-            newControl.GroupName = this.GroupName;
-            newControl.DataOnly = true;
-
-            return newControl;
-        }
-
-        public String GroupName
-        {
-            get { return name; }
-            set { name = value; }
-        }
-
-        #endregion
-
-        private bool isFormSigned = false;
-
-        #region Designer code
-
-        private void InitializeComponent()
-        {
-            this.components = new System.ComponentModel.Container();
-            pnlControlPanel = new Panel();
-            pbCollapse = new PictureBox();
-            ttCollapse = new ToolTip(components);
-            this.SuspendLayout();
-
-            // 
-            // pnlControlPanel
-            // 
-            this.pnlControlPanel.Location = new System.Drawing.Point(BaseControl.MarginSize, BaseControl.MarginSize);
-            this.pnlControlPanel.Name = "pnlControlPanel";
-            this.pnlControlPanel.Size = new System.Drawing.Size(850, 150);
-            this.pnlControlPanel.TabIndex = 1;
-            this.pnlControlPanel.Paint += new System.Windows.Forms.PaintEventHandler(this.pnlControlPanel_Paint);
-            // 
-            // pbCollapse
-            // 
-            this.pbCollapse.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.pbCollapse.Location = new System.Drawing.Point(15, 6);
-            this.pbCollapse.Name = "pbCollapse";
-            this.pbCollapse.Size = new System.Drawing.Size(9, 9);
-            this.pbCollapse.TabIndex = 0;
-            this.pbCollapse.TabStop = false;
-            this.ttCollapse.SetToolTip(pbCollapse, "Свий");
-            this.pbCollapse.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pbCollapse_MouseUp);
-            this.pbCollapse.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pbCollapse_MouseDown);
-            this.Controls.Add(pbCollapse);
-            this.Controls.Add(pnlControlPanel);
-            this.Name = "BaseControl";
-            this.Size = new System.Drawing.Size(850, 150);
-            this.ResumeLayout(false);
-        }
-        #endregion
-
-        #region Debug & De-Bug
-        protected bool DataOnly = false;
-        #endregion
-
-    }
-
 	/// <summary>
-	/// Summary description for TopTextControl.
+	/// Header section that shows fixed publisher text plus an e-mail and a web link. Layout is
+	/// measured against the Graphics passed to the constructor, so that object must still be usable
+	/// when ControlLoad runs.
 	/// </summary>
-	public class TopTextControlV5 : BaseControl
+	public class TopTextControl : BaseControl
 	{
-		private System.Windows.Forms.LinkLabel llURL;
-		private System.Windows.Forms.Label lblURL;
-		private System.Windows.Forms.PictureBox pbLogoBELVONO;
-		private System.Windows.Forms.Label lblName;
+
+		#region Private fields
+
+		private Label lblEU;
+		private Label lblName;
+		private Label lblAddress;
+		private Label lblEmail;
+		private LinkLabel llEmail;
+		private Label lblURL;
+		private LinkLabel llURL;
+		
+		private Graphics g;
 		/// <summary> 
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		private void InitializeComponent()
-		{
-            this.llURL = new System.Windows.Forms.LinkLabel();
-            this.lblURL = new System.Windows.Forms.Label();
-            this.pbLogoBELVONO = new System.Windows.Forms.PictureBox();
-            this.lblName = new System.Windows.Forms.Label();
-            ((System.ComponentModel.ISupportInitialize)(this.pbLogoBELVONO)).BeginInit();
-            this.SuspendLayout();
-            // 
-            // llURL
-            // 
-            this.llURL.Location = new System.Drawing.Point(258, 266);
-            this.llURL.Name = "llURL";
-            this.llURL.Size = new System.Drawing.Size(168, 16);
-            this.llURL.TabIndex = 14;
-            this.llURL.TabStop = true;
-            this.llURL.Text = "http://simap.ted.europa.eu";
-            this.llURL.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llURL_LinkClicked);
-            // 
-            // lblURL
-            // 
-            this.lblURL.Location = new System.Drawing.Point(16, 266);
-            this.lblURL.Name = "lblURL";
-            this.lblURL.Size = new System.Drawing.Size(225, 16);
-            this.lblURL.TabIndex = 13;
-            this.lblURL.Text = "Информация и онлайн формуляри:";
-            // 
-            // pbLogoBELVONO
-            // 
-            this.pbLogoBELVONO.Location = new System.Drawing.Point(464, 228);
-            this.pbLogoBELVONO.Name = "pbLogoBELVONO";
-            this.pbLogoBELVONO.Size = new System.Drawing.Size(100, 50);
-            this.pbLogoBELVONO.TabIndex = 10;
-            this.pbLogoBELVONO.TabStop = false;
-            // 
-            // lblName
-            // 
-            this.lblName.Location = new System.Drawing.Point(16, 228);
-            this.lblName.Name = "lblName";
-            this.lblName.Size = new System.Drawing.Size(339, 16);
-            this.lblName.TabIndex = 8;
-            this.lblName.Text = "Притурка към Официален вестник на Европейския съюз";
-            // 
-            // TopTextControlV5
-            // 
-            this.Controls.Add(this.llURL);
-            this.Controls.Add(this.lblURL);
-            this.Controls.Add(this.pbLogoBELVONO);
-            this.Controls.Add(this.lblName);
-            this.Name = "TopTextControlV5";
-            this.Size = new System.Drawing.Size(896, 355);
-            this.Controls.SetChildIndex(this.pnlControlPanel, 0);
-            this.Controls.SetChildIndex(this.lblName, 0);
-            this.Controls.SetChildIndex(this.pbLogoBELVONO, 0);
-            this.Controls.SetChildIndex(this.lblURL, 0);
-            this.Controls.SetChildIndex(this.llURL, 0);
-            ((System.ComponentModel.ISupportInitialize)(this.pbLogoBELVONO)).EndInit();
-            this.ResumeLayout(false);
+		#endregion
 
-        }
+		#region Constructor and dispose
 
-		public TopTextControlV5(Graphics g,Hashtable htProperties, Hashtable htFields)
+		public TopTextControl(Graphics g, Hashtable htProperties, Hashtable htFields)
 		{
 			//
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
-
-			pbLogoBELVONO.Image = ResMan.GetImage("eu_logo.png");
-			// These sizes replace the 100x50 set in InitializeComponent, and ControlLoad's layout
-			// depends on them.
-			pbLogoBELVONO.Width = 140;
-			pbLogoBELVONO.Height = 93;
-			
+			// Kept for ControlLoad, which measures every label with it; htProperties and htFields
+			// are not read here.
 			this.g = g;
+
 		}
-		
-		/// <summary> 
+
+		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
 		protected override void Dispose( bool disposing )
@@ -754,115 +62,235 @@ namespace NordaTro
 					components.Dispose();
 				}
 			}
-			llURL.LinkClicked -= new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llURL_LinkClicked);
+			// Handlers are detached on every Dispose call, whether or not disposing is true, so
+			// the link labels must still exist at that point.
+			llEmail.LinkClicked -= new LinkLabelLinkClickedEventHandler(llEmail_LinkClicked);
+			llURL.LinkClicked -= new LinkLabelLinkClickedEventHandler(llURL_LinkClicked);
 			base.Dispose( disposing );
 		}
-		private Graphics g;
-		#region Event Handlers
-		private void llURL_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
+
+		#endregion
+
+		#region Component Designer generated code
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
 		{
-			// The address is fixed here and is separate from the link's text, so editing the text
-			// does not change where a click leads.
-			System.Diagnostics.Process.Start("IExplore", "http://simap.ted.europa.eu");
+			this.lblEU = new System.Windows.Forms.Label();
+			this.lblName = new System.Windows.Forms.Label();
+			this.lblAddress = new System.Windows.Forms.Label();
+			this.lblEmail = new System.Windows.Forms.Label();
+			this.llEmail = new System.Windows.Forms.LinkLabel();
+			this.lblURL = new System.Windows.Forms.Label();
+			this.llURL = new System.Windows.Forms.LinkLabel();
+			this.SuspendLayout();
+			// 
+			// pnlControlPanel
+			// 
+			this.pnlControlPanel.Name = "pnlControlPanel";
+			// 
+			// lblEU
+			// 
+			this.lblEU.Location = new System.Drawing.Point(8, 8);
+			this.lblEU.Name = "lblEU";
+			this.lblEU.Size = new System.Drawing.Size(248, 16);
+			this.lblEU.TabIndex = 0;
+			this.lblEU.Text = "ЕВРОПЕЙСКИ СЪЮЗ";
+			// 
+			// lblName
+			// 
+			this.lblName.Location = new System.Drawing.Point(8, 24);
+			this.lblName.Name = "lblName";
+			this.lblName.Size = new System.Drawing.Size(384, 16);
+			this.lblName.TabIndex = 1;
+			this.lblName.Text = "Публикуване на притурката към Официален вестник на Европейския съюз";
+			// 
+			// lblAddress
+			// 
+			this.lblAddress.Location = new System.Drawing.Point(8, 40);
+			this.lblAddress.Name = "lblAddress";
+			this.lblAddress.Size = new System.Drawing.Size(584, 16);
+			this.lblAddress.TabIndex = 2;
+			this.lblAddress.Text = "2, rue Mercier, L-2985 Luxembourg  Факс: (352) 29 29 42 670";
+			// 
+			// lblEmail
+			// 
+			this.lblEmail.Location = new System.Drawing.Point(8, 56);
+			this.lblEmail.Name = "lblEmail";
+			this.lblEmail.Size = new System.Drawing.Size(152, 16);
+			this.lblEmail.TabIndex = 3;
+			this.lblEmail.Text = "E-mail:";
+			// 
+			// llEmail
+			// 
+			this.llEmail.Location = new System.Drawing.Point(160, 56);
+			this.llEmail.Name = "llEmail";
+			this.llEmail.Size = new System.Drawing.Size(152, 16);
+			this.llEmail.TabIndex = 4;
+			this.llEmail.TabStop = true;
+			this.llEmail.Text = "ojs@publications.europa.eu";
+			this.llEmail.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llEmail_LinkClicked);
+			// 
+			// lblURL
+			// 
+			this.lblURL.Location = new System.Drawing.Point(8, 72);
+			this.lblURL.Name = "lblURL";
+			this.lblURL.Size = new System.Drawing.Size(200, 16);
+			this.lblURL.TabIndex = 5;
+			this.lblURL.Text = "Информация и онлайн-формуляри:";
+			// 
+			// llURL
+			// 
+			this.llURL.Location = new System.Drawing.Point(208, 72);
+			this.llURL.Name = "llURL";
+			this.llURL.Size = new System.Drawing.Size(168, 16);
+			this.llURL.TabIndex = 6;
+			this.llURL.TabStop = true;
+			this.llURL.Text = "http://simap.europa.eu";
+			this.llURL.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.llURL_LinkClicked);
+			// 
+			// TopTextControl
+			// 
+			this.Controls.Add(this.lblEU);
+			this.Controls.Add(this.lblName);
+			this.Controls.Add(this.lblAddress);
+			this.Controls.Add(this.llEmail);
+			this.Controls.Add(this.lblEmail);
+			this.Controls.Add(this.llURL);
+			this.Controls.Add(this.lblURL);
+			this.Name = "TopTextControl";
+			this.Controls.SetChildIndex(this.pnlControlPanel, 0);
+			this.Controls.SetChildIndex(this.lblURL, 0);
+			this.Controls.SetChildIndex(this.llURL, 0);
+			this.Controls.SetChildIndex(this.lblEmail, 0);
+			this.Controls.SetChildIndex(this.llEmail, 0);
+			this.Controls.SetChildIndex(this.lblAddress, 0);
+			this.Controls.SetChildIndex(this.lblName, 0);
+			this.Controls.SetChildIndex(this.lblEU, 0);
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+		#region Print
+
+		/// <summary>
+		/// Prints the five header lines stacked top to bottom. PrintHeight grows after each line so
+		/// the next one starts right below it.
+		/// </summary>
+		public override void Print(Graphics g, Point p, int width, int avHeight, int topOffset)
+		{
+
+			// These are reset first because every PrintString call below adds to PrintHeight and
+			// can set IsClipped through its ref argument.
+			IsClipped = false;
+			PrintHeight = 0;
+
+			int realHeight = Printing.PrintString(g, lblEU.Text, new Rectangle(p.X+Offset, p.Y+Offset, width - 2*Offset, avHeight), LabelFont, ref IsClipped);
+			PrintHeight += realHeight;
+
+			int realHeight1 = Printing.PrintString(g, lblName.Text, new Rectangle(p.X+Offset, p.Y + PrintHeight + Offset, width - 2*Offset, avHeight), LabelFont, ref IsClipped);
+            PrintHeight += realHeight1;
+
+			int realHeight2 = Printing.PrintString(g, lblAddress.Text, new Rectangle(p.X+Offset, p.Y + PrintHeight + Offset, width - 2*Offset, avHeight), LabelFont, ref IsClipped);
+			PrintHeight += realHeight2;
+
+			System.Drawing.StringFormat strFmt = new System.Drawing.StringFormat();
+			Rectangle rec = new Rectangle(p.X + Offset, p.Y + PrintHeight + Offset, width - 2*Offset, avHeight);
+			// The caption width is measured so the underlined address can start right after it on
+			// the same line. For example, a caption 40 wide puts the address at p.X + 40 + Offset.
+			SizeF size = g.MeasureString(lblEmail.Text, LabelFont, new SizeF(rec.Width, rec.Height), strFmt);
+			g.DrawString(lblEmail.Text,LabelFont,new SolidBrush(TextColor),  rec , strFmt);
+			// Only the address height is added to PrintHeight, so the caption and the address are
+			// taken to fit on one line.
+			int realHeight3 = Printing.PrintString(g, llEmail.Text, new Rectangle(p.X+ (int)(size.Width) + Offset, p.Y + PrintHeight + Offset, width - 2*Offset, avHeight), LabelFontUnderline, ref IsClipped);
+			PrintHeight += realHeight3;
+
+			Rectangle rec1 = new Rectangle(p.X + Offset, p.Y + PrintHeight + Offset, width - 2*Offset, avHeight);
+			SizeF size1 = g.MeasureString(lblURL.Text, LabelFont, new SizeF(rec1.Width, rec1.Height), strFmt);
+			g.DrawString(lblURL.Text,LabelFont,new SolidBrush(TextColor),  rec1 , strFmt);
+			int realHeight4 = Printing.PrintString(g, llURL.Text, new Rectangle(p.X+ (int)(size1.Width) + Offset, p.Y + PrintHeight + Offset, width - 2*Offset, avHeight), LabelFontUnderline, ref IsClipped);
+			PrintHeight += realHeight4;
+			
+			// Adds bottom padding before the border is drawn.
+			PrintHeight += 3*Offset;
+			
+			// The border height is reduced by topOffset, which matches its start being moved down
+			// by topOffset.
+			if(HasBorder)
+				Printing.PrintRectangle(g, p.X, p.Y + topOffset, width, PrintHeight - topOffset);
+
 		}
 
 		#endregion
-		
-		#region Printing Methods
-		public override void Print(Graphics g, Point p, int  width, int avHeight, int topOffset)
-		{
-			// State is reset so that each print pass starts from zero, even when the control is
-			// printed more than once.
-			IsClipped = false;
-			PrintHeight = 0;
-			// The logo fills a 110x80 box, and every text line is shifted right by the same 110.
-			int xOffset = 110;
-			int logoHeight = 80;
 
-			//place print image
-			g.DrawImage(ResMan.GetImage("eu_logo_print.png"), new Rectangle(p.X + Offset, p.Y + Offset, xOffset, logoHeight));
-            
-            //print name
-            int iHeight = Printing.PrintString(g, lblName.Text, 
-				new Rectangle(p.X + Offset + xOffset, p.Y + PrintHeight + Offset, width - xOffset, avHeight),
-				LabelFontBold, ref IsClipped);
-					
-			PrintHeight += iHeight; 
-			// Two offsets of spacing separate the title from the portal line.
-			PrintHeight += 2*Offset;
-			StringFormat sf = new StringFormat();
-			Rectangle urlLabelRect = new Rectangle(p.X + Offset + xOffset, p.Y + PrintHeight + Offset, width - xOffset, avHeight);
-			//measure string length
-			SizeF sfText = g.MeasureString(lblURL.Text, LabelFont, new SizeF(urlLabelRect.Width, urlLabelRect.Height), sf);
+		#region Public methods
 
-			//print url message
-			g.DrawString(lblURL.Text, LabelFont, 
-				new SolidBrush(TextColor),
-				urlLabelRect, sf);
-
-			//print URL
-			int printedHeight = Printing.PrintString(g, llURL.Text,
-                new Rectangle(p.X + (int)sfText.Width + Offset + xOffset, p.Y + PrintHeight + Offset, width - xOffset, avHeight),
-                LabelFontUnderline, ref IsClipped);
-			
-			PrintHeight += printedHeight;
-			PrintHeight += 3*Offset;
-			// The printed block is never shorter than the 80-pixel logo, so the border always
-			// encloses it.
-			if (PrintHeight < logoHeight)
-				PrintHeight = logoHeight;
-
-			//draw borders
-			if (HasBorder)
-			{
-				// The border starts topOffset below the block and is shortened by the same amount,
-				// so its bottom edge stays at p.Y + PrintHeight.
-				Printing.PrintRectangle(g, p.X,p.Y + topOffset, width, PrintHeight - topOffset);
-                
-			}
-        }
-		#endregion
+		/// <summary>
+		/// Sizes and stacks the labels 700 wide from a top margin of 20. Each link label is placed
+		/// right after its caption's measured width.
+		/// </summary>
 		public override void ControlLoad()
 		{
 			ControlHeight = 20;
-			int width = 700;
+			int lblWidth = 700;
 
-			Font normalFont = new Font(this.Font, FontStyle.Regular);
-			Font boldFont = new Font(this.Font, FontStyle.Bold);
+			Font f = new Font(this.Font, FontStyle.Regular);
 
-			// Layout starts 20 pixels down. ControlHeight is used here as a running y position
-			// before it becomes the final height.
-			pbLogoBELVONO.Location = new Point(20, ControlHeight);
+			// Title
+			SizeF szLblEU = g.MeasureString(lblEU.Text, f, lblWidth);
+			lblEU.Font = f;
+			lblEU.Size = new Size(lblWidth, (int)szLblEU.Height);
+			lblEU.Location = new Point(20, ControlHeight);
+			ControlHeight += lblEU.Height;
 
-			// The text column starts 40 pixels to the right of the logo's edge. With the 140-pixel
-			// logo that is x = 180 for both labels.
-			int sizeS = 40 + pbLogoBELVONO.Width;
-			// Measuring uses the Graphics given to the constructor, so that object must still be
-			// usable when ControlLoad runs.
-			SizeF sizeF = g.MeasureString(lblName.Text, boldFont, width);
-			lblName.Font = boldFont;
-			lblName.Size = new Size(width, (int)sizeF.Height);
-			lblName.Location = new Point(sizeS, ControlHeight);
-
+			SizeF szLblName = g.MeasureString(lblName.Text, f, lblWidth);
+			lblName.Font = f;
+			lblName.Size = new Size(lblWidth, (int)szLblName.Height);
+			lblName.Location = new Point(20, ControlHeight);
 			ControlHeight += lblName.Height;
-			ControlHeight += 20;
 
-			sizeF = g.MeasureString(lblURL.Text, normalFont, width);
-			lblURL.Font = normalFont;
-			lblURL.Size = new Size(width, (int)sizeF.Height);
-			lblURL.Location = new Point(sizeS, ControlHeight);
-			// The link starts where the measured label text ends, so the two read as one line.
-			// Changing the label text or its font moves the link.
-			llURL.Location = new Point(sizeS + (int)sizeF.Width, ControlHeight);
+			SizeF szLblAddress = g.MeasureString(lblAddress.Text, f, lblWidth);
+			lblAddress.Font = f;
+			lblAddress.Size = new Size(lblWidth, (int)szLblAddress.Height);
+			lblAddress.Location = new Point(20, ControlHeight);
+			ControlHeight += lblAddress.Height;
 
+			SizeF szLblEmail = g.MeasureString(lblEmail.Text, f, lblWidth);
+			lblEmail.Font = f;
+			lblEmail.Size = new Size(lblWidth, (int)szLblEmail.Height);
+			lblEmail.Location = new Point(20, ControlHeight);
+			llEmail.Location = new Point(20 + (int)(szLblEmail.Width), ControlHeight);
+			ControlHeight += lblEmail.Height;
+
+			SizeF szLblURL = g.MeasureString(lblURL.Text, f, lblWidth);
+			lblURL.Font = f;
+			lblURL.Size = new Size(lblWidth, (int)szLblURL.Height);
+			lblURL.Location = new Point(20, ControlHeight);
+			llURL.Location = new Point(20 + (int)(szLblURL.Width), ControlHeight);
 			ControlHeight += lblURL.Height;
+
+			// Adds a 20 bottom margin, matching the 20 top margin, before BaseDraw uses
+			// ControlHeight.
 			ControlHeight += 20;
-			// The final height comes from the logo alone and replaces the sum built above. With
-			// the 93-pixel logo set in the constructor it is 93 + 20 = 113, and BaseDraw then
-			// sizes the panel from it.
-			ControlHeight = pbLogoBELVONO.Height + 20;
-		
+
 			BaseDraw();
 		}
+		#endregion
+
+		#region Private methods
+		
+		private void llURL_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			System.Diagnostics.Process.Start("IExplore", "http://simap.europa.eu");
+		}
+		private void llEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			System.Diagnostics.Process.Start("mailto:" + llEmail.Text);
+		}
+		#endregion
 	}
 }
