@@ -456,9 +456,9 @@ namespace NordaTro
 
                             g.DrawLine(new Pen(BorderColor, 1), p.X, p.Y + Offset + PrintHeight, p.X + width, p.Y + Offset + PrintHeight);
 
-                            // yyy is the top of the town/postal code/country row. The vertical
+                            // rowTop is the top of the town/postal code/country row. The vertical
                             // dividers drawn after the row run from here down to its bottom.
-                            int yyy = PrintHeight;
+                            int rowTop = PrintHeight;
                             h = Printing.PrintString(g, a.lblCity.Text, new Rectangle(p.X + Offset, p.Y + Offset + PrintHeight, w, avHeight), LabelFont, ref IsClipped);
                             int h1 = Printing.PrintString(g, a.lblPostalCode.Text, new Rectangle(p.X + Offset + w, p.Y + Offset + PrintHeight, w2, avHeight), LabelFont, ref IsClipped);
                             int h2 = Printing.PrintString(g, a.lblCountry.Text, new Rectangle(p.X + Offset + w + w2, p.Y + Offset + PrintHeight, w2, avHeight), LabelFont, ref IsClipped);
@@ -498,8 +498,8 @@ namespace NordaTro
                             g.DrawLine(new Pen(BorderColor, 1), p.X, p.Y + Offset + PrintHeight, p.X + width, p.Y + Offset + PrintHeight);
                             // Vertical dividers at w and w + w2 split the row into the half and
                             // two quarter columns.
-                            g.DrawLine(new Pen(BorderColor, 1), p.X + w, p.Y + Offset + yyy, p.X + w, p.Y + Offset + PrintHeight);
-                            g.DrawLine(new Pen(BorderColor, 1), p.X + w + w2, p.Y + Offset + yyy, p.X + w + w2, p.Y + Offset + PrintHeight);
+                            g.DrawLine(new Pen(BorderColor, 1), p.X + w, p.Y + Offset + rowTop, p.X + w, p.Y + Offset + PrintHeight);
+                            g.DrawLine(new Pen(BorderColor, 1), p.X + w + w2, p.Y + Offset + rowTop, p.X + w + w2, p.Y + Offset + PrintHeight);
 
                             if (!shortFormat)
                             {

@@ -1008,12 +1008,12 @@ namespace NordaTro
 
 					if (hasYN && !isClippedOther)
 					{
-						Size itgd = Printing.PrintYesNoGroup(g, 
+						Size ynSize = Printing.PrintYesNoGroup(g, 
 							new Point(p.X + Offset + 2 * col, p.Y + 
 							Offset + PrintHeight + srvH), this.yn.Value, srvW,
 							ref isClippedOther);
-						srvW -= itgd.Height;
-						srvH += itgd.Height;
+						srvW -= ynSize.Height;
+						srvH += ynSize.Height;
 					}
 				}
 

@@ -225,8 +225,8 @@ namespace NordaTro
 			{				
 				try
 				{
-					int nmbl=int.Parse(txtNumber.Text);
-					if(nmbl>numberMaxValue)
+					int number=int.Parse(txtNumber.Text);
+					if(number>numberMaxValue)
 					{
 						((NordaTro.CustomControls.ErrorProviderControl)errProviders["Number"]).AddCustomError(string.Format(ResMan.GetString("errCtrlHeaderNumberMax"),numberMaxValue));
 						valid=false;

@@ -754,13 +754,13 @@ namespace NordaTro
 			// DateAward
 			if (this.hasAward)
 			{
-				StringBuilder sbHeaderSkick = new StringBuilder() ;
-				sbHeaderSkick.Append(this.lblAward.Text);
-				sbHeaderSkick.Append(" ");
-				sbHeaderSkick.Append(Utils.getPrintString(this.dcAward.PrintValue));
+				StringBuilder sbAward = new StringBuilder() ;
+				sbAward.Append(this.lblAward.Text);
+				sbAward.Append(" ");
+				sbAward.Append(Utils.getPrintString(this.dcAward.PrintValue));
 
 				h = TELVEVEL.Common.Printing.PrintString(g, 
-					sbHeaderSkick.ToString(), 
+					sbAward.ToString(), 
 					new Rectangle(P.X + this.Offset, P.Y + this.Offset + this.PrintHeight, MaxWidth, ControlMaxHeight), 
 					this.LabelFont, 
 					ref this.IsClipped);

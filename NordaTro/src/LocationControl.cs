@@ -318,16 +318,16 @@ namespace NordaTro
       pnlNUTS.SuspendLayout();
       this.pnlNUTS.Controls.Clear();
       int cId = 1;
-      int ctlnLeft = 0;
+      int nutsTop = 0;
       foreach (NUTSCode nc in arrNUTS)
       {
         pnlNUTS.Controls.Add(nc);
         this.pnlNUTS.Controls.SetChildIndex(nc, 0);
-        nc.Location = new Point(0, ctlnLeft);
-        ctlnLeft += nc.Height;
+        nc.Location = new Point(0, nutsTop);
+        nutsTop += nc.Height;
         cId++;
       }
-      pnlNUTS.Height = ctlnLeft;
+      pnlNUTS.Height = nutsTop;
       pnlNUTS.Location = new Point(20, PanelY);
       pnlNUTS.ResumeLayout();
       ControlHeight = PanelY + pnlNUTS.Height + 10;

@@ -537,19 +537,19 @@ namespace NordaTro
 
 			// The text boxes start below the taller of the two label blocks, so both panels share
 			// one input row.
-			int tatall = Math.Max(pnlTotHght, pnlSubHght);
+			int textBoxTop = Math.Max(pnlTotHght, pnlSubHght);
 			foreach(Control c in pnlSubValues.Controls) {
 				if (c is TextBox) {
-					c.Location = new Point(c.Location.X, tatall);
+					c.Location = new Point(c.Location.X, textBoxTop);
 				}
 			}
 
 			#region Sizing pnlTotalSum -> txtTotalSum
-			txtTotalSum.Location = new Point(0, tatall);
+			txtTotalSum.Location = new Point(0, textBoxTop);
 			txtTotalSum.Size = new Size(pnl1Wdth*2/3, 23);
 			// 23 is the fixed text box height used above, so each panel ends exactly at the bottom
 			// of its input.
-			pnlSubValues.Height = pnlTotalSum.Height = tatall + 23;
+			pnlSubValues.Height = pnlTotalSum.Height = textBoxTop + 23;
 
 			ControlHeight = ControlHeight + pnlSubValues.Height + 10;
 			#endregion

@@ -1404,9 +1404,9 @@ namespace NordaTro
                 if(txtCurrencyRate.Visible)
                 {
                     TELVEVEL.Common.Printing.PrintString(g, lblCurrencyRate.Text, new Rectangle(p.X+Offset,p.Y+Offset+PrintHeight,firstColWidth+secondColWidth,avHeight), LabelFont, ref this.IsClipped);
-                    int cscathirdSeccrat = TELVEVEL.Common.Printing.PrintString(g, txtCurrencyRate.Text, new Rectangle(p.X+Offset+firstColWidth+secondColWidth,p.Y+Offset+PrintHeight,thirdColWidth+fourthColWidth,avHeight), TextFont, 1, ref this.IsClipped);
-                    this.PrintHeight += cscathirdSeccrat;
-                    avHeight-= cscathirdSeccrat;
+                    int currencyRateHeight = TELVEVEL.Common.Printing.PrintString(g, txtCurrencyRate.Text, new Rectangle(p.X+Offset+firstColWidth+secondColWidth,p.Y+Offset+PrintHeight,thirdColWidth+fourthColWidth,avHeight), TextFont, 1, ref this.IsClipped);
+                    this.PrintHeight += currencyRateHeight;
+                    avHeight-= currencyRateHeight;
                     this.PrintHeight += this.Offset;
                     avHeight-=Offset;
                     if (this.IsClipped)

@@ -188,12 +188,12 @@ namespace NordaTro.CustomControls
             }
             set
             {
-                Control crap;
+                Control box;
                 foreach (object o in boxes.Values)
                 {
-                    crap = (Control)o;
-                    if (crap is CheckBox2) (crap as CheckBox2).Checked = false;
-                    if (crap is RadioButton2) (crap as RadioButton2).Checked = false;
+                    box = (Control)o;
+                    if (box is CheckBox2) (box as CheckBox2).Checked = false;
+                    if (box is RadioButton2) (box as RadioButton2).Checked = false;
                 }
                 foreach (TextBox textbox in htTextFields.Values)
                 {
@@ -205,13 +205,13 @@ namespace NordaTro.CustomControls
                 {
                     if (boxes.ContainsKey(key))
                     {
-                        crap = (Control)boxes[key];
-                        bool display = (crap is CheckBox2 && (crap as CheckBox2).Display) || (crap is RadioButton2 && (crap as RadioButton2).Display);
+                        box = (Control)boxes[key];
+                        bool display = (box is CheckBox2 && (box as CheckBox2).Display) || (box is RadioButton2 && (box as RadioButton2).Display);
                         // Hidden text rows are never checked; only their text is set.
                         if (display)
                         {
-                            if (crap is CheckBox2) (crap as CheckBox2).Checked = true;
-                            if (crap is RadioButton2) (crap as RadioButton2).Checked = true;
+                            if (box is CheckBox2) (box as CheckBox2).Checked = true;
+                            if (box is RadioButton2) (box as RadioButton2).Checked = true;
                         }
                     }
                     // The box is checked before its text is set, because checking fires
