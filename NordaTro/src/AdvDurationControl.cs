@@ -289,7 +289,7 @@ namespace NordaTro
                 DateTime dt2 = DateTime.Parse(dcEnd.Value, dtfi);
 
                 // A reversed range marks both date fields. An equal start and end passes.
-                if (Convert.ToDateTime(dt2) < Convert.ToDateTime(dt1))
+                if (dt2 < dt1)
                 {
                     ((ErrorProviderControl)errProviders["StartDate"]).AddCustomError(ResMan.GetString("errCtrl3DRange"));
                     ((ErrorProviderControl)errProviders["EndDate"]).AddCustomError(ResMan.GetString("errCtrl3DRange"));

@@ -362,10 +362,10 @@ namespace NordaTro {
 		public override void SetData(Hashtable htData) {
 			// A key that is absent or null leaves the current text, so defaults from SetFields
 			// survive a partial load.
-			if(htData.ContainsKey("Number") && htData["Number"] != null) txtNumber.Text = (string)htData["Number"].ToString();
-			if(htData.ContainsKey("MinNumber") && htData["MinNumber"] != null) txtMinNumber.Text = (string)htData["MinNumber"].ToString();
-			if(htData.ContainsKey("MaxNumber") && htData["MaxNumber"] != null) txtMaxNumber.Text = (string)htData["MaxNumber"].ToString();
-			if(htData.ContainsKey("Content") && htData["Content"] != null) txtContent.Text = (string)htData["Content"].ToString();
+			if(htData.ContainsKey("Number") && htData["Number"] != null) txtNumber.Text = htData["Number"].ToString();
+			if(htData.ContainsKey("MinNumber") && htData["MinNumber"] != null) txtMinNumber.Text = htData["MinNumber"].ToString();
+			if(htData.ContainsKey("MaxNumber") && htData["MaxNumber"] != null) txtMaxNumber.Text = htData["MaxNumber"].ToString();
+			if(htData.ContainsKey("Content") && htData["Content"] != null) txtContent.Text = htData["Content"].ToString();
 		}
 
 		public override Hashtable GetData() {

@@ -302,7 +302,7 @@ namespace NordaTro
 				DateTimeFormatInfo dateFormats = (DateTimeFormatInfo)Application.CurrentCulture.DateTimeFormat.Clone();
 				dateFormats.ShortDatePattern = Resources.ResMan.GetString("DateFormat");
 				DateTime dtDateTo = DateTime.Parse(dcDate.Value,dateFormats);
-				if(Convert.ToDateTime(dtDateTo) < DateTime.Today)
+				if(dtDateTo < DateTime.Today)
 				{
                     // For an admin user a past date is only a warning and does not fail
                     // validation. For everyone else it is an error.

@@ -293,7 +293,7 @@ namespace NordaTro
 
 				if (isAfterToday)
 				{
-					if (System.Convert.ToDateTime(dt) < DateTime.Today)
+					if (dt < DateTime.Today)
 					{
                         // Admin users get only a warning for a date before today, and validation
                         // still passes.
@@ -311,7 +311,7 @@ namespace NordaTro
 				// The future-date rule has no admin exemption.
 				if (isBeforeToday)
 				{
-					if (System.Convert.ToDateTime(dt) > DateTime.Today)
+					if (dt > DateTime.Today)
 					{
 						((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateBeforeToday"));
 						ret=false;
@@ -319,7 +319,7 @@ namespace NordaTro
 				}
 				if (isEQToday)
 				{
-					if (System.Convert.ToDateTime(dt) != DateTime.Today)
+					if (dt != DateTime.Today)
 					{
                         if (!IsAdminUser)
                         {
@@ -339,7 +339,7 @@ namespace NordaTro
 					// to and including 1 March of its own year passes. This rule only warns and
 					// never fails validation.
 					DateTime dt2 = new DateTime(dt.Year, 3, 1);
-					if (System.Convert.ToDateTime(dt) > dt2)
+					if (dt > dt2)
 					{
 						((ErrorProviderControl)errProviders["Date"]).AddCustomError(ResMan.GetString("errCtrlDTDateAfter0103"), ErrorsType.Warning);
 					}

@@ -534,7 +534,7 @@ namespace NordaTro
 
 					// The award date is checked against today only when IsAfterToday is on. An
 					// admin gets a warning instead of a blocking error.
-					if (this.isAfterToday && Convert.ToDateTime(DtAward) < DateTime.Today) 
+					if (this.isAfterToday && DtAward < DateTime.Today) 
 						if (!IsAdminUser)
 						{
 							((ErrorProviderControl)this.errProviders["AwardDate"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlDTDateAfterToday"));
@@ -603,7 +603,7 @@ namespace NordaTro
 				DtEnd = DateTime.Parse(this.dcEnd.Value, DateFormat);
 			}
 
-			if (this.isAfterToday && this.dcStart.Value.Length > 0 && Convert.ToDateTime(DtStart) < DateTime.Today) 
+			if (this.isAfterToday && this.dcStart.Value.Length > 0 && DtStart < DateTime.Today) 
 			{
 				if (!IsAdminUser)
 				{
@@ -617,7 +617,7 @@ namespace NordaTro
 
 			}
 
-			if (this.isAfterToday && this.dcEnd.Value.Length > 0 && Convert.ToDateTime(DtEnd) < DateTime.Today) 
+			if (this.isAfterToday && this.dcEnd.Value.Length > 0 && DtEnd < DateTime.Today) 
 			{
 				if (!IsAdminUser)
 				{
@@ -650,7 +650,7 @@ namespace NordaTro
    
 			// The end must be strictly after the start, so a start and end on the same day are
 			// rejected.
-			if (this.dcStart.Value.Length > 0 && this.dcEnd.Value.Length > 0 && Convert.ToDateTime(DtEnd) <= Convert.ToDateTime(DtStart)) 
+			if (this.dcStart.Value.Length > 0 && this.dcEnd.Value.Length > 0 && DtEnd <= DtStart) 
 			{
 				((ErrorProviderControl)this.errProviders["StartDate"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrl3DRange"));
 				((ErrorProviderControl)this.errProviders["EndDate"]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrl3DRange"));
@@ -662,7 +662,7 @@ namespace NordaTro
 			{
 				// The start may fall on the award date but not before it. The error text names
 				// both fields by their FieldName.
-				if (this.dcStart.Value.Length > 0 && this.dcAward.Value.Length > 0 && Convert.ToDateTime(DtStart) < Convert.ToDateTime(DtAward)) 
+				if (this.dcStart.Value.Length > 0 && this.dcAward.Value.Length > 0 && DtStart < DtAward) 
 				{
 					// Admin users get the same message as a warning, and returnValue is left
 					// unchanged, so the data still validates.

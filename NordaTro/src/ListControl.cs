@@ -100,7 +100,7 @@ namespace NordaTro
                     formatInfo.ShortDatePattern = DateFormat;
 
                     var newVersionOfCategorySetting = DateTime.Parse("01/01/2018", formatInfo);
-                    isRequired = DateTime.Today >= Convert.ToDateTime(newVersionOfCategorySetting);
+                    isRequired = DateTime.Today >= newVersionOfCategorySetting;
                 }
                 CustomControls.ErrorProviderControl errorProvider = new CustomControls.ErrorProviderControl(this, cbField);
                 errorProvider.FieldName = fldListValue.Name;

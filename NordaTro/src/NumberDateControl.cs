@@ -555,7 +555,7 @@ namespace NordaTro
 
 				// A date after today is an error for ordinary users. For admin users it is only a
 				// warning and does not fail validation.
-				if (Convert.ToDateTime(dt) > DateTime.Today)
+				if (dt > DateTime.Today)
 				{
 					if (!IsAdminUser)
 					{
