@@ -110,6 +110,11 @@ namespace TELVEVEL.Tests
 			Assert.True(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
 			Assert.False(SampleGroups.Load<CPVControlV5>("CPVControlV5").ValidateData());
+			// a single row: data with no codes keeps the blank row, printed to be filled by hand
+			var single = SampleGroups.Load<CPVControlV5>("CPVControlV5", g => g.Replace("\"MaxRows\" Value=\"3\"", "\"MaxRows\" Value=\"1\""));
+			int blank = SampleGroups.Print(single);
+			single.SetData(Data("_cpv", ""));
+			Assert.Equal(blank, SampleGroups.Print(single));
 		}
 
 		[Fact]

@@ -26,17 +26,17 @@ namespace TELVEVEL.Tests
 		}
 
 		/// <summary>
-		/// A form holding only the sample's group <paramref name="id"/>, in a section of its own;
-		/// returns that group's control.
+		/// A form holding only the sample's group <paramref name="id"/>, in a section of its own,
+		/// its definition changed by <paramref name="edit"/> if given; returns that group's control.
 		/// </summary>
-		public static T Load<T>(string id) where T : BaseControl
+		public static T Load<T>(string id, System.Func<string, string> edit = null) where T : BaseControl
 		{
 			XmlDocument sample = new XmlDocument();
 			sample.Load(SamplePath());
 			XmlNode group = sample.SelectSingleNode("//group[@ID='" + id + "']");
 			Assert.NotNull(group);
 			string path = Path.Combine(Path.GetTempPath(), "sample_" + id + "_" + System.Guid.NewGuid().ToString("N") + ".xml");
-			File.WriteAllText(path, "<form ID=\"T\"><section ID=\"S\" Label=\"S\">" + group.OuterXml + "</section></form>");
+			File.WriteAllText(path, "<form ID=\"T\"><section ID=\"S\" Label=\"S\">" + (edit == null ? group.OuterXml : edit(group.OuterXml)) + "</section></form>");
 			TEDForm form = new TEDForm();
 			try
 			{

@@ -154,11 +154,10 @@ namespace NordaTro
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(cpv);
 
-            arrCPV.Clear();
-
             XmlNodeList mcpvNodes = doc.SelectNodes("root/mcpv");
             if (mcpvNodes.Count > 0)
             {
+                arrCPV.Clear();
                 bool hasProb = false;
                 foreach (XmlElement el in mcpvNodes)
                 {
