@@ -84,20 +84,23 @@ namespace TELVEVEL.Tests
 			Assert.True(c.ValidateData());
 			Assert.True(SampleGroups.Print(c) > 0);
 			// the supplementary codes wiped out of their box
-			TextBox Box(Control root)
+			TextBox Box(Control root, string text)
 			{
 				foreach (Control k in root.Controls)
 				{
-					TextBox found = k is TextBox && k.Text.StartsWith("AA01-1") ? (TextBox)k : Box(k);
+					TextBox found = k is TextBox && k.Text.StartsWith(text) ? (TextBox)k : Box(k, text);
 					if (found != null)
 						return found;
 				}
 				return null;
 			}
-			TextBox scpv = Box(c);
+			TextBox scpv = Box(c, "AA01-1");
 			scpv.Text = "";
 			SampleGroups.Raise(scpv, "OnLeave");
 			Assert.Equal("<mcpv value=\"09134100-8\"></mcpv><mcpv value=\"09132000-3\"></mcpv>", c.GetData()["_cpv"]);
+			// an unknown main code left in the box: the row has not taken it
+			Box(c, "09132000-3").Text = "0913";
+			Assert.False(c.ValidateData());
 			c.SetData(Data("_cpv", ""));
 			Assert.False(c.ValidateData());
 		}

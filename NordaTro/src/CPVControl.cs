@@ -496,7 +496,8 @@ namespace NordaTro
 		#region Methods
 
 		/// <summary>
-		/// Reports a section error when there are no rows and a row error for each empty main code.
+		/// Reports a section error when there are no rows and a row error for each main code box that
+		/// is empty or holds a code the row has not taken.
 		/// The row error providers are keyed "mcpv" plus the row index, which matches createCPV.
 		/// </summary>
 		public override bool ValidateData()
@@ -512,7 +513,7 @@ namespace NordaTro
 			foreach (Object c in mcpvLabels)
 			{
 				currBox = (TextBox)c;
-				if (currBox.Text.Length == 0)
+				if (currBox.Text.Length == 0 || !currBox.Text.Equals(mcpvValues[i]))
 				{
 					((ErrorProviderControl)errProviders["mcpv" + i.ToString()]).AddCustomError(TELVEVEL.Common.Resources.ResMan.GetString("errCtrlCPVNoCode"));
 					isValid = false;
