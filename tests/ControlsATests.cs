@@ -294,6 +294,12 @@ namespace TELVEVEL.Tests
 			// persons named though none may attend
 			c.SetData(Data("Date", Day(35), "YesNo", "0"));
 			Assert.False(c.ValidateData());
+			// persons hidden, with a yes/no field and its default: no yes/no is built, loaded or given back
+			var hidden = SampleGroups.Load<TenderOpeningControl>("TenderOpeningControl",
+				g => g.Replace("ShowPersonInfo", "HidePerson").Replace("<field Tag=\"YesNo\"", "<field Tag=\"YesNo\" DefValue=\"1\""));
+			hidden.SetData(Data("Date", Day(35), "Time", "10:30", "YesNo", "0"));
+			Assert.False(hidden.GetData().ContainsKey("YesNo"));
+			Assert.True(hidden.ValidateData());
 		}
 
 		[Fact]

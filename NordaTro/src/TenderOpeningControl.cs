@@ -118,9 +118,9 @@ namespace NordaTro
 		}
 
 		/// <summary>
-		/// Each field key present gets an error provider under the same key. ValidateData later
-		/// looks providers up by these keys, so "Date", "Time" and "Person" are expected whenever
-		/// their checks run.
+		/// Each field key present gets an error provider under the same key, YesNo only while
+		/// persons are shown. ValidateData later looks providers up by these keys, so "Date",
+		/// "Time" and "Person" are expected whenever their checks run.
 		/// </summary>
 		private void SetFields(Hashtable htFlds)
 		{
@@ -166,7 +166,7 @@ namespace NordaTro
 				errProviders.Add("Place", err);
 			}
 
-			if (htFields.ContainsKey("YesNo"))
+			if (htFields.ContainsKey("YesNo") && !hidePersonContent)
 			{
 				fld = (FieldData)htFields["YesNo"];
 				ErrorProviderControl err = new ErrorProviderControl(this, yn);
@@ -347,7 +347,7 @@ namespace NordaTro
 			{
 				txtTime.Text = htData["Time"].ToString();
 			}
-			if(htData.ContainsKey("YesNo"))
+			if(htData.ContainsKey("YesNo") && !hidePersonContent)
 			{
                 if (htData["YesNo"].ToString() == ((int)YesNo.Yes).ToString())
 				{
@@ -383,7 +383,7 @@ namespace NordaTro
 			{
 				htTemp.Add("Time", txtTime.Text);
 			}
-			if(htFields.ContainsKey("YesNo"))
+			if(htFields.ContainsKey("YesNo") && !hidePersonContent)
 			{
                 htTemp.Add("YesNo", (yn.Value == YesNo.NotSelected) ? "" : ((int)yn.Value).ToString());
 			}
