@@ -188,6 +188,10 @@ namespace TELVEVEL.Tests
 			// "yes" needs a choice
 			c.SetData(Data("RadioGroup", ""));
 			Assert.False(c.ValidateData());
+			// a yes/no alone, with no radio group
+			var yesNo = SampleGroups.Load<RadioControl>("RadioControl", g => System.Text.RegularExpressions.Regex.Replace(g, "<field Tag=\"RadioGroup\"[^>]*/>", ""));
+			yesNo.SetData(Data("YesNo", "1"));
+			Assert.True(yesNo.ValidateData());
 		}
 
 		[Fact]

@@ -322,8 +322,8 @@ namespace NordaTro
 			}
 
 			// Yes needs a choice and No forbids one; an "Other" value counts as a choice only in
-			// the No check. These rules assume the RadioGroup field exists whenever YesNo does.
-			if ((hasYesNo) && (yn.Value != TELVEVEL.Common.YesNo.NotSelected))
+			// the No check. Without a RadioGroup field there is no choice to check.
+			if ((hasYesNo) && rbl != null && (yn.Value != TELVEVEL.Common.YesNo.NotSelected))
 			{
 				if(yn.Value == TELVEVEL.Common.YesNo.Yes && rbl.Value == null)
 				{
@@ -338,7 +338,7 @@ namespace NordaTro
 			}
 
 			// With no yes/no answer, any choice is reported with the same error as No.
-			if ((hasYesNo) && (yn.Value == TELVEVEL.Common.YesNo.NotSelected))
+			if ((hasYesNo) && rbl != null && (yn.Value == TELVEVEL.Common.YesNo.NotSelected))
 			{
 				if(rbl.Value != null || rbl.OtherValue != null)
 				{
@@ -348,14 +348,14 @@ namespace NordaTro
 			}
 
 			//Other validations
-			if(!rbl.ValidateOther())
+			if(rbl != null && !rbl.ValidateOther())
 			{
 				((ErrorProviderControl)errProviders["RadioGroup"]).AddCustomError(ResMan.GetString("errListOther"));
 				bValid = false;
 			}
 
 			// Other errors from control
-			if(!rbl.Validate(ref errProviders))
+			if(rbl != null && !rbl.Validate(ref errProviders))
 			{
 				bValid = false;
 			}
