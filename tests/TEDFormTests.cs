@@ -108,6 +108,10 @@ namespace TELVEVEL.Tests
 			AddSection(form);
 			Set(form, "M", "Трета");
 			Assert.True(form.Validate(out errors));
+
+			// A referred section not saved yet has no name in the selector; the set still validates.
+			set.AddSectionReference(new SectionInfo("R1", "T", "Позиция", "позиция", SectionValidationStatus.Unknown, null, null, null));
+			Assert.True(set.ValidateData());
 		}
 
 		[Fact]

@@ -658,9 +658,9 @@ namespace NordaTro
 					}
 
                     // Looks up the display name built by LoadSectionRefSelector, which only
-                    // records saved references; the lookup expects every entry in sectionRefsInfo
-                    // to be present there.
-                    string refInfoName = htSelectorValues[refInfo.ID].ToString();
+                    // records saved references; one not saved yet has none and gets the
+                    // placeholder.
+                    string refInfoName = Convert.ToString(htSelectorValues[refInfo.ID]);
                     if (refInfoName.Length == 0)
                         refInfoName = "<без наименование>";
 					// Per reference, a referenced section with no sections tied to it passes; only
