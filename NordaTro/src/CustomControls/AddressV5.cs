@@ -684,7 +684,7 @@ namespace NordaTro.CustomControls
                                     Printing.TextFont, ref IsClipped);
 
                                 // Prints the country code, not the country name.
-                                string t23 = this.CountryCode.ToString().Length > 0 ? this.CountryCode.ToString() : "\n";
+                                string t23 = this.CountryCode != null && this.CountryCode.Length > 0 ? this.CountryCode : "\n";
                                 int h26pom = Printing.PrintString(g, t23,
                                     new Rectangle(p.X + Printing.Offset + s * 4, p.Y + Printing.Offset + PrintHeight, s, avHeight),
                                     Printing.TextFont, ref IsClipped);
@@ -1134,8 +1134,7 @@ namespace NordaTro.CustomControls
         }
 
         /// <summary>
-        /// Returns null when nothing is selected. Print and IsCorrect would then fail on or
-        /// mismatch a null code.
+        /// Returns null when nothing is selected; Print then leaves the cell blank.
         /// </summary>
         public String CountryCode
         {
